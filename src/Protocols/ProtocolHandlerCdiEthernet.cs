@@ -1,0 +1,272 @@
+namespace LANLAVAN.BRAMENO.Fdt.Protocols
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.IO;
+    using System.Linq;
+    using System.Text;
+    using System.Xml;
+    using System.Xml.XPath;
+    using LANLAVAN.BRAMENO.Exception;
+    using LANLAVAN.BRAMENO.Fdt.Common;
+    using LANLAVAN.BRAMENO.Fdt.Interfaces;
+    using LANLAVAN.BRAMENO.Fdt.Properties;
+    using LANLAVAN.BRAMENO.UI;
+    using OEMFDTContainer.Runtime;
+
+    using CustomIdentValue = OEMFDTContainer.Runtime.CustomIdentValue;
+
+    /// <summary>
+    /// Contains protocol handling for CDI Ethernet
+    /// </summary>
+    [CLSCompliant(false)]
+    public class ProtocolHandlerCdiEthernet : ProtocolHandlerServiceBus
+    {
+        #region Protocol specific protocol implementation
+
+        /// <summary>
+        /// Gets the ID of the protocol handler.
+        /// </summary>
+        public override string ProtocolId => ProtocolIdDefinitions.CdiEthernet;
+
+        /// <summary>
+        /// Creates proprietary scan identifications of type <see cref="ProprietaryScanIdentificationInfo"/>.
+        /// </summary>
+        /// <param name="proprietaryScanResult">Proprietary scan result which is at least partially read by the handler.</param>
+        /// <returns><see cref="Collection{T}"/> of <see cref="ProprietaryScanIdentificationInfo"/> which is filled in this method.</returns>
+        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "OK here.")]
+        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "OK here.")]
+        public override Collection<IScanIdentificationInfo> CreateProprietaryScanIdentifications(IProprietaryScanHandlerData proprietaryScanResult)
+        {
+            // The collection is created first so every exit, including the error path, returns an
+            // empty collection instead of null.
+            Collection<IScanIdentificationInfo> proprietaryScanIdentifications = new Collection<IScanIdentificationInfo>();
+            const string ns = "urn:schemas-microsoft-com:xml-data";
+
+            // A missing result or an empty response yields no identifications and no message to
+            // the user.
+            if (proprietaryScanResult == null || string.IsNullOrEmpty(proprietaryScanResult.ScanResponse))
+            {
+                return proprietaryScanIdentifications;
+            }
+
+            try
+            {
+                using (StringReader stringReader = new StringReader(proprietaryScanResult.ScanResponse))
+                {
+                    // Malformed XML throws here and is reported through the catch block below.
+                    XPathNavigator navigator = new XPathDocument(stringReader).CreateNavigator();
+
+                    if (navigator.NameTable == null)
+                    {
+                        return proprietaryScanIdentifications;
+                    }
+
+                    XmlNamespaceManager namespaceManager = new XmlNamespaceManager(navigator.NameTable);
+                    namespaceManager.AddNamespace("default", ns);
+                    // Unlike the other schema prefixes this URI has no "x-schema:" prefix, so only
+                    // scan responses using exactly this namespace string produce records.
+                    namespaceManager.AddNamespace("ehservicescan", "DTMEHServiceScanSchema.xml");
+                    namespaceManager.AddNamespace("fdt", "x-schema:FDTDataTypesSchema.xml");
+                    namespaceManager.AddNamespace("fdtTop", "x-schema:DTMTopologyScanSchema.xml");
+
+                    // Only EHServiceDevice children of a root ServiceScan element are read.
+                    XPathNodeIterator results = navigator.Select("ServiceScan/ehservicescan:EHServiceDevice", namespaceManager);
+                    // The iterator is advanced before the loop so an empty selection skips it.
+                    var current = results.MoveNext() ? results.Current : null;
+
+                    while (current != null)
+                    {
+                        // Each device gets its own record that keeps the whole scan response.
+                        ProprietaryScanIdentificationInfo proprietaryScanIdentificationInfo = new ProprietaryScanIdentificationInfo(proprietaryScanResult.Host, "CDI Ethernet", ProtocolId, proprietaryScanResult.ScanResponse);
+                        ProcessProprietaryScanItem(proprietaryScanIdentificationInfo, current, namespaceManager, "CDI Ethernet", proprietaryScanResult.Host);
+
+                        proprietaryScanIdentifications.Add(proprietaryScanIdentificationInfo);
+                        current = results.MoveNext() ? results.Current : null;
+                    }
+
+                    return proprietaryScanIdentifications;
+                }
+            }
+            catch (Exception e)
+            {
+                // Any failure drops the records already built and reports one error to the user.
+                string exceptionMessage = ExceptionHelper.BuildExceptionMessage(Resources.InvalidScanResponseFromDtm, e);
+
+                proprietaryScanResult.Host.UserInterface.DisplayMessage(exceptionMessage, Resources.ScanCommandName, MessageButton.OK, MessageType.Error, DefaultMessageButton.None);
+
+                return proprietaryScanIdentifications;
+            }
+        }
+
+        /// <summary>
+        /// Determines the quality level of the proprietary device identification for the driver containing the device type and the real physical identification items of the device.
+        /// See comment in implementation.
+        /// </summary>
+        /// <param name="dtmDeviceType">Needed driver device type to test for priority.</param>
+        /// <param name="physicalIdentificationItems">Physical scan identifications of the proprietary nodes to test against.</param>
+        /// <param name="details"><see cref="StringBuilder"/> to write details about matching identification items into. May be null.</param>
+        /// <returns>1 if quality level is good or 2 if quality level is not known.</returns>
+        public override int DetermineQualityLevel(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems, StringBuilder details)
+        {
+            if (dtmDeviceType == null)
+            {
+                throw new ArgumentNullException(nameof(dtmDeviceType));
+            }
+
+            // The base rating is always taken first; this override can only raise an unknown
+            // rating to 1.
+            int result = base.DetermineQualityLevel(dtmDeviceType, physicalIdentificationItems, details);
+
+            // Only an unknown quality level (2) is refined here.
+            if (result != 2)
+            {
+                return result;
+            }
+
+            // Additional logic needs the bus protocol id of the physical device.
+            IEnumerable<IDeviceIdentificationItem> protocolIdItems =
+                physicalIdentificationItems.Where(physicalIdentificationItem => physicalIdentificationItem.Id == NameIdBusProtocolId);
+            IDeviceIdentificationItem protocolIdValue = protocolIdItems.FirstOrDefault();
+            if (protocolIdValue == null)
+            {
+                return result;
+            }
+
+            // The device's protocol id is upper-cased before an ordinal compare, so driver entries
+            // must store their BusProtocolId in upper case to match.
+            IEnumerable<IDtmDeviceIdentification> matchingDtmDeviceItems =
+                dtmDeviceType.DeviceIdentifications.Where(
+                    deviceIdentificationItem =>
+                        string.CompareOrdinal(
+                            deviceIdentificationItem.BusProtocolId,
+                            protocolIdValue.DisplayValue.ToUpperInvariant()) == 0);
+
+            IDtmDeviceIdentification matchingDtmDevice = matchingDtmDeviceItems.FirstOrDefault();
+            // If no matching DTM is available we cannot detect the matching quality further
+            if (matchingDtmDevice != null)
+            {
+                IEnumerable<IDeviceIdentificationItem> softwareRevisionItems =
+                    physicalIdentificationItems.Where(physicalIdentificationItem => physicalIdentificationItem.Id == NameIdSoftwareRevision);
+                IDeviceIdentificationItem softwareRevisionValue = softwareRevisionItems.FirstOrDefault();
+
+                IIdentAttributeItem dtmSoftwareRevision = matchingDtmDevice.SoftwareRevision;
+
+                if (softwareRevisionValue != null && dtmSoftwareRevision != null)
+                {
+                    // The first 4 characters (3 for short revisions) of the software revision shall match (case insensitive).
+                    string physicalIdValue = softwareRevisionValue.Value;
+                    string dtmIdValue = dtmSoftwareRevision.Value;
+
+                    string physicalIdValueSubString;
+                    string dtmIdValueSubString;
+
+                    if (physicalIdValue.Length >= 6 && dtmIdValue.Length >= 6)
+                    {
+                        physicalIdValueSubString = physicalIdValue.Substring(0, 4);
+                        dtmIdValueSubString = dtmIdValue.Substring(0, 4);
+                    }
+                    else if (physicalIdValue.Length >= 3 && dtmIdValue.Length >= 3)
+                    {
+                        physicalIdValueSubString = physicalIdValue.Substring(0, 3);
+                        dtmIdValueSubString = dtmIdValue.Substring(0, 3);
+                    }
+                    else
+                    {
+                        // A revision shorter than 3 characters on either side leaves the rating
+                        // unknown.
+                        return result;
+                    }
+
+                    // A mismatch leaves the rating at 2 rather than lowering it.
+                    if (string.Compare(physicalIdValueSubString, dtmIdValueSubString, StringComparison.OrdinalIgnoreCase) == 0)
+                    {
+                        if (details != null)
+                        {
+                            details.Append("Overriding base quality because of matching substrings of IdSoftwareRevision according CDI Ethernet => Quality 1.");
+                        }
+
+                        return 1;
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// CDI Ethernet specific version of setting Communication Parameters for the network topology.
+        /// Shall throw NotSupportedException if not supported by the protocolHandler
+        /// </summary>
+        /// <param name="fdtNetworkTopologyNodeDtm">the created node which was dropped to the NetWorkTopology and whose parameters shall be written</param>
+        /// <param name="scanResultItem">data saved from the scan</param>
+        /// <returns>True if parameters were written correctly</returns>
+        public override bool SetProtocolSpecificCommParameters(IFdtNetworkTopologyNodeDtm fdtNetworkTopologyNodeDtm, IScanResultItem scanResultItem)
+        {
+            // Without a scan result nothing is written and false is returned; a null topology node
+            // is passed on unchecked.
+            if (scanResultItem == null)
+            {
+                return false;
+            }
+
+            // Only the first address and the first port item found in the scan are used.
+            IEnumerable<IDeviceIdentificationItem> ipAddressItems = scanResultItem.PhysicalDeviceIdentifications.Where(item => item.Id == NameIdIpAddress);
+            IDeviceIdentificationItem ipAddress = ipAddressItems.FirstOrDefault();
+
+            IEnumerable<IDeviceIdentificationItem> portItems = scanResultItem.PhysicalDeviceIdentifications.Where(item => item.Id == NameIdPort);
+            IDeviceIdentificationItem port = portItems.FirstOrDefault();
+
+            // These defaults are written when the scan has no address or port item, so a device is
+            // always given both values.
+            string address = "192.168.1.212";
+            string aPort = "8000";
+            // An address item that is present but empty still replaces the default.
+            if (ipAddress != null)
+            {
+                address = ipAddress.Value;
+            }
+
+            if (port != null)
+            {
+                aPort = port.Value;
+            }
+
+            // The result reflects whether the helper wrote the parameters.
+            return DtmConfigurationHelper.SetProtocolSpecificCommParameters(fdtNetworkTopologyNodeDtm, address, aPort);
+        }
+
+        /// <summary>
+        /// Shall give back the <see cref="IIdentAttributeItem"/> extracted from a specific proprietary ProtocolHandler of the device.
+        /// This handles FDT 1.2 devices. For the FDT 1.1 device we needs special handling in ProtocolHandler.
+        /// </summary>
+        /// <param name="dtmDeviceIdentification">Concrete device identification.</param>
+        /// <returns>idType idOfDevices like "PROFIBUS Device"</returns>
+        public override IIdentAttributeItem GetDeviceIdentificationIdTypeId(IDtmDeviceIdentification dtmDeviceIdentification)
+        {
+            if (dtmDeviceIdentification == null)
+            {
+                throw new ArgumentNullException(nameof(dtmDeviceIdentification));
+            }
+
+            // Only FDT 1.x device types take the decoded value; other versions go straight to the
+            // base handling.
+            if (dtmDeviceIdentification.DeviceType.FdtVersion.Major == 1)
+            {
+                // For FDT 1.1 devices the identification value can be read out of METH parameters of BSS PROXY previously loaded for device
+                // Important: There is no default handling of IdTypeId for FDT 1.1 devices. So its kind of specific again.
+                CustomIdentValue customIdentValue = ProtocolHandlerCommon.DecodeProprietaryMehtDeviceInformationItem(dtmDeviceIdentification, "IDENT_NUMBER", NameIdTypeId, ProtocolSpecificNameIdTypeId.ToString());
+
+                // If decoding finds nothing, FDT 1.x devices also fall back to the base handling.
+                if (customIdentValue != null)
+                {
+                    return dtmDeviceIdentification.WrapperFactory.Host.WrapperFactory.CreateIdentAttribute(customIdentValue);
+                }
+            }
+
+            return base.GetDeviceIdentificationIdTypeId(dtmDeviceIdentification);
+        }
+        #endregion
+    }
+}
