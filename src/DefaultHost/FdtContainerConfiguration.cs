@@ -810,7 +810,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
                     fileInfo.Delete();
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 exceptionMessage = string.Format(
                     CultureInfo.CurrentUICulture, 

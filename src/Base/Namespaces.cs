@@ -1,0 +1,16 @@
+// Namespaces of the module that are only named in using directives.
+namespace LANLAVAN.BRAMENO.DefaultWrapper
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Datatypes
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.DataSet
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.UI
+{
+}

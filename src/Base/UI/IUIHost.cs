@@ -1,0 +1,26 @@
+namespace LANLAVAN.BRAMENO.UI
+{
+    /// <summary>
+    /// The user interface of an application as a module uses it.
+    /// </summary>
+    public interface IUIHost
+    {
+        /// <summary>
+        /// Shows a message with an OK button.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        /// <param name="caption">The caption.</param>
+        void DisplayMessage(string text, string caption);
+
+        /// <summary>
+        /// Shows a message and waits for the answer.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        /// <param name="caption">The caption.</param>
+        /// <param name="buttons">The buttons.</param>
+        /// <param name="messageType">The icon.</param>
+        /// <param name="defaultButton">The default button.</param>
+        /// <returns>The answer.</returns>
+        ResultMessage DisplayMessage(string text, string caption, MessageButton buttons, MessageType messageType, DefaultMessageButton defaultButton);
+    }
+}

@@ -1,0 +1,23 @@
+namespace LANLAVAN.BRAMENO.UI
+{
+    /// <summary>
+    /// The icon of a message; members spelled in several ways are equal.
+    /// </summary>
+    public enum MessageType
+    {
+        /// <summary>No icon.</summary>
+        NoIcon,
+
+        /// <summary>Information.</summary>
+        Informational,
+
+        /// <summary>Question.</summary>
+        Question,
+
+        /// <summary>Warning.</summary>
+        Warning,
+
+        /// <summary>Error.</summary>
+        Error,
+    }
+}

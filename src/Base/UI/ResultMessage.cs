@@ -1,0 +1,32 @@
+namespace LANLAVAN.BRAMENO.UI
+{
+    /// <summary>
+    /// The answer to a message; members spelled in several ways are equal.
+    /// </summary>
+    public enum ResultMessage
+    {
+        /// <summary>No answer.</summary>
+        Nothing,
+
+        /// <summary>OK.</summary>
+        Ok,
+
+        /// <summary>Cancel.</summary>
+        Cancel,
+
+        /// <summary>Abort.</summary>
+        Abort,
+
+        /// <summary>Retry.</summary>
+        Retry,
+
+        /// <summary>Ignore.</summary>
+        Ignore,
+
+        /// <summary>Yes.</summary>
+        Yes,
+
+        /// <summary>No.</summary>
+        No,
+    }
+}

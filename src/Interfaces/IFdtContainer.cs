@@ -1,0 +1,37 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+    using OEMFDTContainer.Runtime;
+
+    /// <summary>
+    /// The FDT container: it opens projects and finds DTM nodes.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtContainer
+    {
+        /// <summary>
+        /// Gets the active DTM catalog.
+        /// </summary>
+        IDtmCatalog ActiveDtmCatalog { get; }
+
+        /// <summary>
+        /// Gets the host.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Finds the node of a DTM in the open project.
+        /// </summary>
+        /// <param name="dtmId">The DTM id.</param>
+        /// <returns>The node, or <c>null</c>.</returns>
+        IFdtNetworkTopologyNodeDtm FindDtmNetworkTopologyNodeByDtmId(string dtmId);
+
+        /// <summary>
+        /// Opens a project.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <param name="dataAccessMode">The access mode.</param>
+        /// <returns>The project.</returns>
+        IFdtProject OpenProject(string projectName, DataAccessModeEnum dataAccessMode);
+    }
+}

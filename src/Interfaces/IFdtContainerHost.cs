@@ -1,0 +1,52 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+
+    /// <summary>
+    /// The host of the FDT container: the application's base host with the container's factories,
+    /// managers and settings.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtContainerHost : IBaseHost
+    {
+        /// <summary>
+        /// Gets the factory of the objects the container runtime calls back.
+        /// </summary>
+        IFdtContainerContextFactory ContextFactory { get; }
+
+        /// <summary>
+        /// Gets the container.
+        /// </summary>
+        IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the manager of the stored DTM catalog.
+        /// </summary>
+        IFdtDtmCatalogManager FdtDtmCatalogManager { get; }
+
+        /// <summary>
+        /// Gets the manager of the stored projects.
+        /// </summary>
+        IFdtProjectManager FdtProjectManager { get; }
+
+        /// <summary>
+        /// Gets the container's own user interface.
+        /// </summary>
+        IFdtUIHost FdtUserInterface { get; }
+
+        /// <summary>
+        /// Gets the registry of the protocol handlers.
+        /// </summary>
+        IProtocolHandlerRegistry ProtocolHandlerRegistry { get; }
+
+        /// <summary>
+        /// Gets the configuration of the container runtime.
+        /// </summary>
+        IFdtContainerConfiguration RuntimeFrameConfiguration { get; }
+
+        /// <summary>
+        /// Gets the factory of the wrappers of runtime objects.
+        /// </summary>
+        IFdtContainerWrapperFactory WrapperFactory { get; }
+    }
+}

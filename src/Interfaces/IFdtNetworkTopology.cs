@@ -1,0 +1,16 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+
+    /// <summary>
+    /// The network topology of a project.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtNetworkTopology
+    {
+        /// <summary>
+        /// Gets the project.
+        /// </summary>
+        IFdtProject FdtProject { get; }
+    }
+}

@@ -1,0 +1,82 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+
+    /// <summary>
+    /// A node of the network topology that holds a DTM.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtNetworkTopologyNodeDtm
+    {
+        /// <summary>
+        /// Gets the device type assigned to the DTM.
+        /// </summary>
+        IDtmDeviceTypeInfo AssignedDtmDeviceType { get; }
+
+        /// <summary>
+        /// Gets the DTM's parameters as XML.
+        /// </summary>
+        System.Xml.XPath.IXPathNavigable DtmParameters { get; }
+
+        /// <summary>
+        /// Gets or sets the DTM's parameters as XML text.
+        /// </summary>
+        string DtmParametersString { get; set; }
+
+        /// <summary>
+        /// Gets the DTM id.
+        /// </summary>
+        string DtmId { get; }
+
+        /// <summary>
+        /// Gets the type information of the DTM.
+        /// </summary>
+        IDtmTypeInfoProvider DtmTypeInfo { get; }
+
+        /// <summary>
+        /// Gets the container.
+        /// </summary>
+        IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the project.
+        /// </summary>
+        IFdtProject FdtProject { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether the DTM is open.
+        /// </summary>
+        bool IsDtmOpen { get; }
+
+        /// <summary>
+        /// Gets the network topology.
+        /// </summary>
+        IFdtNetworkTopology NetworkTopology { get; }
+
+        /// <summary>
+        /// Closes the DTM's user interface.
+        /// </summary>
+        void CloseGui();
+
+        /// <summary>
+        /// Downloads the DTM's data set to the device.
+        /// </summary>
+        void Download();
+
+        /// <summary>
+        /// Goes offline.
+        /// </summary>
+        /// <param name="force">True to go offline even if the DTM refuses.</param>
+        void GoOffline(bool force);
+
+        /// <summary>
+        /// Opens the DTM.
+        /// </summary>
+        void OpenDtm();
+
+        /// <summary>
+        /// Saves the DTM's data set.
+        /// </summary>
+        void SaveDtm();
+    }
+}

@@ -1,0 +1,34 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+
+    /// <summary>
+    /// An open project.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtProject : IDisposable
+    {
+        /// <summary>
+        /// Gets the container.
+        /// </summary>
+        IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the name.
+        /// </summary>
+        string ProjectName { get; }
+
+        /// <summary>
+        /// Closes the project.
+        /// </summary>
+        /// <param name="silent">True to ask the user nothing.</param>
+        /// <param name="save">True to save first.</param>
+        /// <param name="force">True to close even if a DTM refuses.</param>
+        void Close(bool silent, bool save, bool force);
+
+        /// <summary>
+        /// Saves the project.
+        /// </summary>
+        void Save();
+    }
+}

@@ -1,0 +1,76 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+    using OEMFDTContainer.Runtime;
+    using OEMFDTContainer.Runtime.Callbacks;
+
+    /// <summary>
+    /// Keeps the projects: their data sets while open and their files.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtProjectManager
+    {
+        /// <summary>
+        /// Makes the data set of a new project and keeps it open.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <param name="userInformation">The user.</param>
+        /// <returns>The data set.</returns>
+        FdtProjectDataSet CreateProjectData(string projectName, UserInformation userInformation);
+
+        /// <summary>
+        /// Deletes the file of a project.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        void DeleteProject(string projectName);
+
+        /// <summary>
+        /// Removes a stored device identification.
+        /// </summary>
+        /// <param name="physicalDeviceIdentification">The identification.</param>
+        void DeletePhysicalDeviceIdentification(IPhysicalDeviceIdentification physicalDeviceIdentification);
+
+        /// <summary>
+        /// Gets the DTM table of an open project.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <returns>The table, or <c>null</c> if the project is not open.</returns>
+        IDTMTable2 GetDtmTable(string projectName);
+
+        /// <summary>
+        /// Gets the data set of an open project.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <returns>The data set, or <c>null</c> if the project is not open.</returns>
+        FdtProjectDataSet GetProjectData(string projectName);
+
+        /// <summary>
+        /// Gets the record of a project's data set.
+        /// </summary>
+        /// <param name="projectData">The data set.</param>
+        /// <returns>The record.</returns>
+        IProjectRecord2 GetProjectRecord(FdtProjectDataSet projectData);
+
+        /// <summary>
+        /// Gets the topology table of an open project.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <returns>The table, or <c>null</c> if the project is not open.</returns>
+        ITopologyTable2 GetTopologyTable(string projectName);
+
+        /// <summary>
+        /// Opens a project from its file.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <param name="userInformation">The user.</param>
+        /// <param name="dataAccessMode">The access mode.</param>
+        /// <returns>The data set.</returns>
+        FdtProjectDataSet LoadProjectData(string projectName, UserInformation userInformation, DataAccessModeEnum dataAccessMode);
+
+        /// <summary>
+        /// Releases the record of a project's data set.
+        /// </summary>
+        /// <param name="projectData">The data set.</param>
+        void ReleaseProjectRecord(FdtProjectDataSet projectData);
+    }
+}

@@ -1,0 +1,8 @@
+// Namespaces of outside code that the module only names in using directives (compiled into the main assembly, where an empty namespace counts).
+namespace Fdt.Dtm.Functions
+{
+}
+
+namespace Fdt.InteractionManager
+{
+}
