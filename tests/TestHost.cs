@@ -18,6 +18,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests
         public TestHost()
         {
             this.Folder = Path.Combine(Path.GetTempPath(), "fdt-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(this.Folder);
             this.Mock = new Mock<IFdtContainerHost>();
             this.UserInterface = new Mock<IUIHost>();
             this.Mock.SetupGet(h => h.Manufacturer).Returns(this.Folder);
