@@ -6,3 +6,11 @@ namespace Fdt.Dtm.Functions
 namespace Fdt.InteractionManager
 {
 }
+
+namespace Fdt.Datatypes
+{
+}
+
+namespace Fdt.Deployment
+{
+}
