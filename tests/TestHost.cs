@@ -41,23 +41,6 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests
             this.Mock.SetupGet(h => h.ContextFactory).Returns(factory.Object);
         }
 
-        /// <summary>Gets a value indicating whether the module's texts (Properties/Resources.resx) are built in.</summary>
-        public static bool ResourcesPresent
-        {
-            get
-            {
-                try
-                {
-                    Text("ProjectDoesNotExist");
-                    return true;
-                }
-                catch (MissingManifestResourceException)
-                {
-                    return false;
-                }
-            }
-        }
-
         /// <summary>Gets a text of the module.</summary>
         public static string Text(string name) =>
             new ResourceManager("LANLAVAN.BRAMENO.Fdt.Properties.Resources", typeof(FdtException).Assembly).GetString(name);

@@ -8,10 +8,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultContext
 {
     public class DbAdapter2Tests
     {
-        [SkippableFact]
+        [Fact]
         public void ProjectDataSurviveSaveCloseAndOpenAndDeleteRemovesTheProject()
         {
-            Skip.IfNot(TestHost.ResourcesPresent, "needs Properties/Resources.resx (the project manager asserts with a text)");
             using (var testHost = new TestHost())
             {
                 var adapter = new DbAdapter2(testHost.Host);
@@ -44,10 +43,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultContext
             }
         }
 
-        [SkippableFact]
+        [Fact]
         public void OpeningAMissingProjectFailsWithTheProjectsMessage()
         {
-            Skip.IfNot(TestHost.ResourcesPresent, "needs Properties/Resources.resx");
             using (var testHost = new TestHost())
             {
                 var adapter = new DbAdapter2(testHost.Host);

@@ -19,10 +19,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultContext
             Assert.Same(first, holder);
         }
 
-        [SkippableFact]
+        [Fact]
         public void UnlockingTwiceThrows()
         {
-            Skip.IfNot(TestHost.ResourcesPresent, "needs Properties/Resources.resx");
             var record = new DbRecord2(null);
             record.Lock(new UserInformation(), out UserInformation holder);
 

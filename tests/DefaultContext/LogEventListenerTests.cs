@@ -11,10 +11,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultContext
 {
     public class LogEventListenerTests
     {
-        [SkippableFact]
+        [Fact]
         public void RuntimeLogLevelsAreMappedToLog4NetLevels()
         {
-            Skip.IfNot(TestHost.ResourcesPresent, "needs Properties/Resources.resx (the log formats are texts)");
             var hierarchy = (Hierarchy)LogManager.GetRepository(typeof(LogEventListener).Assembly);
             var logger = (Logger)hierarchy.GetLogger(typeof(LogEventListener).FullName);
             var appender = new MemoryAppender();

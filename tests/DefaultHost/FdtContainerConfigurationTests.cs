@@ -42,10 +42,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultHost
             }
         }
 
-        [SkippableFact]
+        [Fact]
         public void ATimeoutUnderTheMinimumOrAnUnknownThreadingModelIsRefusedAndTheFileIsUnchanged()
         {
-            Skip.IfNot(TestHost.ResourcesPresent, "needs Properties/Resources.resx");
             using (var testHost = new TestHost())
             {
                 var configuration = new FdtContainerConfiguration(testHost.Host);

@@ -53,10 +53,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultHost
             }
         }
 
-        [SkippableFact]
+        [Fact]
         public void AMalformedFileMatchesNoDtm()
         {
-            Skip.IfNot(TestHost.ResourcesPresent, "needs Properties/Resources.resx (the failure is logged with a text)");
             using (var testHost = new TestHost())
             {
                 string file = Path.Combine(testHost.Folder, "broken.dcdtm");
