@@ -230,7 +230,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
                     return imageList.Any() ? imageList.First().Value as Image : null;
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 return null;
             }
@@ -351,7 +351,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
 
                 return imagePath;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 return imagePath;
             }
@@ -416,7 +416,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
                     }
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 return returnimagePath;
             }

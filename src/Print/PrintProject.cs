@@ -293,7 +293,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
                     z.ExtractAll(printDir.FullName, ExtractExistingFileAction.OverwriteSilently);
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // Errors are shown to the user and not rethrown, so the steps below still run.
                 string message = ExceptionHelper.BuildExceptionMessage(Resources.CouldNotInstallPrintProjectFiles, exception);

@@ -1,0 +1,13 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    /// <summary>
+    /// Callbacks into the program that embeds the module, grouped by topic.
+    /// </summary>
+    public interface IOemCallback
+    {
+        /// <summary>
+        /// Gets the FDT callbacks, or null.
+        /// </summary>
+        IOemCallbackFdt Fdt { get; }
+    }
+}
