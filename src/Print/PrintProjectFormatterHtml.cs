@@ -381,7 +381,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
             {
                 // Choosing Cancel in the dialog cancels the whole print, not just this node. The
                 // loops above return at their next cancellation check.
-                this.Cancel();
+                this.ProgressItem.SetCanceled();
             }
             else
             {

@@ -66,6 +66,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.AutoConnect
             using (var host = new FakeFdtHost { UnitToSelect = new Unit("Missing Comm") })
             using (var wizard = Run(host))
             {
+                FakeFdtHost.WaitUntil(() => wizard.ErrorInformation != null);
                 Assert.Equal(AsyncOperationStatus.Failed, wizard.Status);
                 Assert.IsType<FdtException>(wizard.ErrorInformation);
                 Assert.Equal(string.Format(Properties.Resources.CommunicatonDtm_NotFoundInDtmCatalogPleaseInstallIt, "Missing Comm"), wizard.ErrorInformation.Message);

@@ -14,16 +14,10 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Print
         {
             using (var host = new FakeFdtHost())
             {
-                var node = new FakeNode(host, "TT-101");
-                node.AvailableReports = new ReportInfo { AvailableReports = new List<ReportItem> { new ExecutableReport { ReportId = 1, Label = "Parameters", Description = "All" } } };
-                node.Reports[1] = "<Report><DocumentVariables/><Parameter>42</Parameter></Report>";
-                var printProject = new PrintProject(new FakeProject(host, "P1"));
-                printProject.AddPrintNode(new PrintNode(node, printProject));
-
-                using (var formatter = new PrintProjectFormatterHtml(host, printProject))
+                var printProject = CreatePrintProject(host);
+                using (var formatter = Start(host, printProject))
                 {
-                    formatter.Start();
-                    FakeFdtHost.WaitUntil(() => formatter.Status != AsyncOperationStatus.Working);
+                    FakeFdtHost.WaitUntil(() => host.PrintOutputs.Count > 0);
 
                     Assert.Equal(AsyncOperationStatus.Success, formatter.Status);
                     string html = Assert.Single(host.PrintOutputs);
@@ -36,6 +30,36 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Print
                     Assert.Empty(printProject.PrintPath.GetDirectories());
                 }
             }
+        }
+
+        [Fact]
+        public void CancelInTheReportChoiceEndsThePrintWithoutOutput()
+        {
+            using (var host = new FakeFdtHost { Answer = UI.ResultMessage.Cancel })
+            using (var formatter = Start(host, CreatePrintProject(host)))
+            {
+                FakeFdtHost.WaitUntil(() => formatter.Status != AsyncOperationStatus.Working);
+                Assert.True(formatter.ProgressItem.IsCanceled);
+                Assert.Equal(string.Empty, formatter.Output);
+                Assert.Empty(host.PrintOutputs);
+            }
+        }
+
+        private static PrintProject CreatePrintProject(FakeFdtHost host)
+        {
+            var node = new FakeNode(host, "TT-101");
+            node.AvailableReports = new ReportInfo { AvailableReports = new List<ReportItem> { new ExecutableReport { ReportId = 1, Label = "Parameters", Description = "All" } } };
+            node.Reports[1] = "<Report><DocumentVariables/><Parameter>42</Parameter></Report>";
+            var printProject = new PrintProject(new FakeProject(host, "P1"));
+            printProject.AddPrintNode(new PrintNode(node, printProject));
+            return printProject;
+        }
+
+        private static PrintProjectFormatterHtml Start(FakeFdtHost host, PrintProject printProject)
+        {
+            var formatter = new PrintProjectFormatterHtml(host, printProject);
+            formatter.Start();
+            return formatter;
         }
     }
 }
