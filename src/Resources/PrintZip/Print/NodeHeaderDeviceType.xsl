@@ -1,6 +1,6 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- Device type of an FDT 1.x node: its FDT XML; parameters Class and DtmVersion. -->
-<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:fdt="x-schema:FDTDataTypesSchema.xml">
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:fdt="x-schema:FDTDataTypesSchema.xml" exclude-result-prefixes="fdt">
   <xsl:param name="Class"/>
   <xsl:param name="DtmVersion"/>
   <xsl:template match="/">
