@@ -14,3 +14,11 @@ namespace Fdt.Datatypes
 namespace Fdt.Deployment
 {
 }
+
+namespace Fdt.Interfaces
+{
+}
+
+namespace Fdt.InteractionManager.Data
+{
+}

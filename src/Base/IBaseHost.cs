@@ -3,7 +3,7 @@ namespace LANLAVAN.BRAMENO
     using System;
 
     /// <summary>
-    /// The application that hosts a module: its names, its user interface and its progress display.
+    /// The application that hosts a module: its names, its user interface, its task handler and its progress display.
     /// </summary>
     public interface IBaseHost : IDisposable
     {
@@ -21,6 +21,11 @@ namespace LANLAVAN.BRAMENO
         /// Gets or sets the handler that shows the progress items.
         /// </summary>
         IProgressHandler ProgressHandler { get; set; }
+
+        /// <summary>
+        /// Gets the handler that lists the running tasks.
+        /// </summary>
+        ITaskHandler TaskHandler { get; }
 
         /// <summary>
         /// Gets or sets the user interface of the application.

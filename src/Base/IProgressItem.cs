@@ -4,7 +4,7 @@ namespace LANLAVAN.BRAMENO
     using LANLAVAN.BRAMENO.Delegates;
 
     /// <summary>
-    /// One running operation shown by an <see cref="IProgressHandler"/>.
+    /// One running operation shown by an <see cref="IProgressHandler"/>: its text, its percentage and whether it ended.
     /// </summary>
     public interface IProgressItem : IDisposable
     {
@@ -14,12 +14,27 @@ namespace LANLAVAN.BRAMENO
         string Text { get; set; }
 
         /// <summary>
+        /// Gets the current text, translatable.
+        /// </summary>
+        ITranslatableString TranslatableText { get; }
+
+        /// <summary>
         /// Gets or sets the count reached so far.
         /// </summary>
         int CountCurrent { get; set; }
 
         /// <summary>
-        /// Gets a value indicating whether the operation still runs.
+        /// Gets or sets the progress in percent.
+        /// </summary>
+        int Percentage { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether the progress was canceled.
+        /// </summary>
+        bool IsCanceled { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether the operation still runs, neither canceled nor complete.
         /// </summary>
         bool IsProgressActive { get; }
 
@@ -28,6 +43,12 @@ namespace LANLAVAN.BRAMENO
         /// </summary>
         /// <param name="cancelDelegate">The cancel procedure.</param>
         void SetCancelDelegate(CancelProc cancelDelegate);
+
+        /// <summary>
+        /// Sets the current text.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        void SetText(ITranslatableString text);
 
         /// <summary>
         /// Ends the progress as cancelled.

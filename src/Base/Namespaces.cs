@@ -14,3 +14,15 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.DataSet
 namespace LANLAVAN.BRAMENO.Fdt.UI
 {
 }
+
+namespace LANLAVAN.BRAMENO.Base
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Print
+{
+}

@@ -1,15 +1,20 @@
+using System.Collections.ObjectModel;
+
 namespace LANLAVAN.BRAMENO.Fdt
 {
-    using System.Collections.ObjectModel;
-
     /// <summary>
-    /// The DTM catalog.
+    /// The catalog of installed DTM device types.
     /// </summary>
     public interface IDtmCatalog
     {
         /// <summary>
-        /// Gets the device types.
+        /// Gets every device type.
         /// </summary>
         ReadOnlyCollection<IDtmDeviceTypeInfo> DtmDeviceTypes { get; }
+
+        /// <summary>
+        /// Gets the device types that can sit under the Host PC: the communication DTMs.
+        /// </summary>
+        ReadOnlyCollection<IDtmDeviceTypeInfo> DtmDeviceTypesRoot { get; }
     }
 }

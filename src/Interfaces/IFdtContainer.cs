@@ -4,7 +4,7 @@ namespace LANLAVAN.BRAMENO.Fdt
     using OEMFDTContainer.Runtime;
 
     /// <summary>
-    /// The FDT container: it opens projects and finds DTM nodes.
+    /// The FDT container: its host, its active DTM catalog and its projects; it finds DTM nodes.
     /// </summary>
     [CLSCompliant(false)]
     public interface IFdtContainer
@@ -18,6 +18,13 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the host.
         /// </summary>
         IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Creates a project.
+        /// </summary>
+        /// <param name="projectName">The name of the project.</param>
+        /// <returns>The new project.</returns>
+        IFdtProject CreateProject(string projectName);
 
         /// <summary>
         /// Finds the node of a DTM in the open project.

@@ -48,5 +48,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the factory of the wrappers of runtime objects.
         /// </summary>
         IFdtContainerWrapperFactory WrapperFactory { get; }
+
+        /// <summary>
+        /// Gets the callback the embedding program handed in, or null.
+        /// </summary>
+        IOemCallback OemCallback { get; }
     }
 }

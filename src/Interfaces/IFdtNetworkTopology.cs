@@ -12,5 +12,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the project.
         /// </summary>
         IFdtProject FdtProject { get; }
+
+        /// <summary>
+        /// Gets the root node, the Host PC.
+        /// </summary>
+        IFdtNetworkTopologyNodeHostPC HostPC { get; }
     }
 }

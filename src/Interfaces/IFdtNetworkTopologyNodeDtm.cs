@@ -9,6 +9,41 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IFdtNetworkTopologyNodeDtm
     {
         /// <summary>
+        /// Gets the host.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Gets the name of the node.
+        /// </summary>
+        string Name { get; }
+
+        /// <summary>
+        /// Gets the path of channels from the Host PC to the node.
+        /// </summary>
+        string CommunicationPath { get; }
+
+        /// <summary>
+        /// Gets the tag of the device.
+        /// </summary>
+        string Tag { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether the DTM is online.
+        /// </summary>
+        bool IsOnline { get; }
+
+        /// <summary>
+        /// Gets the bus address of the device.
+        /// </summary>
+        string BusAddress { get; }
+
+        /// <summary>
+        /// Gets the serial number of the device.
+        /// </summary>
+        string SerialNumber { get; }
+
+        /// <summary>
         /// Gets the device type assigned to the DTM.
         /// </summary>
         IDtmDeviceTypeInfo AssignedDtmDeviceType { get; }
@@ -78,5 +113,27 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Saves the DTM's data set.
         /// </summary>
         void SaveDtm();
+
+        /// <summary>
+        /// Gets the proxy of the DTM.
+        /// </summary>
+        IDtmProxy DtmProxy { get; }
+
+        /// <summary>
+        /// Lets the DTM write a report into a folder.
+        /// </summary>
+        /// <param name="reportId">The id of the report.</param>
+        /// <param name="directoryPath">The folder.</param>
+        /// <returns>The answer of the DTM.</returns>
+        string GetReport(int reportId, Uri directoryPath);
+
+        /// <summary>
+        /// Lets the DTM write a report into a folder, transformed by a style sheet.
+        /// </summary>
+        /// <param name="reportId">The id of the report.</param>
+        /// <param name="directoryPath">The folder.</param>
+        /// <param name="styleSheet">The XSL style sheet.</param>
+        /// <returns>The answer of the DTM.</returns>
+        string GetReport(int reportId, Uri directoryPath, string styleSheet);
     }
 }

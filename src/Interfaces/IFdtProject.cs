@@ -3,7 +3,7 @@ namespace LANLAVAN.BRAMENO.Fdt
     using System;
 
     /// <summary>
-    /// An open project.
+    /// An open project: its name and its network topology.
     /// </summary>
     [CLSCompliant(false)]
     public interface IFdtProject : IDisposable
@@ -12,6 +12,16 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the container.
         /// </summary>
         IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the host.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Gets the network topology of the project.
+        /// </summary>
+        IFdtNetworkTopology NetworkTopology { get; }
 
         /// <summary>
         /// Gets the name.

@@ -26,7 +26,7 @@ namespace LANLAVAN.BRAMENO.Progress
             this.ProgressHandler = progressHandler;
             this.ProgressProvider = progressProvider;
             this.Title = title;
-            this.Text = title != null ? title.ToString() : null;
+            this.SetText(title);
             this.countTotal = countTotal;
             this.IsProgressActive = true;
 
@@ -34,6 +34,20 @@ namespace LANLAVAN.BRAMENO.Progress
             {
                 progressHandler.Add(this);
             }
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ProgressItem"/> class that belongs to no handler.
+        /// </summary>
+        /// <param name="title">The title of the operation.</param>
+        /// <param name="text">The text of the first step.</param>
+        /// <param name="countTotal">The count that means complete.</param>
+        public ProgressItem(ITranslatableString title, ITranslatableString text, int countTotal)
+        {
+            this.Title = title;
+            this.SetText(text);
+            this.countTotal = countTotal;
+            this.IsProgressActive = true;
         }
 
         /// <summary>
@@ -90,9 +104,14 @@ namespace LANLAVAN.BRAMENO.Progress
         public string Text { get; set; }
 
         /// <summary>
+        /// Gets the text of the current step, translatable.
+        /// </summary>
+        public ITranslatableString TranslatableText { get; private set; }
+
+        /// <summary>
         /// Gets the initial text.
         /// </summary>
-        public TranslatableString Title { get; private set; }
+        public ITranslatableString Title { get; private set; }
 
         /// <summary>
         /// Ends the progress; the handler is not called, so disposing after its removal is harmless.
@@ -110,6 +129,16 @@ namespace LANLAVAN.BRAMENO.Progress
         public void SetCancelDelegate(CancelProc cancelDelegate)
         {
             this.CancelDelegate = cancelDelegate;
+        }
+
+        /// <summary>
+        /// Sets the text of the current step.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        public void SetText(ITranslatableString text)
+        {
+            this.TranslatableText = text;
+            this.Text = text != null ? text.ToString() : null;
         }
 
         /// <summary>

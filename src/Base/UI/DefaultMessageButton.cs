@@ -14,6 +14,15 @@ namespace LANLAVAN.BRAMENO.UI
         /// <summary>The first button (other spelling).</summary>
         FirstButton = First,
 
+        /// <summary>The first button (other spelling).</summary>
+        Default = First,
+
+        /// <summary>The second button.</summary>
+        Button2,
+
+        /// <summary>The third button.</summary>
+        Button3,
+
         /// <summary>OK.</summary>
         OK,
 
