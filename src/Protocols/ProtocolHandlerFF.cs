@@ -22,7 +22,6 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
     using global::Fdt.Dtm;
     using global::Fdt.Interfaces;
    
-    using IFdtContainerHost = OEMFDTContainer.IFdtContainerHost;
     using OEMFDTContainer.Runtime;
     
     

@@ -9,7 +9,6 @@ using LANLAVAN.BRAMENO.Fdt.DefaultWrapper;
 using LANLAVAN.BRAMENO.Helpers;
 using OEMFDTContainer.Runtime;
 using IdentAttributeItemWrapper = LANLAVAN.BRAMENO.Fdt.DefaultWrapper.IdentAttributeItem;
-using ScanIdentificationInfoWrapper = LANLAVAN.BRAMENO.Fdt.DefaultWrapper.ScanIdentificationInfo;
 
 namespace LANLAVAN.BRAMENO.Fdt.Protocols
 {

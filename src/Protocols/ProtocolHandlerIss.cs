@@ -148,7 +148,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
 
             // A matching command revision upgrades quality 2 to 1; without a match the base
             // quality of 2 stands.
-            if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
+            if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
             {
                 return matchingQuality;
             }

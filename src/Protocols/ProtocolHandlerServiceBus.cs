@@ -338,7 +338,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 case 2:
                     // This is the subservice protocol reported by the scan. If the scan has no
                     // such item, none of the CDI rules below apply and quality 2 returns false.
-                    var subserviceProtocol = physicalIdentificationItems.Where(physicalIdentificationItem => physicalIdentificationItem.Id == this.NameIdSubserviceProtocol).FirstOrDefault();
+                    var subserviceProtocol = physicalIdentificationItems.Where(physicalIdentificationItem => physicalIdentificationItem.Id == NameIdSubserviceProtocol).FirstOrDefault();
 
                     // CDI checks
                     if (string.CompareOrdinal(this.ProtocolId.ToUpperInvariant(), ProtocolIdDefinitions.Cdi) == 0 ||
@@ -361,8 +361,8 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                                         return false;
                                     }
 
-                                    IDeviceIdentificationItem hardwareId = ProtocolHandlerCommon.GetHardwareIdentificationValue(this.NameIdCommandRevision, physicalIdentificationItems);
-                                    IDeviceIdentificationItem dtmId = ProtocolHandlerCommon.GetDtmIdentificationValue(this.NameIdCommandRevision, dtmDeviceType, hardwareProtocolId);
+                                    IDeviceIdentificationItem hardwareId = ProtocolHandlerCommon.GetHardwareIdentificationValue(NameIdCommandRevision, physicalIdentificationItems);
+                                    IDeviceIdentificationItem dtmId = ProtocolHandlerCommon.GetDtmIdentificationValue(NameIdCommandRevision, dtmDeviceType, hardwareProtocolId);
 
                                     if (hardwareId != null)
                                     {
@@ -390,8 +390,8 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                                         return false;
                                     }
 
-                                    IDeviceIdentificationItem hardwareId = ProtocolHandlerCommon.GetHardwareIdentificationValue(this.NameIdSoftwareRevision, physicalIdentificationItems);
-                                    IDeviceIdentificationItem dtmId = ProtocolHandlerCommon.GetDtmIdentificationValue(this.NameIdSoftwareRevision, dtmDeviceType, hardwareProtocolId);
+                                    IDeviceIdentificationItem hardwareId = ProtocolHandlerCommon.GetHardwareIdentificationValue(NameIdSoftwareRevision, physicalIdentificationItems);
+                                    IDeviceIdentificationItem dtmId = ProtocolHandlerCommon.GetDtmIdentificationValue(NameIdSoftwareRevision, dtmDeviceType, hardwareProtocolId);
 
                                     if (hardwareId != null)
                                     {
@@ -417,8 +417,8 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                                         return false;
                                     }
 
-                                    IDeviceIdentificationItem hardwareId = ProtocolHandlerCommon.GetHardwareIdentificationValue(this.NameIdCommandRevision, physicalIdentificationItems);
-                                    IDeviceIdentificationItem dtmId = ProtocolHandlerCommon.GetDtmIdentificationValue(this.NameIdCommandRevision, dtmDeviceType, hardwareProtocolId);
+                                    IDeviceIdentificationItem hardwareId = ProtocolHandlerCommon.GetHardwareIdentificationValue(NameIdCommandRevision, physicalIdentificationItems);
+                                    IDeviceIdentificationItem dtmId = ProtocolHandlerCommon.GetDtmIdentificationValue(NameIdCommandRevision, dtmDeviceType, hardwareProtocolId);
 
                                     if (hardwareId != null)
                                     {
@@ -464,7 +464,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
 
             // This is read before the null check, so the null-conditional operator is what keeps
             // it from throwing when no device was scanned.
-            var subserviceProtocol = physicalIdentificationItems?.Where(physicalIdentificationItem => physicalIdentificationItem.Id == this.NameIdSubserviceProtocol).FirstOrDefault();
+            var subserviceProtocol = physicalIdentificationItems?.Where(physicalIdentificationItem => physicalIdentificationItem.Id == NameIdSubserviceProtocol).FirstOrDefault();
 
             // no device available
             if (physicalIdentificationItems == null)
@@ -506,7 +506,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
 
             // A wrong bus category is rated 7, the same as a disabled type. It is checked before
             // the placeholder test, so a placeholder on the wrong bus is still rated 7, not 5.
-            if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdBusProtocolId, dtmDeviceType, physicalIdentificationItems))
+            if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdBusProtocolId, dtmDeviceType, physicalIdentificationItems))
             {
                 /// Quality 7:
                 /// * The DTM fits to the protocol services bus, e.g. CDI-HART the subprotocol HART.
@@ -570,7 +570,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                         details.Append("DTM is generic -> ");
                     }
 
-                    if (ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdProfileRevision, dtmDeviceType, physicalIdentificationItems))
+                    if (ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdProfileRevision, dtmDeviceType, physicalIdentificationItems))
                     {
                         if (details != null)
                         {
@@ -610,7 +610,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                     {
                         // For HART a mismatching command revision still rates 2, not 6, because
                         // manufacturer and type already matched.
-                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
+                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
                         {
                             /// Quality 2:
                             /// * The DTM fits to the protocol services bus, e.g. CDI-HART the subprotocol HART.
@@ -640,7 +640,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                     // CDI-PROFIBUS checks. The hardware device should have exactly the same revision as the CDI-PROFIBUS DTM.
                     if (string.CompareOrdinal(subserviceProtocol.Value.ToUpperInvariant(), ProtocolIdDefinitions.ProfibusDpv0) == 0 || string.CompareOrdinal(subserviceProtocol.Value.ToUpperInvariant(), ProtocolIdDefinitions.ProfibusDpv1) == 0)
                     {
-                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdSoftwareRevision, dtmDeviceType, physicalIdentificationItems))
+                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdSoftwareRevision, dtmDeviceType, physicalIdentificationItems))
                         {
                             /// Quality 2:
                             /// * The DTM fits to the protocol services bus, e.g. CDI-PROFIBUS the subprotocol PROFIBUS.
@@ -669,7 +669,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                     // CDI-FF checks. Upward compatible by "command class revision" from FFH1 to FFHSE.
                     if (string.CompareOrdinal(subserviceProtocol.Value.ToUpperInvariant(), ProtocolIdDefinitions.FfH1) == 0 || string.CompareOrdinal(subserviceProtocol.Value.ToUpperInvariant(), ProtocolIdDefinitions.FfHse) == 0)
                     {
-                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
+                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
                         {
                             /// Quality 2:
                             /// * The DTM fits to the protocol services bus, e.g. CDI-FOUNDATION fielbus the subprotocol H1 or HSE.
@@ -698,7 +698,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                     // CDI-Webserver checks
                     if (string.CompareOrdinal(subserviceProtocol.Value.ToUpperInvariant(), ProtocolIdDefinitions.WebServerOnly) == 0)
                     {
-                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
+                        if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdCommandRevision, dtmDeviceType, physicalIdentificationItems))
                         {
                             /// Quality 2:
                             /// * The DTM is a CDI-Webserver only device.
@@ -775,7 +775,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 if (value != null)
                 {
                     string protocolName = value.Name;
-                    var identificationItem = new CustomIdentValue(protocolName, protocolName, this.NameIdBusProtocol);
+                    var identificationItem = new CustomIdentValue(protocolName, protocolName, NameIdBusProtocol);
                     return dtmDeviceIdentification.WrapperFactory.Host.WrapperFactory.CreateIdentAttribute(identificationItem);
                 }
             }
@@ -909,7 +909,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 item = deviceIdentification?.SoftwareRevision;
             }
 
-            var dtmItem = new DeviceIdentificationItem(this.NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, item);
+            var dtmItem = new DeviceIdentificationItem(NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdHardwareRevision);
@@ -918,19 +918,19 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 item = deviceIdentification?.HardwareRevision;
             }
 
-            dtmItem = new DeviceIdentificationItem(this.NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, item);
+            dtmItem = new DeviceIdentificationItem(NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdCommandRevision);
-            dtmItem = new DeviceIdentificationItem(this.NameIdCommandRevision, this.ProtocolSpecificNameIdCommandRevision, item);
+            dtmItem = new DeviceIdentificationItem(NameIdCommandRevision, this.ProtocolSpecificNameIdCommandRevision, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdProfileRevision);
-            dtmItem = new DeviceIdentificationItem(this.NameIdProfileRevision, this.ProtocolSpecificNameIdProfileRevision, item);
+            dtmItem = new DeviceIdentificationItem(NameIdProfileRevision, this.ProtocolSpecificNameIdProfileRevision, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdDeviceTypeName);
-            dtmItem = new DeviceIdentificationItem(this.NameIdDeviceTypeName, this.ProtocolSpecificNameIdDeviceTypeName, item);
+            dtmItem = new DeviceIdentificationItem(NameIdDeviceTypeName, this.ProtocolSpecificNameIdDeviceTypeName, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdTypeId);
@@ -939,19 +939,19 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 item = deviceIdentification?.DeviceTypeId;
             }
 
-            dtmItem = new DeviceIdentificationItem(this.NameIdTypeId, this.ProtocolSpecificNameIdTypeId, item);
+            dtmItem = new DeviceIdentificationItem(NameIdTypeId, this.ProtocolSpecificNameIdTypeId, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdSubtypeId);
-            dtmItem = new DeviceIdentificationItem(this.NameIdSubtypeId, this.ProtocolSpecificNameIdSubtypeId, item);
+            dtmItem = new DeviceIdentificationItem(NameIdSubtypeId, this.ProtocolSpecificNameIdSubtypeId, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdManufacturerName);
-            dtmItem = new DeviceIdentificationItem(this.NameIdManufacturerName, this.ProtocolSpecificNameIdManufacturerName, item);
+            dtmItem = new DeviceIdentificationItem(NameIdManufacturerName, this.ProtocolSpecificNameIdManufacturerName, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.ManufacturerId;
-            dtmItem = new DeviceIdentificationItem(this.NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, item);
+            dtmItem = new DeviceIdentificationItem(NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.BusProtocol;
@@ -961,7 +961,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 busProtocolName = new TranslatableString(item.ProtocolSpecificName);
             }
 
-            dtmItem = new DeviceIdentificationItem(this.NameIdBusProtocol, busProtocolName, item);
+            dtmItem = new DeviceIdentificationItem(NameIdBusProtocol, busProtocolName, item);
             items.Add(dtmItem);
 
             // With no identification, a synthetic item carries this handler's ProtocolId. A null
@@ -973,29 +973,29 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 busProtocolId = new TranslatableString(item.ProtocolSpecificName);
             }
 
-            dtmItem = new DeviceIdentificationItem(this.NameIdBusProtocolId, busProtocolId, item);
+            dtmItem = new DeviceIdentificationItem(NameIdBusProtocolId, busProtocolId, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdBusProtocolName);
-            dtmItem = new DeviceIdentificationItem(this.NameIdBusProtocolName, busProtocolName, item);
+            dtmItem = new DeviceIdentificationItem(NameIdBusProtocolName, busProtocolName, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdGenericRevision);
-            dtmItem = new DeviceIdentificationItem(this.NameIdGenericRevision, this.ProtocolSpecificNameIdGenericRevision, item);
+            dtmItem = new DeviceIdentificationItem(NameIdGenericRevision, this.ProtocolSpecificNameIdGenericRevision, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdClassification);
-            dtmItem = new DeviceIdentificationItem(this.NameIdClassification, this.ProtocolSpecificNameIdClassification, item);
+            dtmItem = new DeviceIdentificationItem(NameIdClassification, this.ProtocolSpecificNameIdClassification, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdIsIDtm);
-            dtmItem = new DeviceIdentificationItem(this.NameIdIsIDtm, this.ProtocolSpecificNameIdIsIDtm, item);
+            dtmItem = new DeviceIdentificationItem(NameIdIsIDtm, this.ProtocolSpecificNameIdIsIDtm, item);
             items.Add(dtmItem);
 
             item = deviceIdentification?.GetCustomIdentValue(NameIdIsOfflineAvailable);
             // An item whose value is missing reads as "0", so offline availability defaults to not
             // available.
-            dtmItem = new DeviceIdentificationItem(this.NameIdIsOfflineAvailable, this.ProtocolSpecificNameIdIsOfflineAvailable, item, "0");
+            dtmItem = new DeviceIdentificationItem(NameIdIsOfflineAvailable, this.ProtocolSpecificNameIdIsOfflineAvailable, item, "0");
             items.Add(dtmItem);
 
             // Custom attributes are appended only if no item with the same id was already added.
@@ -1030,39 +1030,39 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
             var item = scanIdentificationInfo?.IdDeviceTag;
             // A missing tag is shown as "-". This is the same placeholder ParseBusAddress uses for
             // an empty address.
-            var hardwareItem = new DeviceIdentificationItem(this.NameIdDeviceTag, this.ProtocolSpecificNameIdDeviceTag, item, "-");
+            var hardwareItem = new DeviceIdentificationItem(NameIdDeviceTag, this.ProtocolSpecificNameIdDeviceTag, item, "-");
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdSerialNumber;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdSerialNumber, this.ProtocolSpecificNameIdSerialNumber, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdSerialNumber, this.ProtocolSpecificNameIdSerialNumber, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdSoftwareRevision;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdHardwareRevision;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdDeviceTypeName);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdDeviceTypeName, this.ProtocolSpecificNameIdDeviceTypeName, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdDeviceTypeName, this.ProtocolSpecificNameIdDeviceTypeName, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdType;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdTypeId, this.ProtocolSpecificNameIdTypeId, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdTypeId, this.ProtocolSpecificNameIdTypeId, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdSubtypeId);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdSubtypeId, this.ProtocolSpecificNameIdSubtypeId, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdSubtypeId, this.ProtocolSpecificNameIdSubtypeId, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdManufacturerName);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdManufacturerName, this.ProtocolSpecificNameIdManufacturerName, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdManufacturerName, this.ProtocolSpecificNameIdManufacturerName, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdManufacturer;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdBusProtocol;
@@ -1072,7 +1072,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 busProtocolName = new TranslatableString(item.ProtocolSpecificName);
             }
 
-            hardwareItem = new DeviceIdentificationItem(this.NameIdBusProtocol, busProtocolName, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdBusProtocol, busProtocolName, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdBusProtocolId);
@@ -1082,57 +1082,57 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 busProtocolId = new TranslatableString(item.ProtocolSpecificName);
             }
 
-            hardwareItem = new DeviceIdentificationItem(this.NameIdBusProtocolId, busProtocolId, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdBusProtocolId, busProtocolId, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdBusProtocolName);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdBusProtocolName, busProtocolName, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdBusProtocolName, busProtocolName, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.IdAddress;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdAddress, this.ProtocolSpecificNameIdAddress, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdAddress, this.ProtocolSpecificNameIdAddress, item);
             items.Add(hardwareItem);
 
             // The manufacturer id is added a second time, so the result holds two items with that
             // id.
             item = scanIdentificationInfo?.IdManufacturer;
-            hardwareItem = new DeviceIdentificationItem(this.NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdCommandRevision);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdCommandRevision, this.ProtocolSpecificNameIdCommandRevision, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdCommandRevision, this.ProtocolSpecificNameIdCommandRevision, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdDeviceRevisionLevel);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdDeviceRevisionLevel, this.ProtocolSpecificNameIdDeviceRevisionLevel, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdDeviceRevisionLevel, this.ProtocolSpecificNameIdDeviceRevisionLevel, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdProfileRevision);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdProfileRevision, this.ProtocolSpecificNameIdProfileRevision, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdProfileRevision, this.ProtocolSpecificNameIdProfileRevision, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdGenericRevision);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdGenericRevision, this.ProtocolSpecificNameIdGenericRevision, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdGenericRevision, this.ProtocolSpecificNameIdGenericRevision, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdClassification);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdClassification, this.ProtocolSpecificNameIdClassification, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdClassification, this.ProtocolSpecificNameIdClassification, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdSubserviceProtocol);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdSubserviceProtocol, this.ProtocolSpecificNameIdSubserviceProtocol, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdSubserviceProtocol, this.ProtocolSpecificNameIdSubserviceProtocol, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdOrderCode);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdOrderCode, this.ProtocolSpecificNameIdOrderCode, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdOrderCode, this.ProtocolSpecificNameIdOrderCode, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdIpAddress);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdIpAddress, this.ProtocolSpecificNameIdIpAddress, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdIpAddress, this.ProtocolSpecificNameIdIpAddress, item);
             items.Add(hardwareItem);
 
             item = scanIdentificationInfo?.GetCustomIdentValue(NameIdPort);
-            hardwareItem = new DeviceIdentificationItem(this.NameIdPort, this.ProtocolSpecificNameIdPort, item);
+            hardwareItem = new DeviceIdentificationItem(NameIdPort, this.ProtocolSpecificNameIdPort, item);
             items.Add(hardwareItem);
 
             return new ReadOnlyCollection<IDeviceIdentificationItem>(items);

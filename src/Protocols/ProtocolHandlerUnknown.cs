@@ -310,7 +310,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
             // The bus category is compared through the BusProtocolId custom ident. A type whose
             // protocol differs is rated 7, the same as a disabled type, even if every other id
             // would match.
-            if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(this.NameIdBusProtocolId, dtmDeviceType, physicalIdentificationItems))
+            if (!ProtocolHandlerCommon.IsCustomIdentificationMatching(NameIdBusProtocolId, dtmDeviceType, physicalIdentificationItems))
             {
                 if (details != null)
                 {
@@ -397,7 +397,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 var bpCustomIdent = new OEMFDTContainer.Runtime.CustomIdentValue(
                     this.ProtocolSpecificNameIdBusProtocol.ToString(), 
                     dtmDeviceIdentification.RuntimeFrameDeviceIdentificationEntry.BusProtocol.Value, 
-                    this.NameIdBusProtocol);
+                    NameIdBusProtocol);
 
                 // The attribute is created through the host's wrapper factory, not through the
                 // factory on the identification object itself.
@@ -489,7 +489,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
             var resultList = new Collection<IDeviceIdentificationItem>();
 
             // Add all the generic device idents.
-            IIdentAttributeItem attribute = deviceIdentification != null ? deviceIdentification.GetCustomIdentValue(this.NameIdSoftwareRevision) : null;
+            IIdentAttributeItem attribute = deviceIdentification != null ? deviceIdentification.GetCustomIdentValue(NameIdSoftwareRevision) : null;
             // A custom ident named like the software revision takes precedence. The built-in
             // SoftwareRevision is used only when no such custom value exists.
             if (attribute == null)
@@ -497,9 +497,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 attribute = deviceIdentification != null ? deviceIdentification.SoftwareRevision : null;
             }
 
-            var item = new DeviceIdentificationItem(this.NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, attribute);
+            var item = new DeviceIdentificationItem(NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, attribute);
             resultList.Add(item);
-            attribute = deviceIdentification != null ? deviceIdentification.GetCustomIdentValue(this.NameIdHardwareRevision) : null;
+            attribute = deviceIdentification != null ? deviceIdentification.GetCustomIdentValue(NameIdHardwareRevision) : null;
             // The hardware revision follows the same order: first the custom ident, then the
             // built-in HardwareRevision.
             if (attribute == null)
@@ -507,31 +507,31 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 attribute = deviceIdentification != null ? deviceIdentification.HardwareRevision : null;
             }
 
-            item = new DeviceIdentificationItem(this.NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, attribute);
+            item = new DeviceIdentificationItem(NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, attribute);
             resultList.Add(item);
             attribute = deviceIdentification != null ? deviceIdentification.DeviceTypeId : null;
-            item = new DeviceIdentificationItem(this.NameIdTypeId, this.ProtocolSpecificNameIdTypeId, attribute, string.Empty);
+            item = new DeviceIdentificationItem(NameIdTypeId, this.ProtocolSpecificNameIdTypeId, attribute, string.Empty);
             resultList.Add(item);
             attribute = deviceIdentification != null ? deviceIdentification.ManufacturerId : null;
-            item = new DeviceIdentificationItem(this.NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, attribute);
+            item = new DeviceIdentificationItem(NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, attribute);
             resultList.Add(item);
             attribute = deviceIdentification != null ? deviceIdentification.BusProtocol : null;
-            item = new DeviceIdentificationItem(this.NameIdBusProtocol, this.ProtocolSpecificNameIdBusProtocol, attribute);
+            item = new DeviceIdentificationItem(NameIdBusProtocol, this.ProtocolSpecificNameIdBusProtocol, attribute);
             resultList.Add(item);
             // This value comes from this handler's ProtocolId, not from the identification. It is
             // therefore present even when deviceIdentification is null.
             attribute = new IdentAttributeItem2(this.ProtocolSpecificNameIdBusProtocolId.ToString(), new DeviceScanValue(this.ProtocolSpecificNameIdBusProtocolId.ToString(), this.ProtocolId));
-            item = new DeviceIdentificationItem(this.NameIdBusProtocolId, this.ProtocolSpecificNameIdBusProtocolId, attribute);
+            item = new DeviceIdentificationItem(NameIdBusProtocolId, this.ProtocolSpecificNameIdBusProtocolId, attribute);
             resultList.Add(item);
             // BusProtocol is listed a second time, under the bus protocol name id. The same
             // attribute appears under both ids.
             attribute = deviceIdentification != null ? deviceIdentification.BusProtocol : null;
-            item = new DeviceIdentificationItem(this.NameIdBusProtocolName, this.ProtocolSpecificNameIdBusProtocolName, attribute);
+            item = new DeviceIdentificationItem(NameIdBusProtocolName, this.ProtocolSpecificNameIdBusProtocolName, attribute);
             resultList.Add(item);
             // Classification exists only as a custom ident. It stays null if the identification
             // does not define it.
-            attribute = deviceIdentification != null ? deviceIdentification.GetCustomIdentValue(this.NameIdClassification) : null;
-            item = new DeviceIdentificationItem(this.NameIdClassification, this.ProtocolSpecificNameIdClassification, attribute);
+            attribute = deviceIdentification != null ? deviceIdentification.GetCustomIdentValue(NameIdClassification) : null;
+            item = new DeviceIdentificationItem(NameIdClassification, this.ProtocolSpecificNameIdClassification, attribute);
             resultList.Add(item);
 
             // Rest of the custom idents.
@@ -587,41 +587,41 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
             IIdentAttributeItem attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdDeviceTag : null;
             // The device tag item alone is given "-" as its extra argument. The type id item below
             // is given an empty string. The other items use the three-argument form.
-            var item = new DeviceIdentificationItem(this.NameIdDeviceTag, this.ProtocolSpecificNameIdDeviceTag, attribute, "-");
+            var item = new DeviceIdentificationItem(NameIdDeviceTag, this.ProtocolSpecificNameIdDeviceTag, attribute, "-");
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdSerialNumber : null;
-            item = new DeviceIdentificationItem(this.NameIdSerialNumber, this.ProtocolSpecificNameIdSerialNumber, attribute);
+            item = new DeviceIdentificationItem(NameIdSerialNumber, this.ProtocolSpecificNameIdSerialNumber, attribute);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdHardwareRevision : null;
-            item = new DeviceIdentificationItem(this.NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, attribute);
+            item = new DeviceIdentificationItem(NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, attribute);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdSoftwareRevision : null;
-            item = new DeviceIdentificationItem(this.NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, attribute);
+            item = new DeviceIdentificationItem(NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, attribute);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdType : null;
-            item = new DeviceIdentificationItem(this.NameIdTypeId, this.ProtocolSpecificNameIdTypeId, attribute, string.Empty);
+            item = new DeviceIdentificationItem(NameIdTypeId, this.ProtocolSpecificNameIdTypeId, attribute, string.Empty);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdManufacturer : null;
-            item = new DeviceIdentificationItem(this.NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, attribute);
+            item = new DeviceIdentificationItem(NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, attribute);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdBusProtocol : null;
-            item = new DeviceIdentificationItem(this.NameIdBusProtocol, this.ProtocolSpecificNameIdBusProtocol, attribute);
+            item = new DeviceIdentificationItem(NameIdBusProtocol, this.ProtocolSpecificNameIdBusProtocol, attribute);
             resultList.Add(item);
             // The bus protocol id is read as a custom ident, not as a fixed property of the scan
             // info. It is the value that UpdateScanIdentificationInfo writes.
-            attribute = scanIdentificationInfo != null ? scanIdentificationInfo.GetCustomIdentValue(this.NameIdBusProtocolId) : null;
-            item = new DeviceIdentificationItem(this.NameIdBusProtocolId, this.ProtocolSpecificNameIdBusProtocolId, attribute);
+            attribute = scanIdentificationInfo != null ? scanIdentificationInfo.GetCustomIdentValue(NameIdBusProtocolId) : null;
+            item = new DeviceIdentificationItem(NameIdBusProtocolId, this.ProtocolSpecificNameIdBusProtocolId, attribute);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdBusProtocolVersion : null;
-            item = new DeviceIdentificationItem(this.NameIdBusProtocolVersion, this.ProtocolSpecificNameIdBusProtocolVersion, attribute);
+            item = new DeviceIdentificationItem(NameIdBusProtocolVersion, this.ProtocolSpecificNameIdBusProtocolVersion, attribute);
             resultList.Add(item);
             // IdBusProtocol is reused for the bus protocol name entry, which mirrors the copy that
             // UpdateScanIdentificationInfo makes into the name custom ident.
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdBusProtocol : null;
-            item = new DeviceIdentificationItem(this.NameIdBusProtocolName, this.ProtocolSpecificNameIdBusProtocolName, attribute);
+            item = new DeviceIdentificationItem(NameIdBusProtocolName, this.ProtocolSpecificNameIdBusProtocolName, attribute);
             resultList.Add(item);
             attribute = scanIdentificationInfo != null ? scanIdentificationInfo.IdAddress : null;
-            item = new DeviceIdentificationItem(this.NameIdAddress, this.ProtocolSpecificNameIdAddress, attribute);
+            item = new DeviceIdentificationItem(NameIdAddress, this.ProtocolSpecificNameIdAddress, attribute);
             resultList.Add(item);
 
             return new ReadOnlyCollection<IDeviceIdentificationItem>(resultList);
@@ -668,13 +668,13 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
             scanIdentificationInfo.IdHardwareRevision.ProtocolSpecificName = this.ProtocolSpecificNameIdHardwareRevision;
             // The result of this call is used directly, so calling with true is expected to return
             // an item that can be written to.
-            var nameIdBusProtocolIdValue = scanIdentificationInfo.GetCustomIdentValue(this.NameIdBusProtocolId, true);
+            var nameIdBusProtocolIdValue = scanIdentificationInfo.GetCustomIdentValue(NameIdBusProtocolId, true);
             nameIdBusProtocolIdValue.ProtocolSpecificName = this.ProtocolSpecificNameIdBusProtocolId;
             // The bus protocol id takes the value of the scan's ProtocolId, not this handler's
             // protocolId. This is the value that GetPhysicalDeviceIdentifications later reads
             // back.
             nameIdBusProtocolIdValue.Value = scanIdentificationInfo.ProtocolId.Value;
-            var nameIdBusProtocolNameValue = scanIdentificationInfo.GetCustomIdentValue(this.NameIdBusProtocolName, true);
+            var nameIdBusProtocolNameValue = scanIdentificationInfo.GetCustomIdentValue(NameIdBusProtocolName, true);
             nameIdBusProtocolNameValue.ProtocolSpecificName = this.ProtocolSpecificNameIdBusProtocolName;
             // The bus protocol name is copied from IdBusProtocol, so it must be set after
             // IdBusProtocol is filled. Later changes to IdBusProtocol are not reflected here.

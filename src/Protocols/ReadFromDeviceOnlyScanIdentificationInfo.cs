@@ -7,7 +7,6 @@ using System.Xml.XPath;
 using LANLAVAN.BRAMENO.Fdt.DefaultWrapper;
 using OEMFDTContainer.Runtime;
 using IdentAttributeItemWrapper = LANLAVAN.BRAMENO.Fdt.DefaultWrapper.IdentAttributeItem;
-using ScanIdentificationInfoWrapper = LANLAVAN.BRAMENO.Fdt.DefaultWrapper.ScanIdentificationInfo;
 
 namespace LANLAVAN.BRAMENO.Fdt.Protocols
 {

@@ -11,7 +11,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.Exceptions
     {
         public DataRecordNotLockedException() { }
         public DataRecordNotLockedException(string message) : base(message) { }
-        public DataRecordNotLockedException(string message, Exception innerException) : base(message, innerException) { }
+        public DataRecordNotLockedException(string message, System.Exception innerException) : base(message, innerException) { }
         /// <summary>
         /// Needed to deserialize this type; its base state is restored through DbAdapter2Exception.
         /// </summary>

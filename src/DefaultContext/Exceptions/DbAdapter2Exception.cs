@@ -9,7 +9,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.Exceptions
     {
         public DbAdapter2Exception() { }
         public DbAdapter2Exception(string message) : base(message) { }
-        public DbAdapter2Exception(string message, Exception innerException) : base(message, innerException) { }
+        public DbAdapter2Exception(string message, System.Exception innerException) : base(message, innerException) { }
         /// <summary>
         /// Deserialization calls this constructor; a serializable exception without it throws when
         /// an instance is read back.

@@ -32,7 +32,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.Exceptions
         /// </summary>
         /// <param name="message">The message.</param>
         /// <param name="innerException">The inner exception.</param>
-        public UnlockRecordException(string message, Exception innerException)
+        public UnlockRecordException(string message, System.Exception innerException)
             : base(message, innerException)
         {
         }

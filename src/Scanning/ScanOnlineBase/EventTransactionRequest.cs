@@ -96,7 +96,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineBase
             {
                state.OnTransactionRequest(this);
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                EventToSet.Set();
                throw;

@@ -111,7 +111,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineProfibus12X
         /// <returns>
         /// An instance of <see cref="EventConnectRequest"/>.
         /// </returns>
-        public override EventConnectRequest CreateEventConnectRequest(TimeSpan timeoutToWait, System.Threading.AutoResetEvent eventToSetOnFailureOrTimeout)
+        public override ScanOnlineBase.EventConnectRequest CreateEventConnectRequest(TimeSpan timeoutToWait, System.Threading.AutoResetEvent eventToSetOnFailureOrTimeout)
         {
             return new EventConnectRequest(this, timeoutToWait, eventToSetOnFailureOrTimeout);
         }
@@ -124,7 +124,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineProfibus12X
         /// <returns>
         /// An instance of <see cref="EventConnectResponse"/>.
         /// </returns>
-        public override EventConnectResponse CreateEventConnectResponse(string invokeId, string response)
+        public override ScanOnlineBase.EventConnectResponse CreateEventConnectResponse(string invokeId, string response)
         {
             if (invokeId == null)
             {
@@ -142,7 +142,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineProfibus12X
         /// <returns>
         /// An instance of <see cref="EventDisconnectRequest"/>.
         /// </returns>
-        public override EventDisconnectRequest CreateEventDisconnectRequest(TimeSpan timeoutToWait, System.Threading.AutoResetEvent eventToSetOnFailureOrTimeout)
+        public override ScanOnlineBase.EventDisconnectRequest CreateEventDisconnectRequest(TimeSpan timeoutToWait, System.Threading.AutoResetEvent eventToSetOnFailureOrTimeout)
         {
             return new EventDisconnectRequest(this, timeoutToWait, eventToSetOnFailureOrTimeout);
         }
@@ -155,7 +155,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineProfibus12X
         /// <returns>
         /// An instance of <see cref="EventDisconnectResponse"/>.
         /// </returns>
-        public override EventDisconnectResponse CreateEventDisconnectResponse(string invokeId, string response)
+        public override ScanOnlineBase.EventDisconnectResponse CreateEventDisconnectResponse(string invokeId, string response)
         {
             if (invokeId == null)
             {

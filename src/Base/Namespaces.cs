@@ -1,0 +1,68 @@
+// Namespaces that the first commit names only in using directives.
+namespace LANLAVAN.BRAMENO.Base.Exceptions
+{
+}
+
+namespace LANLAVAN.BRAMENO.DeviceLibrary
+{
+}
+
+namespace LANLAVAN.BRAMENO.DeviceType
+{
+}
+
+namespace LANLAVAN.BRAMENO.Enums
+{
+}
+
+namespace LANLAVAN.BRAMENO.Interfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.OfflineSimulation
+{
+}
+
+namespace LANLAVAN.BRAMENO.RuntimeFrame.Exceptions
+{
+}
+
+namespace LANLAVAN.BRAMENO.RuntimeFrame.FdtInterfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.Utilities.Logging
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Common
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.DevicePC
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Ident
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Runtime
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Plugin.Hart
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanResults
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.UIWrapper
+{
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    /// <summary>
+    /// The result of an FDT 1.2 scan.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdt12XScanResult
+    {
+    }
+}

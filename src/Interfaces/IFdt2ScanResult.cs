@@ -1,0 +1,12 @@
+using System;
+
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    /// <summary>
+    /// The result of an FDT 2.0 scan.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdt2ScanResult
+    {
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    /// <summary>
+    /// Holds the protocol handlers by protocol id.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IProtocolHandlerRegistry
+    {
+        /// <summary>
+        /// Gets the handler of a protocol id (ignoring case); an unknown id gets a handler of unknown protocols.
+        /// </summary>
+        IProtocolHandler GetProtocolHandlerByProtocolId(string protocolId);
+
+        /// <summary>
+        /// Registers a handler under its protocol id.
+        /// </summary>
+        void RegisterProtocolHandler(IProtocolHandler protocolHandler);
+
+        /// <summary>
+        /// Removes the handler of the handler's protocol id.
+        /// </summary>
+        void RemoveProtocolHandler(IProtocolHandler protocolHandler);
+
+        /// <summary>
+        /// Removes the handler of a protocol id.
+        /// </summary>
+        void RemoveProtocolHandler(string protocolId);
+    }
+}
