@@ -1,5 +1,5 @@
-using System.Xml.XPath;
 using System;
+using System.Xml.XPath;
 using OEMFDTContainer.Runtime;
 
 namespace LANLAVAN.BRAMENO.Fdt

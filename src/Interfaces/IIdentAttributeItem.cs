@@ -1,5 +1,5 @@
-using System.Collections.ObjectModel;
 using System;
+using System.Collections.ObjectModel;
 using OEMFDTContainer.Runtime;
 
 namespace LANLAVAN.BRAMENO.Fdt

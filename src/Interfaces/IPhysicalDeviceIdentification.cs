@@ -1,5 +1,5 @@
-using System.Collections.ObjectModel;
 using System;
+using System.Collections.ObjectModel;
 
 namespace LANLAVAN.BRAMENO.Fdt
 {

@@ -1,6 +1,6 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Text;
-using System;
 using Fdt.Dtm;
 
 namespace LANLAVAN.BRAMENO.Fdt

@@ -1,8 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading;
-using System;
 using LANLAVAN.BRAMENO.EventArguments;
 
 namespace LANLAVAN.BRAMENO.Fsm

@@ -1,7 +1,7 @@
+using System;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
-using System;
 
 namespace LANLAVAN.BRAMENO.Helpers
 {

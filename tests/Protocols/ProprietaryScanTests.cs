@@ -1,0 +1,52 @@
+using LANLAVAN.BRAMENO.Fdt.Protocols;
+using Xunit;
+
+namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
+{
+    public class ProprietaryScanTests
+    {
+        [Fact]
+        public void CdiScanAnswerGivesOneIdentificationPerDevice()
+        {
+            var host = new FakeHost();
+            var data = new ProprietaryScanHandlerData(ProtocolIdDefinitions.Cdi, null, null, "dtm", host)
+            {
+                ScanResponse = "<ServiceScan xmlns:ehservicescan=\"x-schema:DTMEHServiceScanSchema.xml\">"
+                    + "<ehservicescan:EHServiceDevice ManufacturerId=\"17\" DeviceTypeId=\"37\" SubEHServiceProtocol=\"036D1498-387B-11D4-86E1-00E0987270B9\" "
+                    + "Address=\"2\" Tag=\"PT-101\" SerialNumber=\"A1\" SoftwareRevision=\"01.02\" CommandRevision=\"3\"/></ServiceScan>",
+            };
+
+            var infos = new ProtocolHandlerCdi().CreateProprietaryScanIdentifications(data);
+
+            Assert.Empty(host.Messages);
+            var info = Assert.Single(infos);
+            Assert.Equal("2", info.IdAddress.Value);
+            Assert.Equal("PT-101", info.IdDeviceTag.Value);
+            Assert.Equal("A1", info.IdSerialNumber.Value);
+            Assert.Equal("3", info.GetCustomIdentValue(ProtocolHandlerBase.NameIdCommandRevision).Value);
+        }
+
+        [Fact]
+        public void DtmInformationIsDecodedWithAndWithoutTheDeviceDescriptionRevision()
+        {
+            var full = ProtocolHandlerCommon.DecodeProprietaryMehtDeviceInformation("Device X\nDD-Vers.:17-4-1-2");
+            Assert.Equal("Device X", full.Groups["description"].Value);
+            Assert.Equal("17", full.Groups["manufacturer"].Value);
+            Assert.Equal("4", full.Groups["deviceTypeId"].Value);
+            Assert.Equal("1", full.Groups["deviceRevLevel"].Value);
+            Assert.Equal("2", full.Groups["deviceDescrRev"].Value);
+
+            var shortForm = ProtocolHandlerCommon.DecodeProprietaryMehtDeviceInformation("Device X\nDD-Vers.:17-4-1");
+            Assert.Equal("1", shortForm.Groups["deviceRevLevel"].Value);
+            Assert.False(shortForm.Groups["deviceDescrRev"].Success);
+        }
+
+        [Fact]
+        public void FoundationFieldbusAddressIsTheNodeOfTheLinkAddress()
+        {
+            var handler = new ProtocolHandlerFfH1();
+            Assert.Equal("20", handler.ParseBusAddress("3.20.0"));
+            Assert.Equal("20", handler.ParseBusAddress("20"));
+        }
+    }
+}
