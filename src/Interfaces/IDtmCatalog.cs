@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace LANLAVAN.BRAMENO.Fdt
 {
@@ -8,5 +9,9 @@ namespace LANLAVAN.BRAMENO.Fdt
     [CLSCompliant(false)]
     public interface IDtmCatalog
     {
+        /// <summary>
+        /// Gets the DTM device types.
+        /// </summary>
+        ReadOnlyCollection<IDtmDeviceTypeInfo> DtmDeviceTypes { get; }
     }
 }

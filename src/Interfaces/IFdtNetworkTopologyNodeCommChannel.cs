@@ -28,5 +28,15 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the container.
         /// </summary>
         IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the network topology the channel belongs to.
+        /// </summary>
+        IFdtNetworkTopology NetworkTopology { get; }
+
+        /// <summary>
+        /// Adds a DTM of the device type under the channel.
+        /// </summary>
+        IFdtNetworkTopologyNodeDtm AddDtm(IDtmDeviceTypeInfo dtmDeviceTypeInfo);
     }
 }

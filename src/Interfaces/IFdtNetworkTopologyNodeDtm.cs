@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Xml.XPath;
 using OEMFDTContainer.Runtime;
 
@@ -44,5 +45,40 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Opens the DTM.
         /// </summary>
         IDtmProxy OpenDtm();
+
+        /// <summary>
+        /// Gets or sets the tag.
+        /// </summary>
+        string Tag { get; set; }
+
+        /// <summary>
+        /// Stores the identification of the physical device read now in the history of the DTM node.
+        /// </summary>
+        void UpdatePhysicalDeviceIdentificationSet(ReadOnlyCollection<IDeviceIdentificationItem> currentPhysicalDeviceIdentifications);
+
+        /// <summary>
+        /// Saves the DTM's data.
+        /// </summary>
+        void SaveDtm();
+
+        /// <summary>
+        /// Sets the bus address of the protocol.
+        /// </summary>
+        void SetProtocolSpecificBusAddress(string protocolId, string newAddress);
+
+        /// <summary>
+        /// Writes the protocol specific communication parameters of a found device.
+        /// </summary>
+        void SetProtocolSpecificCommParameters(IScanResultItem scanResultItem);
+
+        /// <summary>
+        /// Uploads the parameters from the device.
+        /// </summary>
+        bool Upload();
+
+        /// <summary>
+        /// Downloads the parameters to the device.
+        /// </summary>
+        bool Download();
     }
 }

@@ -6,7 +6,16 @@ namespace LANLAVAN.BRAMENO.Fdt
     /// An action offered for a found device.
     /// </summary>
     [CLSCompliant(false)]
-    public interface IScanResultItemAction
+    public interface IScanResultItemAction : IDisposable
     {
+        /// <summary>
+        /// Gets the text of the action.
+        /// </summary>
+        string Text { get; }
+
+        /// <summary>
+        /// Carries out the action.
+        /// </summary>
+        void PerformAction();
     }
 }

@@ -1,88 +1,43 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using LANLAVAN.BRAMENO.Fdt.DefaultWrapper;
 using LANLAVAN.BRAMENO.Fdt.Protocols;
+using LANLAVAN.BRAMENO.Fdt.Tests.Fakes;
 using LANLAVAN.BRAMENO.UI;
 using OEMFDTContainer.Runtime;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
 {
-    /// <summary>A host whose wrapper factory wraps attributes in the product's IdentAttributeItem.</summary>
-    internal sealed class FakeHost : IFdtContainerHost, IFdtContainerWrapperFactory, IUIHost
+    /// <summary>Fakes of the host and of catalog device types for the protocol handlers.</summary>
+    internal static class FakeHost
     {
-        public List<string> Messages { get; } = new List<string>();
-
-        public IUIHost UserInterface => this;
-
-        public IFdtContainerWrapperFactory WrapperFactory => this;
-
-        public IProtocolHandlerRegistry ProtocolHandlerRegistry { get; } = new ProtocolHandlerRegistry();
-
-        public IFdtContainer FdtContainer => null;
-
-        public int CommunicationRetries => 0;
-
-        public IIdentAttributeItem CreateIdentAttribute(IdentAttribute identAttribute) => new IdentAttributeItem(this, identAttribute);
-
-        public IScanIdentificationInfo CreateScanIdentificationInfo(ScanIdentificationInfo scanIdentificationInfo) => throw new NotSupportedException();
-
-        public ResultMessage DisplayMessage(string message, string caption, MessageButton buttons, MessageType messageType, DefaultMessageButton defaultButton)
+        /// <summary>A host whose wrapper factory wraps attributes in the product's IdentAttributeItem; messages go to the list.</summary>
+        public static IFdtContainerHost Create(List<string> messages)
         {
-            this.Messages.Add(message);
-            return ResultMessage.OK;
+            IFdtContainerHost host = null;
+            var factory = Fake.Of<IFdtContainerWrapperFactory>(("CreateIdentAttribute", a => new IdentAttributeItem(host, (IdentAttribute)a[0])));
+            var ui = Fake.Of<IUIHost>(("DisplayMessage", a => { messages.Add((string)a[0]); return ResultMessage.OK; }));
+            var registry = new ProtocolHandlerRegistry();
+            host = Fake.Of<IFdtContainerHost>(("get_WrapperFactory", a => factory), ("get_UserInterface", a => ui), ("get_ProtocolHandlerRegistry", a => registry));
+            return host;
         }
 
-        public ResultMessage DisplayMessage(string message, string caption) => this.DisplayMessage(message, caption, MessageButton.OK, MessageType.Note, DefaultMessageButton.None);
-    }
-
-    /// <summary>A DTM device type of the catalog with the identification items of one protocol.</summary>
-    internal sealed class FakeDtmDeviceType : IDtmDeviceTypeInfo
-    {
-        private readonly string protocolId;
-        private readonly ReadOnlyCollection<IDeviceIdentificationItem> items;
-
-        public FakeDtmDeviceType(string name, string protocolId, params (string Id, string Value)[] identification)
+        /// <summary>An enabled DTM device type with the identification items of one protocol.</summary>
+        public static IDtmDeviceTypeInfo DeviceType(string name, string protocolId, params (string Id, string Value)[] identification)
         {
-            this.Name = name;
-            this.protocolId = protocolId;
-            var list = new List<IDeviceIdentificationItem>();
-            foreach (var (id, value) in identification)
-            {
-                list.Add(new LANLAVAN.BRAMENO.Fdt.Scanning.DeviceIdentificationItem(id, new Helpers.TranslatableString(id), new IdentAttributeItem(null, new CustomIdentValue(id, value, id))));
-            }
-
-            this.items = list.AsReadOnly();
-        }
-
-        public string Name { get; }
-
-        public bool Enabled { get; set; } = true;
-
-        public IDtmDeviceVendor Vendor { get; } = new FakeVendor();
-
-        public ReadOnlyCollection<IDtmDeviceIdentification> DeviceIdentifications => new ReadOnlyCollection<IDtmDeviceIdentification>(new IDtmDeviceIdentification[0]);
-
-        public ReadOnlyCollection<IDeviceIdentificationItem> GetDtmDeviceIdentificationsByProtocol(string id) =>
-            string.Equals(id, this.protocolId, StringComparison.OrdinalIgnoreCase) ? this.items : null;
-
-        public ReadOnlyCollection<IDeviceIdentificationItem> GetDtmDeviceIdentificationsByProtocol(Guid id) => this.GetDtmDeviceIdentificationsByProtocol(id.ToString());
-
-        public string Version => "1";
-        public string DeviceTypeDate => null;
-        public IDtmInfo Dtm => null;
-        public global::Fdt.Dtm.DtmCategory DtmType => global::Fdt.Dtm.DtmCategory.Device;
-        public Version FdtVersion => new Version(1, 2);
-        public bool IsPlaceholderFieldDevice => false;
-        public string DeviceTypeInformation => string.Empty;
-        public IFdtContainerHost Host => null;
-        public ReadOnlyCollection<IDtmDeviceClassification> Classifications => null;
-        public ReadOnlyCollection<IDtmProtocol> RequiredProtocols => null;
-        public ReadOnlyCollection<IDtmProtocol> SupportedProtocols => null;
-
-        private sealed class FakeVendor : IDtmDeviceVendor
-        {
-            public string Name => "vendor";
+            var items = identification
+                .Select(i => (IDeviceIdentificationItem)new LANLAVAN.BRAMENO.Fdt.Scanning.DeviceIdentificationItem(i.Id, new Helpers.TranslatableString(i.Id), new IdentAttributeItem(null, new CustomIdentValue(i.Id, i.Value, i.Id))))
+                .ToList()
+                .AsReadOnly();
+            var vendor = Fake.Of<IDtmDeviceVendor>(("get_Name", a => "vendor"));
+            return Fake.Of<IDtmDeviceTypeInfo>(
+                ("get_Name", a => name),
+                ("get_Enabled", a => true),
+                ("get_Vendor", a => vendor),
+                ("get_DeviceIdentifications", a => new ReadOnlyCollection<IDtmDeviceIdentification>(new IDtmDeviceIdentification[0])),
+                ("GetDtmDeviceIdentificationsByProtocol", a => string.Equals(a[0].ToString(), protocolId, StringComparison.OrdinalIgnoreCase) ? items : null));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
         [Fact]
         public void HartDeviceTypesAreRatedExactAlmostAndNotMatchingAndSortedBestFirst()
         {
-            var host = new FakeHost();
+            var host = FakeHost.Create(new System.Collections.Generic.List<string>());
             var handler = new ProtocolHandlerHart();
             var device = new ProprietaryScanIdentificationInfo(host, "HART", Hart, null);
             device.IdManufacturer.Value = "17";
@@ -37,7 +37,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
         [Fact]
         public void ProfibusDpDeviceTypesAreRatedExactAlmostAndNotMatching()
         {
-            var host = new FakeHost();
+            var host = FakeHost.Create(new System.Collections.Generic.List<string>());
             var handler = new ProtocolHandlerProfibusDpv1();
             var device = new ProprietaryScanIdentificationInfo(host, "Profibus", Dpv1, null);
             device.IdManufacturer.Value = "26";
@@ -52,9 +52,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
             Assert.Equal(6, handler.DetermineQualityLevel(DpType("0x1542", "1"), items));
         }
 
-        private static FakeDtmDeviceType DpType(string identNumber, string revision)
+        private static IDtmDeviceTypeInfo DpType(string identNumber, string revision)
         {
-            return new FakeDtmDeviceType(
+            return FakeHost.DeviceType(
                 "dp",
                 Dpv1,
                 (ProtocolHandlerBase.NameIdBusProtocolId, Dpv1),
@@ -62,9 +62,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
                 (ProtocolHandlerBase.NameIdDeviceRevisionLevel, revision));
         }
 
-        private static FakeDtmDeviceType HartType(string name, string type, string revision)
+        private static IDtmDeviceTypeInfo HartType(string name, string type, string revision)
         {
-            return new FakeDtmDeviceType(
+            return FakeHost.DeviceType(
                 name,
                 Hart,
                 (ProtocolHandlerBase.NameIdBusProtocolId, Hart),

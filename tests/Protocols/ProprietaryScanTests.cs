@@ -8,7 +8,8 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
         [Fact]
         public void CdiScanAnswerGivesOneIdentificationPerDevice()
         {
-            var host = new FakeHost();
+            var messages = new System.Collections.Generic.List<string>();
+            var host = FakeHost.Create(messages);
             var data = new ProprietaryScanHandlerData(ProtocolIdDefinitions.Cdi, null, null, "dtm", host)
             {
                 ScanResponse = "<ServiceScan xmlns:ehservicescan=\"x-schema:DTMEHServiceScanSchema.xml\">"
@@ -18,7 +19,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
 
             var infos = new ProtocolHandlerCdi().CreateProprietaryScanIdentifications(data);
 
-            Assert.Empty(host.Messages);
+            Assert.Empty(messages);
             var info = Assert.Single(infos);
             Assert.Equal("2", info.IdAddress.Value);
             Assert.Equal("PT-101", info.IdDeviceTag.Value);

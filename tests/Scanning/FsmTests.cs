@@ -1,9 +1,8 @@
 using System;
 using System.Threading;
-using System.Xml.XPath;
 using Jigfdt.Fdt100;
-using LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineBase;
 using LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineHart12X;
+using LANLAVAN.BRAMENO.Fdt.Tests.Fakes;
 using OEMFDTContainer.Runtime;
 using Xunit;
 
@@ -14,8 +13,11 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         [Fact]
         public void AnAnswerArrivingInsideTheRequestCallIsHandledAfterTheRequest()
         {
-            var channel = new AnsweringChannel();
-            using (var fsm = new FsmHart12X(channel, channel, null))
+            var dtm = Fake.Of<IFdtNetworkTopologyNodeDtm>(("get_FdtVersion", a => new FDTVersion()));
+            var communication = new AnsweringDevice();
+            var channel = Fake.Of<IFdtNetworkTopologyNodeCommChannel>(("get_Dtm", a => dtm), ("get_FdtChannel", a => communication));
+            var device = Fake.Of<IFsmPhysicalDeviceInformation>(("get_BusAddress", a => "0"), ("get_DeviceTag", a => "TT101"));
+            using (var fsm = new FsmHart12X(device, channel, null))
             {
                 fsm.Initialize();
 
@@ -27,31 +29,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
             }
         }
 
-        /// <summary>A channel whose device answers a connect request before the request call returns.</summary>
-        private sealed class AnsweringChannel : IFdtNetworkTopologyNodeCommChannel, ITreeNode, IFdtCommunication, IFsmPhysicalDeviceInformation, IFdtNetworkTopologyNodeDtm
+        /// <summary>A device that answers a connect request before the request call returns.</summary>
+        private sealed class AnsweringDevice : IFdtCommunication
         {
-            public string Name => "channel";
-
-            public IFdtNetworkTopologyNodeDtm Dtm => this;
-
-            public IFdtCommunication FdtChannel => this;
-
-            public IFdtContainer FdtContainer => null;
-
-            public string BusAddress => "0";
-
-            public string DeviceTag => "TT101";
-
-            public FDTVersion FdtVersion => new FDTVersion();
-
-            public bool IsBusy => false;
-
-            public IDtmDeviceTypeInfo AssignedDtmDeviceType => null;
-
-            public IXPathNavigable DtmParameters => null;
-
-            public string DtmParametersString { get; set; }
-
             public bool ConnectRequest(IFdtCommunicationEvents callback, string invokeId, string protocolId, string request)
             {
                 callback.OnConnectResponse(invokeId, "<FDT xmlns=\"x-schema:FDTHARTCommunicationSchema.xml\"><ConnectResponse communicationReference=\"42\"/></FDT>");
@@ -61,8 +41,6 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
             public bool DisconnectRequest(string invokeId, string request) => false;
 
             public bool TransactionRequest(string invokeId, string request) => false;
-
-            public IDtmProxy OpenDtm() => null;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 namespace LANLAVAN.BRAMENO.UI
 {
     /// <summary>
@@ -20,5 +21,15 @@ namespace LANLAVAN.BRAMENO.UI
         /// Shows a message with an OK button.
         /// </summary>
         ResultMessage DisplayMessage(string message, string caption);
+
+        /// <summary>
+        /// Shows a message without a default button.
+        /// </summary>
+        ResultMessage DisplayMessage(string message, string caption, MessageButton buttons, MessageType messageType);
+
+        /// <summary>
+        /// Waits, keeping the user interface alive, while the condition holds, at most the given time.
+        /// </summary>
+        bool WaitWhileTrueAndDoEvents(Func<bool> condition, TimeSpan timeout);
     }
 }

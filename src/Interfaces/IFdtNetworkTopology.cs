@@ -1,0 +1,17 @@
+using System;
+
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    /// <summary>
+    /// The network topology of a project.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtNetworkTopology
+    {
+        /// <summary>
+        /// Checks that another device DTM may be added; throws if the limit is reached.
+        /// </summary>
+        /// <param name="showMessage">Whether the user is told when the limit is reached.</param>
+        void CheckForDeviceDtmLimit(bool showMessage);
+    }
+}
