@@ -57,6 +57,6 @@ namespace LANLAVAN.BRAMENO
         /// <summary>
         /// Cancels the progress, as the user does.
         /// </summary>
-        void Cancel();
+//        void Cancel();
     }
 }

@@ -10,12 +10,5 @@ namespace LANLAVAN.BRAMENO
         /// </summary>
         /// <param name="description">The text of the error.</param>
         void ReportError(string description);
-
-        /// <summary>
-        /// Reports an error and the exception that caused it.
-        /// </summary>
-        /// <param name="description">The text of the error.</param>
-        /// <param name="ex">The exception.</param>
-        void ReportError(string description, System.Exception ex);
     }
 }

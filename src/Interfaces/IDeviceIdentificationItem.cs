@@ -47,10 +47,5 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets whether the other item matches.
         /// </summary>
         bool Match(IDeviceIdentificationItem itemToCheck);
-
-        /// <summary>
-        /// Gets whether the attribute matches.
-        /// </summary>
-        bool Match(IIdentAttributeItem itemToCheck);
     }
 }

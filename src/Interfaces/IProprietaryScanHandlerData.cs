@@ -1,5 +1,4 @@
 using System;
-using OEMFDTContainer.Runtime;
 
 namespace LANLAVAN.BRAMENO.Fdt
 {
@@ -10,11 +9,6 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IProprietaryScanHandlerData
     {
         /// <summary>
-        /// Gets the id of the DTM that scanned.
-        /// </summary>
-        string DtmId { get; }
-
-        /// <summary>
         /// Gets the protocol id.
         /// </summary>
         string ProtocolId { get; }
@@ -23,21 +17,6 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets or sets the answer.
         /// </summary>
         string ScanResponse { get; set; }
-
-        /// <summary>
-        /// Gets or sets whether the answer is final.
-        /// </summary>
-        ResultState ScanResultState { get; set; }
-
-        /// <summary>
-        /// Gets the callback of the final answer.
-        /// </summary>
-        DTMScanResultHandler DtmScanResultHandlerFinished { get; }
-
-        /// <summary>
-        /// Gets the callback of a progress answer.
-        /// </summary>
-        DTMScanResultHandler DtmScanResultHandlerProgress { get; }
 
         /// <summary>
         /// Gets the host.

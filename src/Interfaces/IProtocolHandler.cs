@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Text;
 using Fdt.Dtm;
 
 namespace LANLAVAN.BRAMENO.Fdt
@@ -35,11 +34,6 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Determines the quality level (1 best) of a DTM device type for a physical device.
         /// </summary>
         int DetermineQualityLevel(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems);
-
-        /// <summary>
-        /// Determines the quality level (1 best) of a DTM device type for a physical device and writes how it was found.
-        /// </summary>
-        int DetermineQualityLevel(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems, StringBuilder details);
 
         /// <summary>
         /// Gets the bus protocol attribute of a DTM device identification.

@@ -12,20 +12,5 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the handler of a protocol id (ignoring case); an unknown id gets a handler of unknown protocols.
         /// </summary>
         IProtocolHandler GetProtocolHandlerByProtocolId(string protocolId);
-
-        /// <summary>
-        /// Registers a handler under its protocol id.
-        /// </summary>
-        void RegisterProtocolHandler(IProtocolHandler protocolHandler);
-
-        /// <summary>
-        /// Removes the handler of the handler's protocol id.
-        /// </summary>
-        void RemoveProtocolHandler(IProtocolHandler protocolHandler);
-
-        /// <summary>
-        /// Removes the handler of a protocol id.
-        /// </summary>
-        void RemoveProtocolHandler(string protocolId);
     }
 }

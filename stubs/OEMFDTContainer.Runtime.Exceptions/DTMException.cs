@@ -9,13 +9,5 @@ namespace OEMFDTContainer.Runtime.Exceptions
     [Serializable]
     public class DTMException : Exception
     {
-        /// <summary>
-        /// Initializes a new instance of the <see cref="DTMException"/> class.
-        /// </summary>
-        /// <param name="message">The message.</param>
-        public DTMException(string message)
-            : base(message)
-        {
-        }
     }
 }

@@ -108,7 +108,7 @@ namespace LANLAVAN.BRAMENO.Fsm
         }
 
         /// <summary>
-        /// Kills all timers.
+        /// Kills all timers and releases what the derived class holds.
         /// </summary>
         public void Dispose()
         {
@@ -187,7 +187,11 @@ namespace LANLAVAN.BRAMENO.Fsm
             if (!this.disposed)
             {
                 this.disposed = true;
-                this.TimerHandler.Dispose();
+                if (disposing)
+                {
+                    this.TimerHandler.Dispose();
+                }
+
                 this.InternalDispose(disposing);
             }
         }

@@ -5,14 +5,5 @@ namespace LANLAVAN.BRAMENO.Progress
     /// </summary>
     public interface IProgressProvider
     {
-        /// <summary>
-        /// Gets the object the progress belongs to.
-        /// </summary>
-        object ProgressContext { get; }
-
-        /// <summary>
-        /// Gets the title of the progress.
-        /// </summary>
-        ITranslatableString ProgressTitle { get; }
     }
 }

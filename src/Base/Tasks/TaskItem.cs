@@ -10,8 +10,6 @@ namespace LANLAVAN.BRAMENO.Tasks
     /// </summary>
     public abstract class TaskItem : ITaskItem, IProgressProvider, IDisposable
     {
-        private readonly ITranslatableString title;
-
         /// <summary>
         /// Initializes a new instance of the <see cref="TaskItem"/> class and adds it to the task handler.
         /// </summary>
@@ -23,7 +21,6 @@ namespace LANLAVAN.BRAMENO.Tasks
         {
             this.Id = Guid.NewGuid();
             this.TaskHandler = taskHandler;
-            this.title = title;
             this.Status = AsyncOperationStatus.NotStarted;
             this.ProgressItem = new ProgressItem(null, this, initialText, countTotal, 0);
             if (taskHandler != null)
@@ -56,22 +53,6 @@ namespace LANLAVAN.BRAMENO.Tasks
         /// Gets the progress of the task.
         /// </summary>
         public IProgressItem ProgressItem { get; private set; }
-
-        /// <summary>
-        /// Gets the task itself.
-        /// </summary>
-        public object ProgressContext
-        {
-            get { return this; }
-        }
-
-        /// <summary>
-        /// Gets the title of the task.
-        /// </summary>
-        public ITranslatableString ProgressTitle
-        {
-            get { return this.title; }
-        }
 
         /// <summary>
         /// Starts the task.

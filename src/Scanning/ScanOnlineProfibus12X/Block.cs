@@ -14,20 +14,8 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineProfibus12X
         /// <param name="message">The message that goes with the block.</param>
         public Block(int slot, int index, string message)
         {
-            this.Slot = slot;
-            this.Index = index;
             this.Message = message;
         }
-
-        /// <summary>
-        /// Gets the slot of the block.
-        /// </summary>
-        public int Slot { get; private set; }
-
-        /// <summary>
-        /// Gets the index of the block.
-        /// </summary>
-        public int Index { get; private set; }
 
         /// <summary>
         /// Gets the message that goes with the block.
