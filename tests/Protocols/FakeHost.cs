@@ -24,11 +24,11 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
             return host;
         }
 
-        /// <summary>An enabled DTM device type with the identification items of one protocol.</summary>
+        /// <summary>An enabled DTM device type with the identification items of one protocol; a value "/x/" is the regular expression x.</summary>
         public static IDtmDeviceTypeInfo DeviceType(string name, string protocolId, params (string Id, string Value)[] identification)
         {
             var items = identification
-                .Select(i => (IDeviceIdentificationItem)new LANLAVAN.BRAMENO.Fdt.Scanning.DeviceIdentificationItem(i.Id, new Helpers.TranslatableString(i.Id), new IdentAttributeItem(null, new CustomIdentValue(i.Id, i.Value, i.Id))))
+                .Select(i => (IDeviceIdentificationItem)new LANLAVAN.BRAMENO.Fdt.Scanning.DeviceIdentificationItem(i.Id, new Helpers.TranslatableString(i.Id), new IdentAttributeItem(null, Value(i.Id, i.Value))))
                 .ToList()
                 .AsReadOnly();
             var vendor = Fake.Of<IDtmDeviceVendor>(("get_Name", a => "vendor"));
@@ -38,6 +38,18 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
                 ("get_Vendor", a => vendor),
                 ("get_DeviceIdentifications", a => new ReadOnlyCollection<IDtmDeviceIdentification>(new IDtmDeviceIdentification[0])),
                 ("GetDtmDeviceIdentificationsByProtocol", a => string.Equals(a[0].ToString(), protocolId, StringComparison.OrdinalIgnoreCase) ? items : null));
+        }
+
+        private static CustomIdentValue Value(string id, string value)
+        {
+            if (value.Length > 1 && value.StartsWith("/") && value.EndsWith("/"))
+            {
+                var regex = new CustomIdentValue(id, string.Empty, id);
+                regex.RegexAttributes.RegularExpressions.Add(value.Substring(1, value.Length - 2));
+                return regex;
+            }
+
+            return new CustomIdentValue(id, value, id);
         }
     }
 }

@@ -28,10 +28,11 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
                 HartType("older revision", "37", "2"),
                 HartType("newer revision", "37", "4"),
                 HartType("same", "37", "3"),
+                HartType("type range", "/3[0-9]/", "3"),
             });
             var matches = handler.GetListOfMatchingDtmDeviceTypes(handler.GetPhysicalDeviceIdentifications(device), types);
 
-            Assert.Equal(new[] { "same:1:True", "older revision:2:True", "newer revision:2:False", "other type:6:False" }, matches.Select(m => m.DtmDeviceTypeInfo.Name + ":" + m.Quality + ":" + m.IsCompatible));
+            Assert.Equal(new[] { "same:1:True", "type range:1:True", "older revision:2:True", "newer revision:2:False", "other type:6:False" }, matches.Select(m => m.DtmDeviceTypeInfo.Name + ":" + m.Quality + ":" + m.IsCompatible));
         }
 
         [Fact]
