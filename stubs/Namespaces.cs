@@ -1,9 +1,6 @@
-// Namespaces of outside code that the module only names in using directives (compiled into the main assembly, where an empty namespace counts).
-namespace Fdt.Dtm.Functions
-{
-}
-
-namespace Fdt.InteractionManager
+// Stands in for namespaces of outside libraries that the files import but whose types are not used here.
+// Compiled into the main assembly, since an empty namespace of a referenced assembly does not exist there.
+namespace Fdt.ClrExtension.Interfaces
 {
 }
 
@@ -15,10 +12,34 @@ namespace Fdt.Deployment
 {
 }
 
-namespace Fdt.Interfaces
+namespace Fdt.DevDataTypes
+{
+}
+
+namespace Fdt.Dtm.Functions
+{
+}
+
+namespace Fdt.InteractionManager
 {
 }
 
 namespace Fdt.InteractionManager.Data
+{
+}
+
+namespace Fdt.Interfaces
+{
+}
+
+namespace NodeRuntime
+{
+}
+
+namespace OEMFDTContainer
+{
+}
+
+namespace OEMIF.Runtime
 {
 }

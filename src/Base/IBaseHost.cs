@@ -1,6 +1,7 @@
 namespace LANLAVAN.BRAMENO
 {
     using System;
+    using LANLAVAN.BRAMENO.UI;
 
     /// <summary>
     /// The application that hosts a module: its names, its user interface, its task handler and its progress display.

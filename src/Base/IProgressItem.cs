@@ -2,6 +2,7 @@ namespace LANLAVAN.BRAMENO
 {
     using System;
     using LANLAVAN.BRAMENO.Delegates;
+    using LANLAVAN.BRAMENO.EventArguments;
 
     /// <summary>
     /// One running operation shown by an <see cref="IProgressHandler"/>: its text, its percentage and whether it ended.
@@ -59,5 +60,25 @@ namespace LANLAVAN.BRAMENO
         /// Ends the progress as complete.
         /// </summary>
         void SetComplete();
+
+        /// <summary>
+        /// Raised when the text or the percentage changed.
+        /// </summary>
+        event EventHandler<ProgressEventArgs> Changed;
+
+        /// <summary>
+        /// Raised when the progress was canceled.
+        /// </summary>
+        event EventHandler<ProgressEventArgs> Canceled;
+
+        /// <summary>
+        /// Raised when the progress was completed.
+        /// </summary>
+        event EventHandler<ProgressEventArgs> Completed;
+
+        /// <summary>
+        /// Cancels the progress, as the user does.
+        /// </summary>
+        void Cancel();
     }
 }

@@ -1,5 +1,29 @@
 // Namespaces of the module that are only named in using directives.
+namespace LANLAVAN.BRAMENO.Base
+{
+}
+
+namespace LANLAVAN.BRAMENO.Base.Exceptions
+{
+}
+
 namespace LANLAVAN.BRAMENO.DefaultWrapper
+{
+}
+
+namespace LANLAVAN.BRAMENO.DeviceLibrary
+{
+}
+
+namespace LANLAVAN.BRAMENO.DeviceType
+{
+}
+
+namespace LANLAVAN.BRAMENO.Enums
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Common
 {
 }
 
@@ -11,11 +35,11 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.DataSet
 {
 }
 
-namespace LANLAVAN.BRAMENO.Fdt.UI
+namespace LANLAVAN.BRAMENO.Fdt.DevicePC
 {
 }
 
-namespace LANLAVAN.BRAMENO.Base
+namespace LANLAVAN.BRAMENO.Fdt.Ident
 {
 }
 
@@ -24,5 +48,45 @@ namespace LANLAVAN.BRAMENO.Fdt.Interfaces
 }
 
 namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Print
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Runtime
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Plugin.Hart
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanResults
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.UI
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.UIWrapper
+{
+}
+
+namespace LANLAVAN.BRAMENO.Interfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.OfflineSimulation
+{
+}
+
+namespace LANLAVAN.BRAMENO.RuntimeFrame.Exceptions
+{
+}
+
+namespace LANLAVAN.BRAMENO.RuntimeFrame.FdtInterfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.Utilities.Logging
 {
 }

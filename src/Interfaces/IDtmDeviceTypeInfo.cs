@@ -1,5 +1,6 @@
 using System;
 using System.Xml.XPath;
+using System.Collections.ObjectModel;
 
 namespace LANLAVAN.BRAMENO.Fdt
 {
@@ -47,5 +48,65 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the DTM that handles the device type.
         /// </summary>
         IDtmInfo Dtm { get; }
+
+        /// <summary>
+        /// Gets the date.
+        /// </summary>
+        string DeviceTypeDate { get; }
+
+        /// <summary>
+        /// Gets the category of the DTM.
+        /// </summary>
+        global::Fdt.Dtm.DtmCategory DtmType { get; }
+
+        /// <summary>
+        /// Gets whether the device type may be used.
+        /// </summary>
+        bool Enabled { get; }
+
+        /// <summary>
+        /// Gets whether the DTM is a placeholder for field devices.
+        /// </summary>
+        bool IsPlaceholderFieldDevice { get; }
+
+        /// <summary>
+        /// Gets the device type information text of the catalog.
+        /// </summary>
+        string DeviceTypeInformation { get; }
+
+        /// <summary>
+        /// Gets the host.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Gets the classifications.
+        /// </summary>
+        ReadOnlyCollection<IDtmDeviceClassification> Classifications { get; }
+
+        /// <summary>
+        /// Gets the protocols the DTM requires.
+        /// </summary>
+        ReadOnlyCollection<IDtmProtocol> RequiredProtocols { get; }
+
+        /// <summary>
+        /// Gets the protocols the DTM supports.
+        /// </summary>
+        ReadOnlyCollection<IDtmProtocol> SupportedProtocols { get; }
+
+        /// <summary>
+        /// Gets the device identifications.
+        /// </summary>
+        ReadOnlyCollection<IDtmDeviceIdentification> DeviceIdentifications { get; }
+
+        /// <summary>
+        /// Gets the identification items for a protocol, or <c>null</c> if the device type has none for it.
+        /// </summary>
+        ReadOnlyCollection<IDeviceIdentificationItem> GetDtmDeviceIdentificationsByProtocol(Guid protocolId);
+
+        /// <summary>
+        /// Gets the identification items for a protocol, or <c>null</c> if the device type has none for it.
+        /// </summary>
+        ReadOnlyCollection<IDeviceIdentificationItem> GetDtmDeviceIdentificationsByProtocol(string protocolId);
     }
 }

@@ -53,5 +53,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the callback the embedding program handed in, or null.
         /// </summary>
         IOemCallback OemCallback { get; }
+
+        /// <summary>
+        /// Gets how often a request to a device is repeated when it fails.
+        /// </summary>
+        int CommunicationRetries { get; }
     }
 }

@@ -12,8 +12,13 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <summary>
         /// Wraps an identification value.
         /// </summary>
-        /// <param name="customIdentValue">The value.</param>
+        /// <param name="identAttribute">The attribute.</param>
         /// <returns>The wrapper.</returns>
-        IIdentAttributeItem CreateIdentAttribute(CustomIdentValue customIdentValue);
+        IIdentAttributeItem CreateIdentAttribute(IdentAttribute identAttribute);
+
+        /// <summary>
+        /// Wraps the runtime's identification of a device found by a scan.
+        /// </summary>
+        IScanIdentificationInfo CreateScanIdentificationInfo(ScanIdentificationInfo scanIdentificationInfo);
     }
 }

@@ -17,5 +17,11 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the root node, the Host PC.
         /// </summary>
         IFdtNetworkTopologyNodeHostPC HostPC { get; }
+
+        /// <summary>
+        /// Checks that another device DTM may be added; throws if the limit is reached.
+        /// </summary>
+        /// <param name="showMessage">Whether the user is told when the limit is reached.</param>
+        void CheckForDeviceDtmLimit(bool showMessage);
     }
 }

@@ -1,6 +1,9 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
+    using System.Collections.ObjectModel;
+    using System.Xml.XPath;
+    using OEMFDTContainer.Runtime;
 
     /// <summary>
     /// A node of the network topology that holds a DTM.
@@ -26,7 +29,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <summary>
         /// Gets the tag of the device.
         /// </summary>
-        string Tag { get; }
+        string Tag { get; set; }
 
         /// <summary>
         /// Gets a value indicating whether the DTM is online.
@@ -96,7 +99,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <summary>
         /// Downloads the DTM's data set to the device.
         /// </summary>
-        void Download();
+        bool Download();
 
         /// <summary>
         /// Goes offline.
@@ -107,7 +110,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <summary>
         /// Opens the DTM.
         /// </summary>
-        void OpenDtm();
+        IDtmProxy OpenDtm();
 
         /// <summary>
         /// Saves the DTM's data set.
@@ -135,5 +138,35 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="styleSheet">The XSL style sheet.</param>
         /// <returns>The answer of the DTM.</returns>
         string GetReport(int reportId, Uri directoryPath, string styleSheet);
+
+        /// <summary>
+        /// Gets the FDT version the DTM supports.
+        /// </summary>
+        FDTVersion FdtVersion { get; }
+
+        /// <summary>
+        /// Gets whether the DTM is busy.
+        /// </summary>
+        bool IsBusy { get; }
+
+        /// <summary>
+        /// Stores the identification of the physical device read now in the history of the DTM node.
+        /// </summary>
+        void UpdatePhysicalDeviceIdentificationSet(ReadOnlyCollection<IDeviceIdentificationItem> currentPhysicalDeviceIdentifications);
+
+        /// <summary>
+        /// Sets the bus address of the protocol.
+        /// </summary>
+        void SetProtocolSpecificBusAddress(string protocolId, string newAddress);
+
+        /// <summary>
+        /// Writes the protocol specific communication parameters of a found device.
+        /// </summary>
+        void SetProtocolSpecificCommParameters(IScanResultItem scanResultItem);
+
+        /// <summary>
+        /// Uploads the parameters from the device.
+        /// </summary>
+        bool Upload();
     }
 }

@@ -1,6 +1,7 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
+    using System.Collections.ObjectModel;
 
     /// <summary>
     /// The identification of a device as read at one time.
@@ -17,5 +18,15 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the DTM node of the device.
         /// </summary>
         IFdtNetworkTopologyNodeDtm NetworkTopologyNodeDtm { get; }
+
+        /// <summary>
+        /// Gets the identification items.
+        /// </summary>
+        ReadOnlyCollection<IDeviceIdentificationItem> IdentificationItems { get; }
+
+        /// <summary>
+        /// Gets the identification item of the id, or <c>null</c>.
+        /// </summary>
+        IDeviceIdentificationItem GetIdentificationItem(string id);
     }
 }

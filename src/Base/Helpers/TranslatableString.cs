@@ -11,6 +11,8 @@ namespace LANLAVAN.BRAMENO.Helpers
     /// </summary>
     public class TranslatableString : ITranslatableString
     {
+        private readonly ITranslatableString source;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="TranslatableString"/> class with a text that is not looked up.
         /// </summary>
@@ -18,6 +20,16 @@ namespace LANLAVAN.BRAMENO.Helpers
         public TranslatableString(string text)
             : this(text, null, null)
         {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TranslatableString"/> class that shows the
+        /// same text as another one.
+        /// </summary>
+        /// <param name="source">The other text.</param>
+        public TranslatableString(ITranslatableString source)
+        {
+            this.source = source;
         }
 
         /// <summary>
@@ -62,6 +74,11 @@ namespace LANLAVAN.BRAMENO.Helpers
         /// <returns>The text.</returns>
         public override string ToString()
         {
+            if (this.source != null)
+            {
+                return this.source.ToString();
+            }
+
             string text = this.ResourceName;
 
             if (!string.IsNullOrEmpty(this.ResourceBaseName) && !string.IsNullOrEmpty(this.AssemblyFullName) && this.ResourceName != null)

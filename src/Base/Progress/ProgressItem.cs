@@ -2,6 +2,7 @@ namespace LANLAVAN.BRAMENO.Progress
 {
     using System;
     using LANLAVAN.BRAMENO.Delegates;
+    using LANLAVAN.BRAMENO.EventArguments;
     using LANLAVAN.BRAMENO.Helpers;
 
     /// <summary>
@@ -21,7 +22,7 @@ namespace LANLAVAN.BRAMENO.Progress
         /// <param name="progressProvider">The owner of the progress.</param>
         /// <param name="title">The initial text.</param>
         /// <param name="countTotal">The count that means complete.</param>
-        public ProgressItem(IProgressHandler progressHandler, IProgressProvider progressProvider, TranslatableString title, int countTotal)
+        public ProgressItem(IProgressHandler progressHandler, IProgressProvider progressProvider, ITranslatableString title, int countTotal)
         {
             this.ProgressHandler = progressHandler;
             this.ProgressProvider = progressProvider;
@@ -49,6 +50,35 @@ namespace LANLAVAN.BRAMENO.Progress
             this.countTotal = countTotal;
             this.IsProgressActive = true;
         }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ProgressItem"/> class at a count reached so far and adds it to the handler.
+        /// </summary>
+        /// <param name="progressHandler">The handler that shows the item.</param>
+        /// <param name="progressProvider">The owner of the progress.</param>
+        /// <param name="title">The initial text.</param>
+        /// <param name="countTotal">The count that means complete.</param>
+        /// <param name="countCurrent">The count reached so far.</param>
+        public ProgressItem(IProgressHandler progressHandler, IProgressProvider progressProvider, ITranslatableString title, int countTotal, int countCurrent)
+            : this(progressHandler, progressProvider, title, countTotal)
+        {
+            this.CountCurrent = countCurrent;
+        }
+
+        /// <summary>
+        /// Raised when the text or the percentage changed.
+        /// </summary>
+        public event EventHandler<ProgressEventArgs> Changed;
+
+        /// <summary>
+        /// Raised when the progress was canceled.
+        /// </summary>
+        public event EventHandler<ProgressEventArgs> Canceled;
+
+        /// <summary>
+        /// Raised when the progress was completed.
+        /// </summary>
+        public event EventHandler<ProgressEventArgs> Completed;
 
         /// <summary>
         /// Gets or sets a value indicating whether the user may cancel the operation.
@@ -85,7 +115,11 @@ namespace LANLAVAN.BRAMENO.Progress
         public int Percentage
         {
             get { return this.countTotal > 0 ? (int)((long)this.CountCurrent * 100 / this.countTotal) : 0; }
-            set { this.CountCurrent = (int)((long)this.countTotal * value / 100); }
+            set
+            {
+                this.CountCurrent = (int)((long)this.countTotal * value / 100);
+                this.Raise(this.Changed);
+            }
         }
 
         /// <summary>
@@ -139,6 +173,20 @@ namespace LANLAVAN.BRAMENO.Progress
         {
             this.TranslatableText = text;
             this.Text = text != null ? text.ToString() : null;
+            this.Raise(this.Changed);
+        }
+
+        /// <summary>
+        /// Cancels the operation, as the user does: its cancel procedure runs, then the progress ends as cancelled.
+        /// </summary>
+        public void Cancel()
+        {
+            if (this.CancelDelegate != null)
+            {
+                this.CancelDelegate();
+            }
+
+            this.SetCanceled();
         }
 
         /// <summary>
@@ -146,8 +194,13 @@ namespace LANLAVAN.BRAMENO.Progress
         /// </summary>
         public void SetCanceled()
         {
+            bool wasActive = this.IsProgressActive;
             this.IsCanceled = true;
             this.IsProgressActive = false;
+            if (wasActive)
+            {
+                this.Raise(this.Canceled);
+            }
         }
 
         /// <summary>
@@ -155,8 +208,21 @@ namespace LANLAVAN.BRAMENO.Progress
         /// </summary>
         public void SetComplete()
         {
+            bool wasActive = this.IsProgressActive;
             this.CountCurrent = this.countTotal;
             this.IsProgressActive = false;
+            if (wasActive)
+            {
+                this.Raise(this.Completed);
+            }
+        }
+
+        private void Raise(EventHandler<ProgressEventArgs> handlers)
+        {
+            if (handlers != null)
+            {
+                handlers(this, new ProgressEventArgs(this));
+            }
         }
     }
 }

@@ -43,5 +43,11 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>Ignore.</summary>
         Ignore,
+
+        /// <summary>No default button.</summary>
+        None,
+
+        /// <summary>The first button (the same as <see cref="Button1"/>).</summary>
+        DefaultButton1 = Button1,
     }
 }

@@ -13,7 +13,7 @@ namespace LANLAVAN.BRAMENO.UI
         /// </summary>
         /// <param name="text">The text.</param>
         /// <param name="caption">The caption.</param>
-        void DisplayMessage(string text, string caption);
+        ResultMessage DisplayMessage(string text, string caption);
 
         /// <summary>
         /// Shows a message and waits for the answer.
@@ -43,5 +43,10 @@ namespace LANLAVAN.BRAMENO.UI
         /// <param name="timeout">The longest time to wait.</param>
         /// <returns>True if the condition ended before the time ran out.</returns>
         bool WaitWhileTrueAndDoEvents(Func<bool> condition, TimeSpan timeout);
+
+        /// <summary>
+        /// Shows a message without a default button.
+        /// </summary>
+        ResultMessage DisplayMessage(string message, string caption, MessageButton buttons, MessageType messageType);
     }
 }

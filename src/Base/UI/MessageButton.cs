@@ -28,5 +28,8 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>Retry and Cancel.</summary>
         RetryCancel,
+
+        /// <summary>No button.</summary>
+        None,
     }
 }

@@ -19,5 +19,11 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>Error.</summary>
         Error,
+
+        /// <summary>An error (the same as <see cref="Error"/>).</summary>
+        ErrorMessage = Error,
+
+        /// <summary>A note.</summary>
+        Note = Informational,
     }
 }
