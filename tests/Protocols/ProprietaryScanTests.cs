@@ -49,5 +49,15 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
             Assert.Equal("20", handler.ParseBusAddress("3.20.0"));
             Assert.Equal("20", handler.ParseBusAddress("20"));
         }
+
+        [Fact]
+        public void ManufacturerAndDeviceTypeNamesAreLookedUpInTheDeviceInformation()
+        {
+            var hart = ProtocolHandlerHart.GetManufacturerAndDeviceTypeName(60, 33);
+            Assert.Equal("Corvale Instruments", hart.ManufacturerName);
+            Assert.Equal("CV-210 Pressure Transmitter", hart.DeviceTypeName);
+            Assert.Equal("Meridal Automation", ProtocolHandlerProfibus.GetManufacturerName(26));
+            Assert.Equal(string.Empty, ProtocolHandlerProfibus.GetManufacturerName(27));
+        }
     }
 }
