@@ -14,3 +14,7 @@ namespace Fdt.Datatypes
 namespace Fdt.Deployment
 {
 }
+
+namespace Fdt.Interfaces
+{
+}

@@ -14,3 +14,19 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.DataSet
 namespace LANLAVAN.BRAMENO.Fdt.UI
 {
 }
+
+namespace LANLAVAN.BRAMENO.Fdt.Interaction
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Dtm
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Scanning
+{
+}

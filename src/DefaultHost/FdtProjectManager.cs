@@ -186,7 +186,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
         /// <param name="userInformation">The user information.</param>
         /// <returns>The newly created project data.</returns>
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "OK here.")]
-        public FdtProjectDataSet CreateProjectData(string projectName, UserInformation userInformation)
+        public FdtProjectDataSet CreateProjectData(string projectName, OEMFDTContainer.Runtime.UserInformation userInformation)
         {
             FdtProjectDataSet projectData;
             lock (this.fdtProjectDataRepository)
@@ -468,7 +468,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
         /// <param name="dataAccessMode">The data access mode.</param>
         /// <returns>The data in a project.</returns>
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "OK here.")]
-        public FdtProjectDataSet LoadProjectData(string projectName, UserInformation userInformation, DataAccessModeEnum dataAccessMode)
+        public FdtProjectDataSet LoadProjectData(string projectName, OEMFDTContainer.Runtime.UserInformation userInformation, DataAccessModeEnum dataAccessMode)
         {
             lock (this.fdtProjectDataRepository)
             {

@@ -1,5 +1,4 @@
 using System;
-using Interfaces = LANLAVAN.BRAMENO.Fdt.Interfaces.DefaultWrapper;
 using Runtimeframe = OEMFDTContainer.Runtime.DTMCatalogData;
 using OEMFDTContainer.Runtime.DTMCatalogData;
 using System.Globalization;
@@ -7,6 +6,8 @@ using LANLAVAN.BRAMENO.Information;
 
 namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 {
+    using Interfaces = LANLAVAN.BRAMENO.Fdt;
+
     /// <summary>
     /// Wraps one catalog language entry and reads each value from it when asked.
     /// </summary>

@@ -4,7 +4,6 @@ using System;
 
 using OEMFDTContainer.Runtime;
 
-using IFdtContainerHost = LANLAVAN.BRAMENO.Fdt.FdtContainerHost.IFdtContainerHost;
 
 #endregion
 

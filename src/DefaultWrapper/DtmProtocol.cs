@@ -1,11 +1,12 @@
 using System;
-using Interfaces = LANLAVAN.BRAMENO.Fdt.Interfaces.DefaultWrapper;
 using Runtimeframe = OEMFDTContainer.Runtime.DTMCatalogData;
 using OEMFDTContainer.Runtime.DTMCatalogData;
 using System.Collections.ObjectModel;
 
 namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 {
+    using Interfaces = LANLAVAN.BRAMENO.Fdt;
+
     /// <summary>
     /// Wraps one catalog protocol entry; name and id come straight from the entry, while the device
     /// lists are wrapped on first read.

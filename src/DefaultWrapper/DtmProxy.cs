@@ -14,10 +14,10 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
     using LANLAVAN.BRAMENO.Fdt.Interfaces;
     using LANLAVAN.BRAMENO.Fdt.Properties;
 
-    using Fdt;
-    using Fdt.Dtm;
-    using Fdt.Dtm.Functions;
-    using Fdt.Dtm.Reporting;
+    using global::Fdt;
+    using global::Fdt.Dtm;
+    using global::Fdt.Dtm.Functions;
+    using global::Fdt.Dtm.Reporting;
 
     using log4net;
 
@@ -1131,6 +1131,28 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         }
 
         /// <summary>
+        /// Tells the DTM to end the connection to the connected device.
+        /// </summary>
+        /// <param name="force">
+        /// If set to <c>true</c>, a disabled overruling FDT Frame is ignored and the communication is aborted.
+        /// </param>
+        /// <exception cref="FdtException">
+        /// Is thrown when the DTM cannot go offline.
+        /// </exception>
+        public void GoOffline(bool force)
+        {
+            // This wraps exceptions the same way as GoOnline.
+            try
+            {
+                ((IProxyBaseOnline)this.runtimeDtmProxy).GoOffline(force);
+            }
+            catch (Exception e)
+            {
+                throw new FdtException(Resources.CouldNotGoOffline, e);
+            }
+        }
+
+        /// <summary>
         /// Tells the DTM to show the DTM GUI.
         /// </summary>
         /// <returns>
@@ -1151,7 +1173,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <returns>
         /// Information whether calling the method was successful.
         /// </returns>
-        public bool OpenGui(ApplicationId applicationId)
+        public bool OpenGui(global::Fdt.Dtm.Functions.ApplicationId applicationId)
         {
             // from interface factories
             return ((IProxyBaseFunctions)this.runtimeDtmProxy).OpenGUI(applicationId);
@@ -1186,7 +1208,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <returns>
         /// Information whether calling the method was successful.
         /// </returns>
-        public bool OpenGui(ApplicationId applicationId, bool modal)
+        public bool OpenGui(global::Fdt.Dtm.Functions.ApplicationId applicationId, bool modal)
         {
             // from interface factories
             return ((IProxyBaseFunctions)this.runtimeDtmProxy).OpenGUI(applicationId, modal);
@@ -1504,7 +1526,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <param name="lockedByUser">
         /// The locked by user.
         /// </param>
-        private void HandleDtmLockChanged(object sender, string dtmId, bool locked, UserInformation lockedByUser)
+        private void HandleDtmLockChanged(object sender, string dtmId, bool locked, OEMFDTContainer.Runtime.UserInformation lockedByUser)
         {
             // The runtime UserInformation is converted through the host's wrapper factory before
             // the event is raised. This handler therefore depends on Host being set.

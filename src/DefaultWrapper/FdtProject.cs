@@ -11,7 +11,6 @@ using log4net;
 
 using OEMFDTContainer.Runtime;
 
-using IFdtContainerHost = LANLAVAN.BRAMENO.Fdt.FdtContainerHost.IFdtContainerHost;
 
 namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 {

@@ -5,7 +5,6 @@ using LANLAVAN.BRAMENO.Helpers;
 
 using OEMFDTContainer.Runtime;
 
-using IFdtContainerHost = LANLAVAN.BRAMENO.Fdt.FdtContainerHost.IFdtContainerHost;
 
 namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 {

@@ -17,7 +17,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         }
 
         /// <summary>
-        /// Gets the protocol id.
+        /// Gets the protocol ID.
         /// </summary>
         public string ProtocolId { get; private set; }
 

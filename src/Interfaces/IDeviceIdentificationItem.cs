@@ -14,7 +14,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         string DisplayValue { get; }
 
         /// <summary>
-        /// Gets the id.
+        /// Gets the ID.
         /// </summary>
         string Id { get; }
 

@@ -1,7 +1,10 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
-    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Drawing;
+    using global::Fdt;
+    using global::Fdt.Dtm;
 
     /// <summary>
     /// The type information of a DTM.
@@ -10,18 +13,69 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IDtmTypeInfoProvider
     {
         /// <summary>
-        /// Gets the name of the device type.
+        /// See base class interface.
+        /// </summary>
+        ReadOnlyCollection<DeviceClassification> Classifications { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        string ClassificationsAsString { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        Icon DeviceIcon { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        DtmCategory DtmType { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        ReadOnlyCollection<IHelpInfo> HelpInfos { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        Guid Id { get; }
+
+        /// <summary>
+        /// See base class interface.
         /// </summary>
         string Name { get; }
 
         /// <summary>
-        /// Gets the protocols the DTM needs.
+        /// See base class interface.
         /// </summary>
-        IEnumerable<global::Fdt.BusCategory> RequiredProtocols { get; }
+        ReadOnlyCollection<BusCategory> RequiredProtocols { get; }
 
         /// <summary>
-        /// Gets the vendor.
+        /// Gets the RuntimeFrame instance.
+        /// </summary>
+        /// <value>The RuntimeFrame instance.</value>
+        OEMFDTContainer.Runtime.TypeInfoProvider RuntimeFrameTypeInfoProvider { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        ReadOnlyCollection<BusCategory> SupportedProtocols { get; }
+
+        /// <summary>
+        /// See base class interface.
         /// </summary>
         string Vendor { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        string Version { get; }
     }
 }

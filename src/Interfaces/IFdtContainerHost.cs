@@ -48,5 +48,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the factory of the wrappers of runtime objects.
         /// </summary>
         IFdtContainerWrapperFactory WrapperFactory { get; }
+
+        /// <summary>
+        /// Gets the callbacks into the OEM application, or <c>null</c>.
+        /// </summary>
+        IOemCallback OemCallback { get; }
     }
 }

@@ -16,5 +16,47 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="dtmDeviceTypes">The device types to choose from.</param>
         /// <returns>The matching device types.</returns>
         ReadOnlyCollection<IMatchingDtmDeviceType> GetListOfMatchingDtmDeviceTypes(ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems, ReadOnlyCollection<IDtmDeviceTypeInfo> dtmDeviceTypes);
+
+        /// <summary>
+        /// Adds the protocol specific identification values of a catalog identification.
+        /// </summary>
+        /// <param name="dtmDeviceIdentification">The catalog identification.</param>
+        /// <param name="customIdentAttributes">The values to add to.</param>
+        void AddDeviceIdentificationCustomIdentAttributes(IDtmDeviceIdentification dtmDeviceIdentification, Collection<IIdentAttributeItem> customIdentAttributes);
+
+        /// <summary>
+        /// Gets the bus protocol of a catalog identification.
+        /// </summary>
+        /// <param name="dtmDeviceIdentification">The catalog identification.</param>
+        /// <returns>The value, or <c>null</c>.</returns>
+        IIdentAttributeItem GetDeviceIdentificationIdBusProtocol(IDtmDeviceIdentification dtmDeviceIdentification);
+
+        /// <summary>
+        /// Gets the manufacturer of a catalog identification.
+        /// </summary>
+        /// <param name="dtmDeviceIdentification">The catalog identification.</param>
+        /// <returns>The value, or <c>null</c>.</returns>
+        IIdentAttributeItem GetDeviceIdentificationIdManufacturer(IDtmDeviceIdentification dtmDeviceIdentification);
+
+        /// <summary>
+        /// Gets the software revision of a catalog identification.
+        /// </summary>
+        /// <param name="dtmDeviceIdentification">The catalog identification.</param>
+        /// <returns>The value, or <c>null</c>.</returns>
+        IIdentAttributeItem GetDeviceIdentificationIdSoftwareRevision(IDtmDeviceIdentification dtmDeviceIdentification);
+
+        /// <summary>
+        /// Gets the device type id of a catalog identification.
+        /// </summary>
+        /// <param name="dtmDeviceIdentification">The catalog identification.</param>
+        /// <returns>The value, or <c>null</c>.</returns>
+        IIdentAttributeItem GetDeviceIdentificationIdTypeId(IDtmDeviceIdentification dtmDeviceIdentification);
+
+        /// <summary>
+        /// Decodes the identification items of a catalog identification.
+        /// </summary>
+        /// <param name="deviceIdentification">The catalog identification.</param>
+        /// <returns>The items.</returns>
+        ReadOnlyCollection<IDeviceIdentificationItem> GetDtmDeviceIdentifications(IDtmDeviceIdentification deviceIdentification);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the description of an FDT 2 DTM assembly (Fdt.ClrExtension.AssemblyInfo); only named as a type by the frame.
+// Stand-in for the description of an FDT 2 DTM assembly (Fdt.ClrExtension.AssemblyInfo).
 namespace Fdt.ClrExtension
 {
     /// <summary>
@@ -6,5 +6,10 @@ namespace Fdt.ClrExtension
     /// </summary>
     public class AssemblyInfo
     {
+        /// <summary>Gets or sets the assembly name.</summary>
+        public string Name { get; set; }
+
+        /// <summary>Gets or sets the assembly path.</summary>
+        public string Path { get; set; }
     }
 }

@@ -1,24 +1,31 @@
 // Stand-in for the FDT container runtime's free identification value (OEMFDTContainer.Runtime.CustomIdentValue).
 namespace OEMFDTContainer.Runtime
 {
-    /// <summary>An identification value given by name, value and id.</summary>
-    public class CustomIdentValue
+    /// <summary>The FDT container runtime's free identification value.</summary>
+    public class CustomIdentValue : SimpleIdentAttribute
     {
         /// <summary>Initializes a new instance.</summary>
-        public CustomIdentValue(string name, string value, string id)
+        /// <param name="protocolSpecificName">The protocol specific name.</param>
+        /// <param name="value">The value.</param>
+        /// <param name="name">The name.</param>
+        public CustomIdentValue(string protocolSpecificName, string value, string name)
         {
-            this.Name = name;
+            this.ProtocolSpecificName = protocolSpecificName;
             this.Value = value;
-            this.Id = id;
+            this.Name = name;
         }
 
-        /// <summary>Gets the name.</summary>
-        public string Name { get; private set; }
+        /// <summary>Gets or sets the name.</summary>
+        public string Name { get; set; }
 
-        /// <summary>Gets the value.</summary>
-        public string Value { get; private set; }
+        /// <summary>Gets the regular expressions the value may also be given by.</summary>
+        public RegExpIdentAttribute RegexAttributes { get; } = new RegExpIdentAttribute();
 
-        /// <summary>Gets the id.</summary>
-        public string Id { get; private set; }
+        /// <summary>Tells whether regular expressions are given.</summary>
+        /// <returns>True when there are regular expressions.</returns>
+        public bool HasRegexpAttributes()
+        {
+            return this.RegexAttributes.RegularExpressions.Count > 0;
+        }
     }
 }

@@ -82,7 +82,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.DefaultHost
             testHost.ProjectManager.GetDtmTable("P").Add("dtm-1");
 
             var typeInfo = Mock.Of<IDtmTypeInfoProvider>(t => t.Vendor == "V" && t.Name == "D"
-                && t.RequiredProtocols == new[] { new global::Fdt.BusCategory { ProtocolName = "P", ProtocolId = ProtocolId } });
+                && t.RequiredProtocols == new System.Collections.ObjectModel.ReadOnlyCollection<global::Fdt.BusCategory>(new[] { new global::Fdt.BusCategory { ProtocolName = "P", ProtocolId = ProtocolId } }));
             var project = Mock.Of<IFdtProject>(p => p.ProjectName == "P");
             return Mock.Of<IFdtNetworkTopologyNodeDtm>(n => n.DtmId == "dtm-1" && n.FdtProject == project && n.DtmTypeInfo == typeInfo);
         }

@@ -129,5 +129,14 @@ namespace LANLAVAN.BRAMENO.Progress
             this.CountCurrent = this.countTotal;
             this.IsProgressActive = false;
         }
+
+        /// <summary>
+        /// Sets the text of the current step.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        public void SetText(TranslatableString text)
+        {
+            this.Text = text != null ? text.ToString() : null;
+        }
     }
 }

@@ -17,6 +17,9 @@ namespace LANLAVAN.BRAMENO.UI
         /// <summary>OK.</summary>
         OK,
 
+        /// <summary>OK (other spelling).</summary>
+        Ok = OK,
+
         /// <summary>Cancel.</summary>
         Cancel,
 

@@ -1,0 +1,32 @@
+namespace LANLAVAN.BRAMENO.Fdt.EventArguments
+{
+    using System;
+
+    /// <summary>
+    /// Tells that the functions of the DTM have changed.
+    /// </summary>
+    [CLSCompliant(false)]
+    public class DtmFunctionChangedEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DtmFunctionChangedEventArgs"/> class.
+        /// </summary>
+        /// <param name="nodeDtm">The node of the DTM, or <c>null</c> when the proxy raises it.</param>
+        /// <param name="dtmProxy">The proxy of the DTM.</param>
+        public DtmFunctionChangedEventArgs(IFdtNetworkTopologyNodeDtm nodeDtm, IDtmProxy dtmProxy)
+        {
+            this.NodeDtm = nodeDtm;
+            this.DtmProxy = dtmProxy;
+        }
+
+        /// <summary>
+        /// Gets the proxy of the DTM.
+        /// </summary>
+        public IDtmProxy DtmProxy { get; private set; }
+
+        /// <summary>
+        /// Gets the node of the DTM, or <c>null</c> when the proxy raised the event.
+        /// </summary>
+        public IFdtNetworkTopologyNodeDtm NodeDtm { get; private set; }
+    }
+}
