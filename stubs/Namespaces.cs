@@ -18,3 +18,11 @@ namespace Fdt.Deployment
 namespace Fdt.Interfaces
 {
 }
+
+namespace Fdt.Datatypes.Base
+{
+}
+
+namespace Fdt.Dtm.UI
+{
+}

@@ -2,6 +2,7 @@ namespace LANLAVAN.BRAMENO
 {
     using System;
     using LANLAVAN.BRAMENO.Delegates;
+    using LANLAVAN.BRAMENO.Helpers;
 
     /// <summary>
     /// One running operation shown by an <see cref="IProgressHandler"/>.
@@ -38,5 +39,16 @@ namespace LANLAVAN.BRAMENO
         /// Ends the progress as complete.
         /// </summary>
         void SetComplete();
+
+        /// <summary>
+        /// Gets or sets the progress in percent of the total.
+        /// </summary>
+        int Percentage { get; set; }
+
+        /// <summary>
+        /// Sets the text of the current step.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        void SetText(TranslatableString text);
     }
 }

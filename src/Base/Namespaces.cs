@@ -30,3 +30,15 @@ namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Dtm
 namespace LANLAVAN.BRAMENO.Fdt.Scanning
 {
 }
+
+namespace LANLAVAN.BRAMENO.Fdt.Extensions
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.ProgressTasks
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.UI.Wpf
+{
+}

@@ -662,7 +662,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <summary>
         /// Subscribed and detached together with the other runtime events; it takes no action.
         /// </summary>
-        private void EventsLockChanged(object sender, bool locked, UserInformation lockedByUser)
+        private void EventsLockChanged(object sender, bool locked, OEMFDTContainer.Runtime.UserInformation lockedByUser)
         {
         }
 

@@ -53,5 +53,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the callbacks into the OEM application, or <c>null</c>.
         /// </summary>
         IOemCallback OemCallback { get; }
+
+        /// <summary>
+        /// Gets the limits of the network topology.
+        /// </summary>
+        IFdtTopologyConfiguration FdtTopologyConfiguration { get; }
     }
 }

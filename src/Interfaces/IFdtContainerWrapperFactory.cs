@@ -10,44 +10,154 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IFdtContainerWrapperFactory
     {
         /// <summary>
-        /// Makes the factory of the wrappers of a catalog's entries.
+        /// Creates an instance of <see cref="IFdtContainerWrapperFactoryDtmCatalog"/>.
         /// </summary>
-        /// <returns>The factory.</returns>
+        /// <returns></returns>
         IFdtContainerWrapperFactoryDtmCatalog CreateDtmCatalogWrapperFactory();
 
         /// <summary>
-        /// Wraps a variant of an FDT 1.2 device type.
+        /// Creates an instance of <see cref="IDtmProxy"/>.
         /// </summary>
-        /// <param name="fdt12XDeviceTypeVariant">The runtime variant.</param>
-        /// <returns>The wrapper.</returns>
+        /// <param name="nodeDtm"></param>
+        /// <param name="dtmProxy"></param>
+        /// <returns></returns>
+        IDtmProxy CreateDtmProxy(IFdtNetworkTopologyNodeDtm nodeDtm, IDTMProxy dtmProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IDtmModuleProxy"/>.
+        /// </summary>
+        /// <param name="nodeDtm"></param>
+        /// <param name="fdtModuleProxy"></param>
+        /// <returns></returns>
+        IDtmModuleProxy CreateModuleProxy(IFdtNetworkTopologyNodeDtm nodeDtm, IModuleProxy fdtModuleProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IDtmProcessChannelProxy"/>.
+        /// </summary>
+        /// <param name="nodeDtm"></param>
+        /// <param name="fdtProcessChannelProxy"></param>
+        /// <returns></returns>
+        IDtmProcessChannelProxy CreateProcessChannelProxy(IFdtNetworkTopologyNodeDtm nodeDtm, IProcessChannelProxy fdtProcessChannelProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IDtmTypeInfoProvider"/>.
+        /// </summary>
+        /// <param name="typeInfoProvider"></param>
+        /// <returns></returns>
+        IDtmTypeInfoProvider CreateDtmTypeInfoProvider(TypeInfoProvider typeInfoProvider);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdt12XDeviceTypeVariant"/>.
+        /// </summary>
+        /// <param name="fdt12XDeviceTypeVariant"></param>
+        /// <returns></returns>
         IFdt12XDeviceTypeVariant CreateFdt12XDeviceTypeVariant(Fdt12XDeviceTypeVariant fdt12XDeviceTypeVariant);
 
         /// <summary>
-        /// Wraps an FDT version.
+        /// Creates an instance of <see cref="IFdtNetworkTopology"/>.
         /// </summary>
-        /// <param name="version">The runtime version.</param>
-        /// <returns>The wrapper.</returns>
+        /// <param name="fdtProject"></param>
+        /// <param name="runtimeFrameTopology"></param>
+        /// <returns></returns>
+        IFdtNetworkTopology CreateFdtNetworkTopology(IFdtProject fdtProject, ITopology runtimeFrameTopology);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeBlock"/>.
+        /// </summary>
+        /// <param name="blockProxy"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeBlock CreateFdtNetworkTopologyNodeBlock(IDtmProxy blockProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeModule"/>.
+        /// </summary>
+        /// <param name="moduleProxy"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeModule CreateFdtNetworkTopologyNodeModule(IDtmModuleProxy moduleProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeProcessChannel"/>.
+        /// </summary>
+        /// <param name="processChannelProxy"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeProcessChannel CreateFdtNetworkTopologyNodeProcessChannel(IDtmProcessChannelProxy processChannelProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IUserInformation"/>.
+        /// </summary>
+        /// <param name="userInformation"></param>
+        /// <returns></returns>
+        IUserInformation CreateUserInformation(UserInformation userInformation);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtVersion"/>.
+        /// </summary>
+        /// <param name="version"></param>
+        /// <returns></returns>
         IFdtVersion CreateFdtVersion(FDTVersion version);
 
         /// <summary>
-        /// Wraps a help entry.
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeCommChannel"/>.
         /// </summary>
-        /// <param name="runtimeFrameHelpInfo">The runtime help entry.</param>
-        /// <returns>The wrapper.</returns>
+        /// <param name="runtimeFrameCommChannelProxy"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeCommChannel CreateFdtNetworkTopologyNodeCommChannel(ICommChannelProxy runtimeFrameCommChannelProxy);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeDtmComm"/>.
+        /// </summary>
+        /// <param name="runtimeFrameDtmListItem"></param>
+        /// <param name="runtimeFrameDtmTopologyNode"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeDtmComm CreateFdtNetworkTopologyNodeDtmComm(IDTMListItem runtimeFrameDtmListItem, IDTMTopologyNode runtimeFrameDtmTopologyNode);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeDtmDevice"/>.
+        /// </summary>
+        /// <param name="runtimeFrameDtmListItem"></param>
+        /// <param name="runtimeFrameDtmTopologyNode"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeDtmDevice CreateFdtNetworkTopologyNodeDtmDevice(IDTMListItem runtimeFrameDtmListItem, IDTMTopologyNode runtimeFrameDtmTopologyNode);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeDtmGateway"/>.
+        /// </summary>
+        /// <param name="runtimeFrameDtmListItem"></param>
+        /// <param name="runtimeFrameDtmTopologyNode"></param>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeDtmGateway CreateFdtNetworkTopologyNodeDtmGateway(IDTMListItem runtimeFrameDtmListItem, IDTMTopologyNode runtimeFrameDtmTopologyNode);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtNetworkTopologyNodeHostPC"/>.
+        /// </summary>
+        /// <returns></returns>
+        IFdtNetworkTopologyNodeHostPC CreateFdtNetworkTopologyNodeHostPC();
+
+        /// <summary>
+        /// Creates an instance of <see cref="IFdtProject"/>.
+        /// </summary>
+        /// <param name="fdtContainer"></param>
+        /// <param name="runtimeFrameFdtProject"></param>
+        /// <returns></returns>
+        IFdtProject CreateFdtProject(IFdtContainer fdtContainer, IFrameProject runtimeFrameFdtProject);
+
+        /// <summary>
+        /// Creates an instance of <see cref="IHelpInfo"/>.
+        /// </summary>
+        /// <param name="runtimeFrameHelpInfo"></param>
+        /// <returns></returns>
         IHelpInfo CreateHelpInfo(HelpInfo runtimeFrameHelpInfo);
 
         /// <summary>
-        /// Wraps an identification value.
+        /// Creates an instance of <see cref="IIdentAttributeItem"/>.
         /// </summary>
-        /// <param name="runtimeFrameIdentAttribute">The runtime value.</param>
-        /// <returns>The wrapper.</returns>
+        /// <param name="runtimeFrameIdentAttribute"></param>
+        /// <returns></returns>
         IIdentAttributeItem CreateIdentAttribute(IdentAttribute runtimeFrameIdentAttribute);
 
         /// <summary>
-        /// Wraps the description of a user.
+        /// The Host object for the wrappers.
         /// </summary>
-        /// <param name="userInformation">The runtime description.</param>
-        /// <returns>The wrapper.</returns>
-        IUserInformation CreateUserInformation(UserInformation userInformation);
+        IFdtContainerHost Host { get; }
     }
 }

@@ -1,16 +1,120 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
+    using System.Collections.Generic;
+    using LANLAVAN.BRAMENO.Progress;
+    using global::Fdt.Dtm;
+    using OEMFDTContainer.Runtime;
 
     /// <summary>
-    /// The network topology of a project.
+    /// The network topology of a project: the tree of its nodes, with the limits of DTMs it may hold.
     /// </summary>
     [CLSCompliant(false)]
-    public interface IFdtNetworkTopology
+    public interface IFdtNetworkTopology : IProgressProvider, IDisposable
     {
         /// <summary>
-        /// Gets the project.
+        /// Gets the comm DTM limit reached.
+        /// </summary>
+        bool CommDtmLimitReached { get; }
+
+        /// <summary>
+        /// Gets the comm dtms.
+        /// </summary>
+        IEnumerable<IFdtNetworkTopologyNodeDtmComm> CommDtms { get; }
+
+        /// <summary>
+        /// Gets the device DTM limit reached.
+        /// </summary>
+        bool DeviceDtmLimitReached { get; }
+
+        /// <summary>
+        /// Gets the device dtms.
+        /// </summary>
+        IEnumerable<IFdtNetworkTopologyNodeDtmDevice> DeviceDtms { get; }
+
+        /// <summary>
+        /// Gets the dtms.
+        /// </summary>
+        IEnumerable<IFdtNetworkTopologyNodeDtm> Dtms { get; }
+
+        /// <summary>
+        /// Gets the FDT container.
+        /// </summary>
+        IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the FDT project.
         /// </summary>
         IFdtProject FdtProject { get; }
+
+        /// <summary>
+        /// Gets the gateway DTM limit reached.
+        /// </summary>
+        bool GatewayDtmLimitReached { get; }
+
+        /// <summary>
+        /// Gets the gateway dtms.
+        /// </summary>
+        IEnumerable<IFdtNetworkTopologyNodeDtmGateway> GatewayDtms { get; }
+
+        /// <summary>
+        /// Gets the host.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Gets the host pc.
+        /// </summary>
+        IFdtNetworkTopologyNodeHostPC HostPC { get; }
+
+        /// <summary>
+        /// Gets the runtime frame topology.
+        /// </summary>
+        OEMFDTContainer.Runtime.ITopology RuntimeFrameTopology { get; }
+
+        /// <summary>
+        /// Shows a warning and then throws FdtException when the limit is reached; otherwise returns
+        /// without effect. The showMessage argument is not read, so the message is always displayed.
+        /// </summary>
+        void CheckForCommDtmLimit(bool showMessage);
+
+        /// <summary>
+        /// Check for device dtm limit(bool show message.
+        /// </summary>
+        void CheckForDeviceDtmLimit(bool showMessage);
+
+        /// <summary>
+        /// Throws only when the device and gateway limits are both reached; reaching just one of them
+        /// passes.
+        /// </summary>
+        void CheckForGatewayAndDeviceDtmLimit(bool showMessage);
+
+        /// <summary>
+        /// Uses a generic message without the limit value. Categories that DtmLimitReached treats as
+        /// unlimited never throw here.
+        /// </summary>
+        void CheckForDtmLimit(bool showMessage, DtmCategory dtmCategory);
+
+        /// <summary>
+        /// Dtm node exists(string dtm id.
+        /// </summary>
+        bool DtmNodeExists(string dtmId);
+
+        /// <summary>
+        /// Find dtm network topology node by dtm id(string dtm id.
+        /// </summary>
+        IFdtNetworkTopologyNodeDtm FindDtmNetworkTopologyNodeByDtmId(string dtmId);
+
+        /// <summary>
+        /// Asks every root node even after one has refused, so all of them get the chance to prepare.
+        /// Returns true when there are no root nodes.
+        /// </summary>
+        bool PrepareForShutdown(bool force);
+
+        /// <summary>
+        /// Removes a node with the nodes below it.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        void RemoveNode(ITreeNode node);
     }
 }

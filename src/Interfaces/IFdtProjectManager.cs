@@ -72,5 +72,18 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// </summary>
         /// <param name="projectData">The data set.</param>
         void ReleaseProjectRecord(FdtProjectDataSet projectData);
+
+        /// <summary>
+        /// Closes the project data. If it has unsaved changes and saveIfDirty is true, the data is saved to the file.
+        /// </summary>
+        /// <param name="projectName">Name of project to close.</param>
+        /// <param name="saveIfDirty">If there are unsaved changes to the dataset and saveIfDirty is true, the dataset is saved to disk.</param>
+        void CloseProjectData(string projectName, bool saveIfDirty);
+
+        /// <summary>
+        /// Saves the project data to a compressed xml file.
+        /// </summary>
+        /// <param name="projectName">The project name of the project to save.</param>
+        void SaveProjectData(string projectName);
     }
 }

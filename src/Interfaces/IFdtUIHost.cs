@@ -1,6 +1,7 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
+    using System.Collections.ObjectModel;
     using LANLAVAN.BRAMENO.UI;
     using OEMFDTContainer.Runtime.Callbacks;
 
@@ -28,5 +29,15 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// </summary>
         /// <returns>The window.</returns>
         IEnvironmentWindow OpenWindow(string dtmId, string caption, string functionId, bool isDefaultOfflineWindow, bool isDefaultOnlineWindow, bool captionIsApplicationId, bool sizable, IEnvironmentWindowCallback callback);
+
+        /// <summary>
+        /// Asks the user to select one device type.
+        /// </summary>
+        /// <param name="text">The question.</param>
+        /// <param name="dtmDeviceTypes">The device types to choose from.</param>
+        /// <param name="buttons">The buttons.</param>
+        /// <param name="defaultButton">The default button.</param>
+        /// <returns>The answer and the selected device type.</returns>
+        SelectSingleDtmDeviceTypeResult SelectSingleDtmDeviceType(string text, ReadOnlyCollection<IDtmDeviceTypeInfo> dtmDeviceTypes, MessageButton buttons, DefaultMessageButton defaultButton);
     }
 }

@@ -46,7 +46,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         IIdentAttributeItem GetDeviceIdentificationIdSoftwareRevision(IDtmDeviceIdentification dtmDeviceIdentification);
 
         /// <summary>
-        /// Gets the device type id of a catalog identification.
+        /// Gets the device type ID of a catalog identification.
         /// </summary>
         /// <param name="dtmDeviceIdentification">The catalog identification.</param>
         /// <returns>The value, or <c>null</c>.</returns>

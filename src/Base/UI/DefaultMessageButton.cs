@@ -37,5 +37,8 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>Ignore.</summary>
         Ignore,
+
+        /// <summary>The second button.</summary>
+        Second,
     }
 }

@@ -22,5 +22,21 @@ namespace LANLAVAN.BRAMENO.UI
         /// <param name="defaultButton">The default button.</param>
         /// <returns>The answer.</returns>
         ResultMessage DisplayMessage(string text, string caption, MessageButton buttons, MessageType messageType, DefaultMessageButton defaultButton);
+
+        /// <summary>
+        /// Shows a message with buttons and asks for the answer; the first button is the default.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        /// <param name="caption">The caption.</param>
+        /// <param name="buttons">The buttons.</param>
+        /// <param name="messageType">The kind of message.</param>
+        /// <returns>The answer.</returns>
+        ResultMessage DisplayMessage(string text, string caption, MessageButton buttons, MessageType messageType);
+
+        /// <summary>
+        /// Shows that the application is busy until the returned indicator is disposed.
+        /// </summary>
+        /// <returns>The indicator; its progress item is set by the caller.</returns>
+        IBusyIndicator CreateBusyIndicator();
     }
 }

@@ -14,6 +14,9 @@ namespace LANLAVAN.BRAMENO.UI
         /// <summary>OK and Cancel.</summary>
         OkCancel,
 
+        /// <summary>OK and Cancel (other spelling).</summary>
+        OKCancel = OkCancel,
+
         /// <summary>Abort, Retry and Ignore.</summary>
         AbortRetryIgnore,
 

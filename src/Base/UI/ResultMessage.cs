@@ -11,6 +11,9 @@ namespace LANLAVAN.BRAMENO.UI
         /// <summary>OK.</summary>
         Ok,
 
+        /// <summary>OK (other spelling).</summary>
+        OK = Ok,
+
         /// <summary>Cancel.</summary>
         Cancel,
 

@@ -1,0 +1,31 @@
+namespace LANLAVAN.BRAMENO.Fdt
+{
+    using System;
+
+    /// <summary>
+    /// A node of the network topology of a project.
+    /// </summary>
+    [CLSCompliant(false)]
+    public interface IFdtNetworkTopologyNode : ITreeNode, ICommandProvider
+    {
+        /// <summary>
+        /// Gets the FDT container.
+        /// </summary>
+        IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// Gets the FDT project.
+        /// </summary>
+        IFdtProject FdtProject { get; }
+
+        /// <summary>
+        /// Gets the host.
+        /// </summary>
+        IFdtContainerHost Host { get; }
+
+        /// <summary>
+        /// Gets the network topology.
+        /// </summary>
+        IFdtNetworkTopology NetworkTopology { get; }
+    }
+}
