@@ -42,3 +42,39 @@ namespace LANLAVAN.BRAMENO.Fdt.ProgressTasks
 namespace LANLAVAN.BRAMENO.Fdt.UI.Wpf
 {
 }
+
+namespace LANLAVAN.BRAMENO.Controls.Dialogs
+{
+}
+
+namespace LANLAVAN.BRAMENO.I18N
+{
+}
+
+namespace LANLAVAN.BRAMENO.IO
+{
+}
+
+namespace LANLAVAN.BRAMENO.ReportErrors
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.DataHolders
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper.Dtm
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.InteractionManagers
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.DataHolders
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Print
+{
+}

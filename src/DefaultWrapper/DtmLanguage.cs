@@ -58,6 +58,15 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             get { return this.DtmCatalog.FdtContainer; }
         }
 
+        public string LanguageCode
+        {
+            get {
+                // The two-letter ISO code of the language the Lcid names, e.g. "de" for 1031.
+                int l = Int32.Parse( Lcid, CultureInfo.InvariantCulture );
+                return new CultureInfo( l ).TwoLetterISOLanguageName;
+            }
+        }
+
         public string Lcid
         {
             get { return RuntimeFrameLanguageEntry.LCID; }

@@ -28,6 +28,14 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
     /// </summary>
     public partial class FdtNetworkTopologyNodeDtm : FdtNetworkTopologyNode, IFdtNetworkTopologyNodeDtm
     {
+        private EventHandler<DtmNavigationEventArgs> gk;
+        private EventHandler<DtmParameterChangedEventArgs> gl;
+        private EventHandler<DtmPrintEventArgs> gm;
+        private EventHandler<DtmProgressEventArgs> gn;
+        private EventHandler<DtmStateEventArgs> go;
+        private EventHandler<DtmUploadFinishedEventArgs> gp;
+        private EventHandler gq;
+
         /// <summary>
         ///     Navigation event.
         /// </summary>
@@ -334,7 +342,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 {
                     return runtimeFrameDtmListItem.DeviceIcon;
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     return null;
                 }

@@ -711,7 +711,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <summary>Opens the device modal browser program.</summary>
         /// <param name="applicationId">The requested id of the GUI must be one of the Ids specified by the GuiApplicationType enumeration in the FdtConstants.</param>
         /// <returns>true is successful otherwise false.</returns>
-        public bool OpenGui(ApplicationId applicationId)
+        public bool OpenGui(global::Fdt.Dtm.Functions.ApplicationId applicationId)
         {
             if (IsDtmOpen == false)
                 OpenDtm();
@@ -748,7 +748,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <param name="applicationId">The requested application name for the GUI.</param>
         /// <param name="modal">Defines if device modal browser is open as modal.</param>
         /// <returns>true is successful otherwise false.</returns>
-        public bool OpenGui(ApplicationId applicationId, bool modal)
+        public bool OpenGui(global::Fdt.Dtm.Functions.ApplicationId applicationId, bool modal)
         {
             if (IsDtmOpen == false)
                 OpenDtm();

@@ -125,7 +125,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 // commandItem.Id.
                 var restoreCmd = new CommandItem(fileInfo.FullName, itemNumber++, new TranslatableString(fileInfo.Name),
                     new TranslatableString(
-                        "RestoresTheDtmDataSetStoredIn_", "LANLAVAN.BRAMENO.Fdt.DeviceCare.Properties.Resources",
+                        "RestoresTheDtmDataSetStoredIn_", "LANLAVAN.BRAMENO.Fdt.Properties.Resources",
                         Assembly.GetExecutingAssembly().FullName, fileInfo.Name),
                     RestoreFile);
 
@@ -141,7 +141,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 
                 var restoreCmd = new CommandItem(fileInfo.FullName, itemNumber++, new TranslatableString(fileInfo.Name),
                     new TranslatableString(
-                        "RestoresTheDtmDataSetStoredIn_", "LANLAVAN.BRAMENO.Fdt.DeviceCare.Properties.Resources",
+                        "RestoresTheDtmDataSetStoredIn_", "LANLAVAN.BRAMENO.Fdt.Properties.Resources",
                         Assembly.GetExecutingAssembly().FullName, fileInfo.Name),
                     RestoreFile);
 
@@ -706,7 +706,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 // the first one in the catalog is taken.
                 var matchingDtmTypeInfos = FdtContainer.ActiveDtmCatalog.DtmDeviceTypes.Where(dtmTypeInfo =>
                     String.Compare(dtmTypeInfo.Name, dtmFilterInfo.DeviceTypeName, StringComparison.OrdinalIgnoreCase) == 0 &&
-                    String.Compare(dtmTypeInfo.Vendor, dtmFilterInfo.VendorName, StringComparison.OrdinalIgnoreCase) == 0);
+                    String.Compare(dtmTypeInfo.Vendor.Name, dtmFilterInfo.VendorName, StringComparison.OrdinalIgnoreCase) == 0);
 
                 var dtmDeviceTypeInfo = matchingDtmTypeInfos.FirstOrDefault();
 

@@ -18,10 +18,10 @@ using global::Fdt.IASoft.Generic.EventArguments;
 using global::Fdt.Memory.Generic.Data;
 using global::Fdt.OEMFDTContainer.Wrapper;
 using global::Fdt.OEMFDTContainer.Wrapper.Generic;
-using UserInterface = LANLAVAN.BRAMENO.Fdt.UserInterface;
 using LANLAVAN.BRAMENO.Exceptions;
 using LANLAVAN.BRAMENO.IO;
 using LANLAVAN.BRAMENO.I18N;
+using LANLAVAN.BRAMENO.Helpers;
 
 #if !DEBUG
 using System.Runtime.CompilerServices;
@@ -343,7 +343,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmAuditTrailStart(DtmAuditTrailStartEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmAuditTrailStartEventHandler;
+			var handler = DtmAuditTrailStart;
 			if (handler != null)
 				handler(this, new DtmAuditTrailStartEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
 		}
@@ -351,7 +351,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmAuditTrailEnd(DtmAuditTrailEndEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmAuditTrailEndEventHandler;
+			var handler = DtmAuditTrailEnd;
 			if (handler != null)
 				handler(this, new DtmAuditTrailEndEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
 		}
@@ -359,7 +359,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmAuditTrail(DtmAuditTrailEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmAuditTrailEventHandler;
+			var handler = DtmAuditTrail;
 			if (handler != null)
 				handler(this, new DtmAuditTrailEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.XmlLogEntry));
 		}
@@ -367,7 +367,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmChanged(DtmChangedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmChangedEventHandler;
+			var handler = DtmChanged;
 			if (handler != null)
 				handler(this, new DtmChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
 		}
@@ -375,7 +375,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmDeviceTypeInfoChanged(DtmDeviceTypeInfoChangedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmDeviceTypeInfoChangedEventHandler;
+			var handler = DtmDeviceTypeInfoChanged;
 			if (handler != null)
 				handler(this, new DtmDeviceTypeInfoChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
 		}
@@ -383,7 +383,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmDeviceDataListChanged(DtmDeviceDataListChangedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmDeviceDataListChangedEventHandler;
+			var handler = DtmDeviceDataListChanged;
 			if (handler != null)
 				handler(this, new DtmDeviceDataListChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
 		}
@@ -391,7 +391,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmInstanceDataListChanged(DtmInstanceDataListChangedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmInstanceDataListChangedEventHandler;
+			var handler = DtmInstanceDataListChanged;
 			if (handler != null)
 				handler(this, new DtmInstanceDataListChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
 		}
@@ -399,7 +399,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmChannelFunctionChanged(DtmChannelFunctionChangedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmChannelFunctionChangedEventHandler;
+			var handler = DtmChannelFunctionChanged;
 			if (handler != null)
 				handler(this, new DtmChannelFunctionChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.ChannelPath));
 		}
@@ -428,7 +428,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 				((global::LANLAVAN.BRAMENO.IBaseHost)NetworkTopology.FdtContainer.Host).UserInterface.DisplayMessage(string.Format(CultureInfo.CurrentUICulture, Resources.DownloadOfDtm_HasBeenUnsuccessful, Name), Resources.Download, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.Exclamation);
 			}
 			// Forward the event
-			var handler = DtmDownloadFinishedEventHandler;
+			var handler = DtmDownloadFinished;
 			if (handler != null)
 				handler(this, new DtmDownloadFinishedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.Success));
 		}
@@ -443,7 +443,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			UpdateDtmCommands();
             
             // Forward the event
-			var handler = DtmFunctionChangedEventHandler;
+			var handler = DtmFunctionChanged;
 			if (handler != null)
                 handler(this, new DtmFunctionChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, args.DtmProxy));
             
@@ -452,7 +452,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmFunctionFinished(DtmFunctionFinishedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmFunctionFinishedEventHandler;
+			var handler = DtmFunctionFinished;
 			if (handler != null)
 				handler(this, new DtmFunctionFinishedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.FunctionId, e.Success, e.FunctionResult));
 		}
@@ -460,7 +460,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmError(DtmErrorEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmErrorEventHandler;
+			var handler = DtmError;
 			if (handler != null)
 				handler(this, new DtmErrorEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.Message));
 		}
@@ -468,7 +468,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 		private void OnDtmLockChanged(DtmLockChangedEventArgs e)
 		{
 			// Forward the event
-			var handler = DtmLockChangedEventHandler;
+			var handler = DtmLockChanged;
 			if (handler != null)
 				handler(this, new DtmLockChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.Locked, e.LockedByUser));
 		}

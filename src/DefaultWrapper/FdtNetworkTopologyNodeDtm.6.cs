@@ -212,7 +212,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 var documentFunction = commanditem.State as DocumentFunction;
                 if (documentFunction != null)
                 {
-                    result = this.OpenDocument(documentFunction.Document.PathOrUrl);
+                    result = OpenDocument(documentFunction.Document.PathOrUrl);
                 }
 
                 return new CommandResult(result);

@@ -216,6 +216,32 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			}
 		}
 
+		/// <summary>
+		/// Removes the commands of a command provider whose DTM function is no longer in the function list.
+		/// </summary>
+		private void RemoveUnusedCommands(ICommandProvider commandProvider, List<FunctionItem> dtmFunctions)
+		{
+			// A command carries its function in State; it stays when a function of the list still
+			// has its id (function id, document path or group label, as UpdateDtmFunctionsInCommandProvider
+			// gives them).
+			var usedIds = new List<string>();
+			foreach (var dtmFunction in dtmFunctions)
+			{
+				var executableFunction = dtmFunction as ExecutableFunction;
+				var documentFunction = dtmFunction as DocumentFunction;
+				if (executableFunction != null)
+					usedIds.Add(executableFunction.FunctionId.ToString(CultureInfo.InvariantCulture));
+				else if (documentFunction != null)
+					usedIds.Add(documentFunction.Document.PathOrUrl.ToString());
+				else if (dtmFunction != null)
+					usedIds.Add(dtmFunction.Label);
+			}
+
+			foreach (var command in commandProvider.Commands.Where(command => command.State is FunctionItem && !usedIds.Contains(command.Id)))
+			{
+				commandProvider.RemoveCommand(command);
+			}
+		}
 
 		/// <summary>
 		/// Wraps Upload for the command framework; a BaseException is shown to the user and

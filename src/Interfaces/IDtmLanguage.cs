@@ -32,5 +32,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the name.
         /// </summary>
         string Name { get; }
+
+        /// <summary>
+        /// Gets the two-letter ISO code of the language.
+        /// </summary>
+        string LanguageCode { get; }
     }
 }

@@ -27,5 +27,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the network topology.
         /// </summary>
         IFdtNetworkTopology NetworkTopology { get; }
+
+        /// <summary>
+        /// Gets the parent node, or <c>null</c> for a root node.
+        /// </summary>
+        ITreeNode Parent { get; }
     }
 }

@@ -1,6 +1,8 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
+    using System.Collections.ObjectModel;
+    using System.IO;
     using OEMFDTContainer.Runtime;
     using OEMFDTContainer.Runtime.Callbacks;
 
@@ -85,5 +87,37 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// </summary>
         /// <param name="projectName">The project name of the project to save.</param>
         void SaveProjectData(string projectName);
+
+        /// <summary>
+        /// Gets the stored identifications of the physical device of a DTM, newest first.
+        /// </summary>
+        /// <param name="fdtNetworkTopologyNodeDtm">The node of the DTM.</param>
+        /// <param name="relevantDate">The time up to which sets are taken.</param>
+        /// <param name="numberOfSets">The largest number of sets.</param>
+        /// <returns>The identifications.</returns>
+        ReadOnlyCollection<IPhysicalDeviceIdentification> GetHistoricalPhysicalDeviceIdentifications(IFdtNetworkTopologyNodeDtm fdtNetworkTopologyNodeDtm, DateTime relevantDate, int numberOfSets);
+
+        /// <summary>
+        /// Restores the data set of a DTM from a file.
+        /// </summary>
+        /// <param name="dtmNode">The node of the DTM.</param>
+        /// <param name="fileInfo">The file.</param>
+        /// <returns>True when restored.</returns>
+        bool LoadDtmDataSetFromFile(IFdtNetworkTopologyNodeDtm dtmNode, FileInfo fileInfo);
+
+        /// <summary>
+        /// Stores the current identification of the physical device of a DTM.
+        /// </summary>
+        /// <param name="fdtNetworkTopologyNodeDtm">The node of the DTM.</param>
+        /// <param name="currentPhysicalDeviceIdentifications">The identification items.</param>
+        void UpdatePhysicalDeviceIdentificationSet(IFdtNetworkTopologyNodeDtm fdtNetworkTopologyNodeDtm, ReadOnlyCollection<IDeviceIdentificationItem> currentPhysicalDeviceIdentifications);
+
+        /// <summary>
+        /// Writes the data set of a DTM to a file.
+        /// </summary>
+        /// <param name="dtmNode">The node of the DTM.</param>
+        /// <param name="fileInfo">The file.</param>
+        /// <returns>True when written.</returns>
+        bool WriteDtmDataSetToFile(IFdtNetworkTopologyNodeDtm dtmNode, FileInfo fileInfo);
     }
 }

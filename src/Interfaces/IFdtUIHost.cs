@@ -2,6 +2,7 @@ namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
     using System.Collections.ObjectModel;
+    using System.IO;
     using LANLAVAN.BRAMENO.UI;
     using OEMFDTContainer.Runtime.Callbacks;
 
@@ -39,5 +40,100 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="defaultButton">The default button.</param>
         /// <returns>The answer and the selected device type.</returns>
         SelectSingleDtmDeviceTypeResult SelectSingleDtmDeviceType(string text, ReadOnlyCollection<IDtmDeviceTypeInfo> dtmDeviceTypes, MessageButton buttons, DefaultMessageButton defaultButton);
+
+        /// <summary>
+        /// Asks whether the data set is to be saved although the upload before saving failed.
+        /// </summary>
+        /// <returns>The answer.</returns>
+        ResultMessage AskForSaveAnywayAlthoughUploadHasFailed();
+
+        /// <summary>
+        /// Asks whether the data set is to be uploaded from the device before it is saved.
+        /// </summary>
+        /// <param name="dtmNode">The node of the DTM.</param>
+        /// <returns>The answer.</returns>
+        ResultMessage AskForUploadBeforeSavingDtmData(IFdtNetworkTopologyNodeDtm dtmNode);
+
+        /// <summary>
+        /// Closes the window that shows the user interfaces of a DTM.
+        /// </summary>
+        /// <param name="dtmNode">The node of the DTM.</param>
+        void CloseDtmHost(IFdtNetworkTopologyNodeDtm dtmNode);
+
+        /// <summary>
+        /// Asks for a stored data set that fits a DTM.
+        /// </summary>
+        /// <param name="initialDirectory">The folder shown first.</param>
+        /// <param name="filterParameter">What the files must fit.</param>
+        /// <param name="fileCompareService">The service that tells whether a file fits.</param>
+        /// <returns>The answer and the chosen file.</returns>
+        FileDialogResult DisplayFcDtmFileBrowserDialog(DirectoryInfo initialDirectory, FcDtmFilterParameter filterParameter, IFcDtmFileCompareService fileCompareService);
+
+        /// <summary>
+        /// Asks for the file to save to.
+        /// </summary>
+        /// <param name="initialDirectory">The folder shown first.</param>
+        /// <param name="fileName">The proposed file name.</param>
+        /// <param name="defaultExtension">The extension added when none is given.</param>
+        /// <param name="filter">The file types offered.</param>
+        /// <returns>The answer and the chosen file.</returns>
+        FileDialogResult DisplaySaveFileDialog(DirectoryInfo initialDirectory, string fileName, string defaultExtension, string filter);
+
+        /// <summary>
+        /// Lets the user choose and restore a stored data set of a DTM.
+        /// </summary>
+        /// <param name="initialDirectory">The folder shown first.</param>
+        /// <param name="filterParameter">What the files must fit.</param>
+        /// <param name="dtmNode">The node of the DTM.</param>
+        /// <returns>True when a data set was restored.</returns>
+        bool HandleRestoreCommand(DirectoryInfo initialDirectory, FcDtmFilterParameter filterParameter, IFdtNetworkTopologyNodeDtm dtmNode);
+
+        /// <summary>
+        /// Blocks the user interface while an operation runs.
+        /// </summary>
+        /// <param name="text">The text shown.</param>
+        /// <returns>The id of the lock.</returns>
+        Guid LockApplication(string text);
+
+        /// <summary>
+        /// Blocks the user interface while an operation runs, with a given lock id.
+        /// </summary>
+        /// <param name="text">The text shown.</param>
+        /// <param name="lockId">The id of the lock.</param>
+        /// <returns>The id of the lock.</returns>
+        Guid LockApplication(string text, Guid lockId);
+
+        /// <summary>
+        /// Opens the window that shows the user interfaces of a DTM.
+        /// </summary>
+        /// <param name="dtmNode">The node of the DTM.</param>
+        void OpenDtmHost(IFdtNetworkTopologyNodeDtm dtmNode);
+
+        /// <summary>
+        /// Asks the user to select communication channels.
+        /// </summary>
+        /// <param name="text">The question.</param>
+        /// <param name="commChannels">The channels to choose from.</param>
+        /// <param name="preselectedCommChannels">The channels selected at first.</param>
+        /// <param name="buttons">The buttons.</param>
+        /// <param name="defaultButton">The default button.</param>
+        /// <returns>The answer and the selected channels.</returns>
+        SelectMultipleCommChannelResult SelectCommChannels(string text, ReadOnlyCollection<IFdtNetworkTopologyNodeCommChannel> commChannels, ReadOnlyCollection<IFdtNetworkTopologyNodeCommChannel> preselectedCommChannels, MessageButton buttons, DefaultMessageButton defaultButton);
+
+        /// <summary>
+        /// Asks the user to select one communication channel.
+        /// </summary>
+        /// <param name="text">The question.</param>
+        /// <param name="commChannels">The channels to choose from.</param>
+        /// <param name="buttons">The buttons.</param>
+        /// <param name="defaultButton">The default button.</param>
+        /// <returns>The answer and the selected channel.</returns>
+        SelectSingleCommChannelResult SelectSingleCommChannel(string text, ReadOnlyCollection<IFdtNetworkTopologyNodeCommChannel> commChannels, MessageButton buttons, DefaultMessageButton defaultButton);
+
+        /// <summary>
+        /// Ends a block of the user interface.
+        /// </summary>
+        /// <param name="lockId">The id of the lock.</param>
+        void UnlockApplication(Guid lockId);
     }
 }

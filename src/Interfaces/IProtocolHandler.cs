@@ -58,5 +58,29 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="deviceIdentification">The catalog identification.</param>
         /// <returns>The items.</returns>
         ReadOnlyCollection<IDeviceIdentificationItem> GetDtmDeviceIdentifications(IDtmDeviceIdentification deviceIdentification);
+
+        /// <summary>
+        /// Determines how well a device type fits the identification of a physical device.
+        /// </summary>
+        /// <param name="dtmDeviceType">The device type.</param>
+        /// <param name="physicalIdentificationItems">The identification items of the device.</param>
+        /// <returns>The quality level.</returns>
+        int DetermineQualityLevel(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems);
+
+        /// <summary>
+        /// Tells whether a device type is compatible with a physical device.
+        /// </summary>
+        /// <param name="dtmDeviceType">The device type.</param>
+        /// <param name="physicalIdentificationItems">The identification items of the device.</param>
+        /// <param name="quality">The quality level determined.</param>
+        /// <returns>True when compatible.</returns>
+        bool IsDtmDeviceTypeCompatible(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems, int quality);
+
+        /// <summary>
+        /// Checks and normalizes a bus address given as text.
+        /// </summary>
+        /// <param name="address">The address.</param>
+        /// <returns>The address.</returns>
+        string ParseBusAddress(string address);
     }
 }

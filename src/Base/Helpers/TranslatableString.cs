@@ -51,6 +51,14 @@ namespace LANLAVAN.BRAMENO.Helpers
         public string ResourceBaseName { get; private set; }
 
         /// <summary>
+        /// Gets the text <see cref="ToString"/> gives for a text that is not in the resources: its name.
+        /// </summary>
+        public string MissingString
+        {
+            get { return this.ResourceName; }
+        }
+
+        /// <summary>
         /// Gets the name of the text in the resources.
         /// </summary>
         public string ResourceName { get; private set; }

@@ -40,5 +40,14 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>The second button.</summary>
         Second,
+
+        /// <summary>The second button (other spelling).</summary>
+        Button2 = Second,
+
+        /// <summary>The third button.</summary>
+        Button3,
+
+        /// <summary>The fourth button.</summary>
+        Button4,
     }
 }

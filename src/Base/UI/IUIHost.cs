@@ -1,5 +1,8 @@
 namespace LANLAVAN.BRAMENO.UI
 {
+    using System;
+    using System.Threading;
+
     /// <summary>
     /// The user interface of an application as a module uses it.
     /// </summary>
@@ -38,5 +41,25 @@ namespace LANLAVAN.BRAMENO.UI
         /// </summary>
         /// <returns>The indicator; its progress item is set by the caller.</returns>
         IBusyIndicator CreateBusyIndicator();
+
+        /// <summary>
+        /// Lets the user interface handle what is waiting.
+        /// </summary>
+        void DoEvents();
+
+        /// <summary>
+        /// Waits for a handle to be set while the user interface goes on.
+        /// </summary>
+        /// <param name="waitHandle">The handle.</param>
+        /// <param name="timeout">The longest wait.</param>
+        /// <returns>True when the handle was set, false on timeout.</returns>
+        bool WaitForEventAndDoEvents(WaitHandle waitHandle, TimeSpan timeout);
+
+        /// <summary>
+        /// Waits while a condition holds, while the user interface goes on.
+        /// </summary>
+        /// <param name="condition">The condition.</param>
+        /// <param name="timeout">The longest wait.</param>
+        void WaitWhileTrueAndDoEvents(Func<bool> condition, TimeSpan timeout);
     }
 }

@@ -8,14 +8,26 @@ namespace LANLAVAN.BRAMENO.UI
         /// <summary>No icon.</summary>
         NoIcon,
 
+        /// <summary>No icon (other spelling).</summary>
+        None = NoIcon,
+
         /// <summary>Information.</summary>
         Informational,
+
+        /// <summary>Information (other spelling).</summary>
+        Information = Informational,
+
+        /// <summary>Information (other spelling).</summary>
+        Info = Informational,
 
         /// <summary>Question.</summary>
         Question,
 
         /// <summary>Warning.</summary>
         Warning,
+
+        /// <summary>Warning (other spelling).</summary>
+        Exclamation = Warning,
 
         /// <summary>Error.</summary>
         Error,

@@ -31,5 +31,14 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>No.</summary>
         No,
+
+        /// <summary>Open (a custom button).</summary>
+        Open,
+
+        /// <summary>Save (a custom button).</summary>
+        Save,
+
+        /// <summary>Upload from the device (a custom button).</summary>
+        UploadFromDevice,
     }
 }
