@@ -37,7 +37,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         IFdtContainerHost Host { get; }
 
         /// <summary>
-        /// Gets the is busy.
+        /// Gets a value indicating whether the catalog is busy (updating).
         /// </summary>
         bool IsBusy { get; }
 

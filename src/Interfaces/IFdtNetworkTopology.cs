@@ -13,27 +13,27 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IFdtNetworkTopology : IProgressProvider, IDisposable
     {
         /// <summary>
-        /// Gets the comm DTM limit reached.
+        /// Gets a value indicating whether the communication DTM limit is reached.
         /// </summary>
         bool CommDtmLimitReached { get; }
 
         /// <summary>
-        /// Gets the comm dtms.
+        /// Gets the communication DTMs.
         /// </summary>
         IEnumerable<IFdtNetworkTopologyNodeDtmComm> CommDtms { get; }
 
         /// <summary>
-        /// Gets the device DTM limit reached.
+        /// Gets a value indicating whether the device DTM limit is reached.
         /// </summary>
         bool DeviceDtmLimitReached { get; }
 
         /// <summary>
-        /// Gets the device dtms.
+        /// Gets the device DTMs.
         /// </summary>
         IEnumerable<IFdtNetworkTopologyNodeDtmDevice> DeviceDtms { get; }
 
         /// <summary>
-        /// Gets the dtms.
+        /// Gets the DTMs.
         /// </summary>
         IEnumerable<IFdtNetworkTopologyNodeDtm> Dtms { get; }
 
@@ -48,12 +48,12 @@ namespace LANLAVAN.BRAMENO.Fdt
         IFdtProject FdtProject { get; }
 
         /// <summary>
-        /// Gets the gateway DTM limit reached.
+        /// Gets a value indicating whether the gateway DTM limit is reached.
         /// </summary>
         bool GatewayDtmLimitReached { get; }
 
         /// <summary>
-        /// Gets the gateway dtms.
+        /// Gets the gateway DTMs.
         /// </summary>
         IEnumerable<IFdtNetworkTopologyNodeDtmGateway> GatewayDtms { get; }
 
@@ -63,7 +63,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         IFdtContainerHost Host { get; }
 
         /// <summary>
-        /// Gets the host pc.
+        /// Gets the host PC.
         /// </summary>
         IFdtNetworkTopologyNodeHostPC HostPC { get; }
 

@@ -11,10 +11,10 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IFdtNetworkTopologyNodeHostPC : IFdtNetworkTopologyNode, IProgressProvider
     {
         /// <summary>
-        /// Gets the comm dtms.
+        /// Gets the communication DTMs.
         /// </summary>
         /// <value>
-        /// The comm dtms.
+        /// The communication DTMs.
         /// </value>
         IEnumerable<IFdtNetworkTopologyNodeDtmComm> CommDtms { get; }
 

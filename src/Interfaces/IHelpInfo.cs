@@ -24,7 +24,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         string Label { get; }
 
         /// <summary>
-        /// Gets the lcid.
+        /// Gets the LCID.
         /// </summary>
         string Lcid { get; }
 
