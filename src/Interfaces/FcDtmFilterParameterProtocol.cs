@@ -17,7 +17,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         }
 
         /// <summary>
-        /// Gets the protocol ID.
+        /// Gets the protocol id.
         /// </summary>
         public string ProtocolId { get; private set; }
 

@@ -14,7 +14,7 @@ namespace LANLAVAN.BRAMENO.Fdt
         string DisplayValue { get; }
 
         /// <summary>
-        /// Gets the ID.
+        /// Gets the id.
         /// </summary>
         string Id { get; }
 

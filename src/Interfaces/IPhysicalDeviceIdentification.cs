@@ -10,7 +10,7 @@ namespace LANLAVAN.BRAMENO.Fdt
     public interface IPhysicalDeviceIdentification
     {
         /// <summary>
-        /// Gets the ID of the stored identification.
+        /// Gets the id of the stored identification.
         /// </summary>
         long Id { get; }
 
