@@ -8,6 +8,10 @@ namespace Fdt.Datatypes
 {
 }
 
+namespace Fdt.Datatypes.Base
+{
+}
+
 namespace Fdt.Deployment
 {
 }
@@ -20,6 +24,42 @@ namespace Fdt.Dtm.Functions
 {
 }
 
+namespace Fdt.Dtm.Services
+{
+}
+
+namespace Fdt.Dtm.UI
+{
+}
+
+namespace Fdt.DtmWrapper
+{
+}
+
+namespace Fdt.DtmWrapper.Fdt
+{
+}
+
+namespace Fdt.DtmWrapper.Interfaces
+{
+}
+
+namespace Fdt.Exceptions
+{
+}
+
+namespace Fdt.Helper
+{
+}
+
+namespace Fdt.IASoft.Generic
+{
+}
+
+namespace Fdt.IASoft.Generic.EventArguments
+{
+}
+
 namespace Fdt.InteractionManager
 {
 }
@@ -29,6 +69,18 @@ namespace Fdt.InteractionManager.Data
 }
 
 namespace Fdt.Interfaces
+{
+}
+
+namespace Fdt.Memory.Generic.Data
+{
+}
+
+namespace Fdt.OEMFDTContainer.Wrapper
+{
+}
+
+namespace Fdt.OEMFDTContainer.Wrapper.Generic
 {
 }
 

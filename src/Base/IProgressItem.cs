@@ -3,6 +3,7 @@ namespace LANLAVAN.BRAMENO
     using System;
     using LANLAVAN.BRAMENO.Delegates;
     using LANLAVAN.BRAMENO.EventArguments;
+    using LANLAVAN.BRAMENO.Helpers;
 
     /// <summary>
     /// One running operation shown by an <see cref="IProgressHandler"/>: its text, its percentage and whether it ended.

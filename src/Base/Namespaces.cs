@@ -7,6 +7,10 @@ namespace LANLAVAN.BRAMENO.Base.Exceptions
 {
 }
 
+namespace LANLAVAN.BRAMENO.Controls.Dialogs
+{
+}
+
 namespace LANLAVAN.BRAMENO.DefaultWrapper
 {
 }
@@ -27,6 +31,10 @@ namespace LANLAVAN.BRAMENO.Fdt.Common
 {
 }
 
+namespace LANLAVAN.BRAMENO.Fdt.DataHolders
+{
+}
+
 namespace LANLAVAN.BRAMENO.Fdt.Datatypes
 {
 }
@@ -35,7 +43,15 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext.DataSet
 {
 }
 
+namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper.Dtm
+{
+}
+
 namespace LANLAVAN.BRAMENO.Fdt.DevicePC
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Extensions
 {
 }
 
@@ -43,7 +59,23 @@ namespace LANLAVAN.BRAMENO.Fdt.Ident
 {
 }
 
+namespace LANLAVAN.BRAMENO.Fdt.Interaction
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.InteractionManagers
+{
+}
+
 namespace LANLAVAN.BRAMENO.Fdt.Interfaces
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.DataHolders
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Interfaces.Dtm
 {
 }
 
@@ -59,6 +91,18 @@ namespace LANLAVAN.BRAMENO.Fdt.Plugin.Hart
 {
 }
 
+namespace LANLAVAN.BRAMENO.Fdt.Print
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.ProgressTasks
+{
+}
+
+namespace LANLAVAN.BRAMENO.Fdt.Scanning
+{
+}
+
 namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanResults
 {
 }
@@ -67,7 +111,19 @@ namespace LANLAVAN.BRAMENO.Fdt.UI
 {
 }
 
+namespace LANLAVAN.BRAMENO.Fdt.UI.Wpf
+{
+}
+
 namespace LANLAVAN.BRAMENO.Fdt.UIWrapper
+{
+}
+
+namespace LANLAVAN.BRAMENO.I18N
+{
+}
+
+namespace LANLAVAN.BRAMENO.IO
 {
 }
 
@@ -76,6 +132,10 @@ namespace LANLAVAN.BRAMENO.Interfaces
 }
 
 namespace LANLAVAN.BRAMENO.OfflineSimulation
+{
+}
+
+namespace LANLAVAN.BRAMENO.ReportErrors
 {
 }
 

@@ -1,5 +1,4 @@
 using System;
-using Interfaces = LANLAVAN.BRAMENO.Fdt.Interfaces.DefaultWrapper;
 using Runtimeframe = OEMFDTContainer.Runtime.DTMCatalogData;
 using OEMFDTContainer.Runtime.DTMCatalogData;
 using System.Globalization;
@@ -7,6 +6,8 @@ using LANLAVAN.BRAMENO.Information;
 
 namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 {
+    using Interfaces = LANLAVAN.BRAMENO.Fdt;
+
     /// <summary>
     /// Wraps one catalog language entry and reads each value from it when asked.
     /// </summary>
@@ -55,6 +56,15 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         public Interfaces.IFdtContainer FdtContainer
         {
             get { return this.DtmCatalog.FdtContainer; }
+        }
+
+        public string LanguageCode
+        {
+            get {
+                // The two-letter ISO code of the language the Lcid names, e.g. "de" for 1031.
+                int l = Int32.Parse( Lcid, CultureInfo.InvariantCulture );
+                return new CultureInfo( l ).TwoLetterISOLanguageName;
+            }
         }
 
         public string Lcid

@@ -11,7 +11,6 @@ using log4net;
 
 using OEMFDTContainer.Runtime;
 
-using IFdtContainerHost = LANLAVAN.BRAMENO.Fdt.FdtContainerHost.IFdtContainerHost;
 
 namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 {
@@ -663,7 +662,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <summary>
         /// Subscribed and detached together with the other runtime events; it takes no action.
         /// </summary>
-        private void EventsLockChanged(object sender, bool locked, UserInformation lockedByUser)
+        private void EventsLockChanged(object sender, bool locked, OEMFDTContainer.Runtime.UserInformation lockedByUser)
         {
         }
 

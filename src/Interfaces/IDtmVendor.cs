@@ -1,15 +1,25 @@
-using System;
-
 namespace LANLAVAN.BRAMENO.Fdt
 {
+    using System;
+
     /// <summary>
-    /// The vendor of a DTM.
+    /// A DTM vendor of the DTM catalog.
     /// </summary>
     [CLSCompliant(false)]
     public interface IDtmVendor
     {
         /// <summary>
-        /// Gets the name.
+        /// See base class interface.
+        /// </summary>
+        IDtmCatalog DtmCatalog { get; }
+
+        /// <summary>
+        /// See base class interface.
+        /// </summary>
+        IFdtContainer FdtContainer { get; }
+
+        /// <summary>
+        /// See base class interface.
         /// </summary>
         string Name { get; }
     }

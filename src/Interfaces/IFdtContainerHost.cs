@@ -58,5 +58,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets how often a request to a device is repeated when it fails.
         /// </summary>
         int CommunicationRetries { get; }
+
+        /// <summary>
+        /// Gets the limits of the network topology.
+        /// </summary>
+        IFdtTopologyConfiguration FdtTopologyConfiguration { get; }
     }
 }

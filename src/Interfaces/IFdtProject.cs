@@ -1,12 +1,15 @@
 namespace LANLAVAN.BRAMENO.Fdt
 {
     using System;
+    using System.Globalization;
+    using LANLAVAN.BRAMENO.Progress;
+    using OEMFDTContainer.Runtime;
 
     /// <summary>
     /// An open project: its name and its network topology.
     /// </summary>
     [CLSCompliant(false)]
-    public interface IFdtProject : IDisposable
+    public interface IFdtProject : LANLAVAN.BRAMENO.Progress.IProgressProvider, IDisposable
     {
         /// <summary>
         /// Gets the container.
@@ -40,5 +43,50 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Saves the project.
         /// </summary>
         void Save();
+
+        /// <summary>
+        /// Gets the Id of the FDT project.
+        /// </summary>
+        string ProjectId { get; }
+
+        /// <summary>
+        /// Gets the OEM FDT Container <see cref="IFrameProject"/>.
+        /// </summary>
+        IFrameProject RuntimeFrameProject { get; }
+
+        /// <summary>
+        /// Issues a change culture request to all Dtms containing the specified culture.
+        /// </summary>
+        /// <param name="culture">
+        /// The culture.
+        /// </param>
+        void ChangeCulture(CultureInfo culture);
+
+        /// <summary>
+        /// Closes the <see cref="IFdtProject"/> and asks the user if he wants to save the project if there are unsaved changes.
+        /// </summary>
+        void Close();
+
+        /// <summary>
+        /// Closes the <see cref="IFdtProject"/> and asks the user if he wants to save the project if there are unsaved changes.
+        /// </summary>
+        /// <param name="silent">
+        /// Do not ask the user to save the project wether there are changes.
+        /// </param>
+        /// <param name="save">
+        /// The save value to use in silent mode.
+        /// </param>
+        void Close(bool silent, bool save);
+
+        /// <summary>
+        /// Seraches a <see cref="IFdtNetworkTopologyNodeDtm"/> based on the dtm id.
+        /// </summary>
+        /// <param name="dtmId">
+        /// The id of the dtm to search.
+        /// </param>
+        /// <returns>
+        /// Returns a <see cref="IFdtNetworkTopologyNodeDtm"/>.
+        /// </returns>
+        IFdtNetworkTopologyNodeDtm FindDtmNetworkTopologyNodeByDtmId(string dtmId);
     }
 }

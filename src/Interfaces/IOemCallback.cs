@@ -1,3 +1,4 @@
+using System;
 namespace LANLAVAN.BRAMENO.Fdt
 {
     /// <summary>
@@ -9,5 +10,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the FDT callbacks, or null.
         /// </summary>
         IOemCallbackFdt Fdt { get; }
+
+        /// <summary>
+        /// Gets the callbacks about the DTM catalog, or <c>null</c>.
+        /// </summary>
+        IOemCallbackDtmCatalog DtmCatalog { get; }
     }
 }

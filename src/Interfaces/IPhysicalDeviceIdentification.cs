@@ -25,8 +25,15 @@ namespace LANLAVAN.BRAMENO.Fdt
         ReadOnlyCollection<IDeviceIdentificationItem> IdentificationItems { get; }
 
         /// <summary>
-        /// Gets the identification item of the id, or <c>null</c>.
+        /// Gets the device types of the catalog that match the identification.
         /// </summary>
+        ReadOnlyCollection<IMatchingDtmDeviceType> MatchingDeviceTypes { get; }
+
+        /// <summary>
+        /// Gets the identification item with an id.
+        /// </summary>
+        /// <param name="id">The id.</param>
+        /// <returns>The item, or <c>null</c>.</returns>
         IDeviceIdentificationItem GetIdentificationItem(string id);
     }
 }

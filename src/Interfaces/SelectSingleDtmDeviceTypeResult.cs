@@ -1,4 +1,5 @@
 using LANLAVAN.BRAMENO.UI;
+using System;
 
 namespace LANLAVAN.BRAMENO.Fdt
 {

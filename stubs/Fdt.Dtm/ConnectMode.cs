@@ -1,12 +1,25 @@
-// Stand-in for the FDT 2.0 mode in which a DTM goes online.
+// Stand-in for the FDT 2 connect mode (Fdt.Dtm.ConnectMode).
 namespace Fdt.Dtm
 {
-    /// <summary>
-    /// The mode in which a DTM goes online.
-    /// </summary>
+    /// <summary>The FDT 2 connect mode.</summary>
     public enum ConnectMode
     {
-        /// <summary>Online to scan its channels.</summary>
+        /// <summary>Data exchange.</summary>
+        Data,
+
+        /// <summary>Scan.</summary>
         Scan,
+
+        /// <summary>Direct connection through a gateway.</summary>
+        GatewayConnectDirect,
+
+        /// <summary>Connect and download the parameters.</summary>
+        ConnectAndDownloadParameters,
+
+        /// <summary>Connect on detection.</summary>
+        ConnectOnDetect,
+
+        /// <summary>Offline.</summary>
+        eConnectMode_Offline,
     }
 }

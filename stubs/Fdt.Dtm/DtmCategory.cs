@@ -17,5 +17,17 @@ namespace Fdt.Dtm
 
         /// <summary>A gateway DTM.</summary>
         Gateway,
+
+        /// <summary>A slave DTM.</summary>
+        Slave,
+
+        /// <summary>A master DTM.</summary>
+        Master,
+
+        /// <summary>A frontend DTM.</summary>
+        Frontend,
+
+        /// <summary>Another category.</summary>
+        C,
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using Jigfdt.Fdt100;
 using LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineHart12X;
-using LANLAVAN.BRAMENO.Fdt.Tests.Fakes;
+using Moq;
 using OEMFDTContainer.Runtime;
 using Xunit;
 
@@ -13,11 +13,15 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         [Fact]
         public void AnAnswerArrivingInsideTheRequestCallIsHandledAfterTheRequest()
         {
-            var dtm = Fake.Of<IFdtNetworkTopologyNodeDtm>(("get_FdtVersion", a => new FDTVersion()));
-            var communication = new AnsweringDevice();
-            var channel = Fake.Of<IFdtNetworkTopologyNodeCommChannel>(("get_Dtm", a => dtm), ("get_FdtChannel", a => communication));
-            var device = Fake.Of<IFsmPhysicalDeviceInformation>(("get_BusAddress", a => "0"), ("get_DeviceTag", a => "TT101"));
-            using (var fsm = new FsmHart12X(device, channel, null))
+            var dtm = new Mock<IFdtNetworkTopologyNodeDtm>();
+            dtm.SetupGet(d => d.FdtVersion).Returns(new FDTVersion(new Version(1, 2)));
+            var channel = new Mock<IFdtNetworkTopologyNodeCommChannel>();
+            channel.SetupGet(c => c.Dtm).Returns(dtm.Object);
+            channel.SetupGet(c => c.FdtChannel).Returns(new AnsweringDevice());
+            var device = new Mock<IFsmPhysicalDeviceInformation>();
+            device.SetupGet(d => d.BusAddress).Returns("0");
+            device.SetupGet(d => d.DeviceTag).Returns("TT101");
+            using (var fsm = new FsmHart12X(device.Object, channel.Object, null))
             {
                 fsm.Initialize();
 

@@ -224,5 +224,14 @@ namespace LANLAVAN.BRAMENO.Progress
                 handlers(this, new ProgressEventArgs(this));
             }
         }
+
+        /// <summary>
+        /// Sets the text of the current step.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        public void SetText(TranslatableString text)
+        {
+            this.Text = text != null ? text.ToString() : null;
+        }
     }
 }

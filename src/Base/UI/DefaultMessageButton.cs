@@ -49,5 +49,14 @@ namespace LANLAVAN.BRAMENO.UI
 
         /// <summary>The first button (the same as <see cref="Button1"/>).</summary>
         DefaultButton1 = Button1,
+
+        /// <summary>OK (other spelling).</summary>
+        Ok = OK,
+
+        /// <summary>The second button.</summary>
+        Second = Button2,
+
+        /// <summary>The fourth button.</summary>
+        Button4,
     }
 }

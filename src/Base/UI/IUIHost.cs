@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Threading;
 
 namespace LANLAVAN.BRAMENO.UI
 {
@@ -48,5 +49,24 @@ namespace LANLAVAN.BRAMENO.UI
         /// Shows a message without a default button.
         /// </summary>
         ResultMessage DisplayMessage(string message, string caption, MessageButton buttons, MessageType messageType);
+
+        /// <summary>
+        /// Shows that the application is busy until the returned indicator is disposed.
+        /// </summary>
+        /// <returns>The indicator; its progress item is set by the caller.</returns>
+        IBusyIndicator CreateBusyIndicator();
+
+        /// <summary>
+        /// Lets the user interface handle what is waiting.
+        /// </summary>
+        void DoEvents();
+
+        /// <summary>
+        /// Waits for a handle to be set while the user interface goes on.
+        /// </summary>
+        /// <param name="waitHandle">The handle.</param>
+        /// <param name="timeout">The longest wait.</param>
+        /// <returns>True when the handle was set, false on timeout.</returns>
+        bool WaitForEventAndDoEvents(WaitHandle waitHandle, TimeSpan timeout);
     }
 }
