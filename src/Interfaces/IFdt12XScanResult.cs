@@ -8,5 +8,9 @@ namespace LANLAVAN.BRAMENO.Fdt
     [CLSCompliant(false)]
     public interface IFdt12XScanResult
     {
+        /// <summary>
+        /// Gets the identifications of the devices found.
+        /// </summary>
+        System.Collections.ObjectModel.ReadOnlyCollection<IScanIdentificationInfo> ScanIdentificationInfos { get; }
     }
 }

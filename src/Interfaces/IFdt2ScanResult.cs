@@ -8,5 +8,9 @@ namespace LANLAVAN.BRAMENO.Fdt
     [CLSCompliant(false)]
     public interface IFdt2ScanResult
     {
+        /// <summary>
+        /// Gets the scan information of the devices found.
+        /// </summary>
+        System.Collections.ObjectModel.ReadOnlyCollection<global::Fdt.Dtm.DeviceScanInfo> ScanInfos { get; }
     }
 }

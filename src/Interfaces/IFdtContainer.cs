@@ -40,5 +40,20 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="dataAccessMode">The access mode.</param>
         /// <returns>The project.</returns>
         IFdtProject OpenProject(string projectName, DataAccessModeEnum dataAccessMode);
+
+        /// <summary>
+        /// Gets the container runtime.
+        /// </summary>
+        RuntimeFrame RuntimeFrame { get; }
+
+        /// <summary>
+        /// Raised when the runtime is about to start.
+        /// </summary>
+        event EventHandler FrameStarting;
+
+        /// <summary>
+        /// Raised when the runtime stopped.
+        /// </summary>
+        event EventHandler FrameStopped;
     }
 }

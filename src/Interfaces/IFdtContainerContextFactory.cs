@@ -99,5 +99,45 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="topologyDataTable">The table.</param>
         /// <returns>The topology table.</returns>
         ITopologyTable2 CreateTopologyTable(FdtProjectDataSet.TopologyDataTable topologyDataTable);
+
+        /// <summary>
+        /// Creates the default manager of the stored DTM catalog.
+        /// </summary>
+        IFdtDtmCatalogManager CreateDefaultFdtDtmCatalogManager();
+
+        /// <summary>
+        /// Creates the default manager of the stored projects.
+        /// </summary>
+        IFdtProjectManager CreateDefaultFdtProjectManager();
+
+        /// <summary>
+        /// Creates the default user information, wrapped.
+        /// </summary>
+        IUserInformation CreateDefaultUserInformation();
+
+        /// <summary>
+        /// Creates the environment handed to the runtime.
+        /// </summary>
+        IEnvironment CreateEnvironment();
+
+        /// <summary>
+        /// Creates the configuration of the container runtime.
+        /// </summary>
+        IFdtContainerConfiguration CreateFdtContainerConfiguration();
+
+        /// <summary>
+        /// Creates the context handed to the runtime.
+        /// </summary>
+        IFdtContainerContext CreateFdtContainerContext();
+
+        /// <summary>
+        /// Creates the limits of the network topology.
+        /// </summary>
+        IFdtTopologyConfiguration CreateFdtTopologyConfiguration();
+
+        /// <summary>
+        /// Creates the listener of the runtime's log events.
+        /// </summary>
+        ILogEventListener CreateLogEventListener();
     }
 }

@@ -63,5 +63,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the limits of the network topology.
         /// </summary>
         IFdtTopologyConfiguration FdtTopologyConfiguration { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether the FDT 1.2 callbacks of the DTMs go through the container's interceptor.
+        /// </summary>
+        bool InterceptDtmCallbacks { get; }
     }
 }

@@ -22,6 +22,21 @@ namespace LANLAVAN.BRAMENO.Fdt
         IScanIdentificationInfo CreateScanIdentificationInfo(ScanIdentificationInfo scanIdentificationInfo);
 
         /// <summary>
+        /// Wraps the runtime's DTM catalog.
+        /// </summary>
+        /// <param name="fdtContainer">The container the catalog belongs to.</param>
+        /// <param name="runtimeFrameCatalog">The runtime's catalog.</param>
+        /// <returns>The wrapper.</returns>
+        IDtmCatalog CreateDtmCatalogWrapper(IFdtContainer fdtContainer, IDTMCatalog runtimeFrameCatalog);
+
+        /// <summary>
+        /// Wraps the runtime's result of a scan.
+        /// </summary>
+        /// <param name="runtimeFrameScanResult">The runtime's result.</param>
+        /// <returns>The wrapper, or null when the result is of no known kind.</returns>
+        IScanResult CreateScanResult(ScanResult runtimeFrameScanResult);
+
+        /// <summary>
         /// Creates an instance of <see cref="IFdtContainerWrapperFactoryDtmCatalog"/>.
         /// </summary>
         /// <returns></returns>

@@ -153,5 +153,11 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="defaultButton">The default button.</param>
         /// <returns>The answer and the selected channel.</returns>
         SelectSingleCommChannelResult SelectSingleCommChannel(string text, ReadOnlyCollection<IFdtNetworkTopologyNodeCommChannel> commChannels, MessageButton buttons, DefaultMessageButton defaultButton);
+
+        /// <summary>
+        /// Shows the result of a finished scan and lets the user choose the action for each found device.
+        /// </summary>
+        /// <param name="scanTaskItem">The finished scan.</param>
+        void ProcessScanResult(IScanTaskItem scanTaskItem);
     }
 }

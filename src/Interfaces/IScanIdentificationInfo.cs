@@ -72,5 +72,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets the protocol specific value of the name (ignoring case), created empty if missing and asked for.
         /// </summary>
         IIdentAttributeItem GetCustomIdentValue(string name, bool createIfMissing);
+
+        /// <summary>
+        /// Gets the serial number of the device, from the best source it offers.
+        /// </summary>
+        IIdentAttributeItem SerialNumberIdentification { get; }
     }
 }

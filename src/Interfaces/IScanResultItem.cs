@@ -48,5 +48,20 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets or sets the DTM device type chosen for the device.
         /// </summary>
         IMatchingDtmDeviceType SelectedMatchingDeviceType { get; set; }
+
+        /// <summary>
+        /// Gets or sets the scan task started for the device after it was added, or null.
+        /// </summary>
+        IScanTaskItem LinkedScanTask { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether the scan asks the user nothing.
+        /// </summary>
+        bool Silent { get; }
+
+        /// <summary>
+        /// Carries out the action chosen for the device.
+        /// </summary>
+        void PerformAction();
     }
 }

@@ -13,5 +13,8 @@ namespace OEMFDTContainer.Runtime
 
         /// <summary>Gets the supported protocols.</summary>
         IList<BusCategory> SupportedProtocols { get; }
+
+        /// <summary>Scans the channel; the handlers get the progress and the final result.</summary>
+        void Scan(global::Fdt.Communication.ScanRequest scanRequest, DTMScanResultHandler progress, DTMScanResultHandler finished);
     }
 }

@@ -35,7 +35,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Print
         [Fact]
         public void CancelInTheReportChoiceEndsThePrintWithoutOutput()
         {
-            using (var host = new FakeFdtHost { Answer = UI.ResultMessage.Cancel })
+            using (var host = new FakeFdtHost { Answer = LANLAVAN.BRAMENO.UI.ResultMessage.Cancel })
             using (var formatter = Start(host, CreatePrintProject(host)))
             {
                 FakeFdtHost.WaitUntil(() => formatter.Status != AsyncOperationStatus.Working);

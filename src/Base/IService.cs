@@ -1,0 +1,9 @@
+namespace LANLAVAN.BRAMENO
+{
+    /// <summary>
+    /// The service the application runs as, when it runs as a service.
+    /// </summary>
+    public interface IService
+    {
+    }
+}
