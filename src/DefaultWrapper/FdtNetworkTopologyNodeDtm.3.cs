@@ -130,11 +130,11 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             get
             {
                 // Create directory structure
-                DirectoryInfo commonDocumentsPath = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments));
+                DirectoryInfo commonDocumentsPath = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var common && common.Length > 0 ? common : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
                 // Each level is looked up before it is created, so an existing Manufacturer,
                 // ApplicationName or DeviceData folder under the common documents folder is reused
                 // and left as it is.
-                DirectoryInfo manufacturerPath = commonDocumentsPath.GetDirectories(Host.Manufacturer).FirstOrDefault();
+                DirectoryInfo manufacturerPath = Path.IsPathRooted(Host.Manufacturer) ? Directory.CreateDirectory(Host.Manufacturer) : commonDocumentsPath.GetDirectories(Host.Manufacturer).FirstOrDefault();
                 if (manufacturerPath == null)
                     manufacturerPath = commonDocumentsPath.CreateSubdirectory(Host.Manufacturer);
                 DirectoryInfo applicationNamePath = manufacturerPath.GetDirectories(Host.ApplicationName).FirstOrDefault();
