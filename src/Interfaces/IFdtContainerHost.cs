@@ -68,5 +68,12 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Gets a value indicating whether the FDT 1.2 callbacks of the DTMs go through the container's interceptor.
         /// </summary>
         bool InterceptDtmCallbacks { get; }
+
+        /// <summary>
+        /// Sets a value given on the command line; keys are matched ignoring case.
+        /// </summary>
+        /// <param name="key">The name of the value.</param>
+        /// <param name="value">The value.</param>
+        void SetCommandLineValue(string key, string value);
     }
 }

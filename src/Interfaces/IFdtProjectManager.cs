@@ -119,5 +119,10 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <param name="fileInfo">The file.</param>
         /// <returns>True when written.</returns>
         bool WriteDtmDataSetToFile(IFdtNetworkTopologyNodeDtm dtmNode, FileInfo fileInfo);
+
+        /// <summary>
+        /// Gets the names of the stored projects.
+        /// </summary>
+        System.Collections.ObjectModel.ReadOnlyCollection<string> AvailableProjects { get; }
     }
 }

@@ -1,0 +1,355 @@
+namespace LANLAVAN.BRAMENO.Frame
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.IO;
+    using System.Linq;
+    using System.Threading;
+    using LANLAVAN.BRAMENO.EventArguments;
+    using LANLAVAN.BRAMENO.Fdt;
+    using LANLAVAN.BRAMENO.Fdt.DefaultWrapper;
+    using LANLAVAN.BRAMENO.Fdt.UI.Wpf;
+    using LANLAVAN.BRAMENO.Topology;
+    using log4net;
+    using log4net.Appender;
+    using log4net.Core;
+    using log4net.Layout;
+    using OEMFDTContainer.Runtime;
+
+    /// <summary>
+    /// The console frame: starts the FDT container and runs one command per line from standard input.
+    /// It stands in for the frame's main window (a tree of the project's nodes with their commands).
+    /// </summary>
+    public static class Program
+    {
+        private const string Usage =
+            "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | tree | do NODE COMMAND | connect | exit";
+
+        /// <summary>
+        /// Runs the frame; options are --name=value pairs, handed to the host as command-line values
+        /// (--plant=FILE: plant file of the runtime, --config=DIR: configuration folder, --log=FILE: full log).
+        /// </summary>
+        /// <param name="args">The options.</param>
+        /// <returns>0.</returns>
+        public static int Main(string[] args)
+        {
+            var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var arg in args.Where(a => a.StartsWith("--", StringComparison.Ordinal)))
+            {
+                var separator = arg.IndexOf('=');
+                values[separator < 0 ? arg.Substring(2) : arg.Substring(2, separator - 2)] = separator < 0 ? string.Empty : arg.Substring(separator + 1);
+            }
+
+            string logFile;
+            ConfigureLogging(values.TryGetValue("log", out logFile) ? logFile : null);
+
+            string configDirectory;
+            if (!values.TryGetValue("config", out configDirectory) || string.IsNullOrEmpty(configDirectory))
+            {
+                var home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                configDirectory = Path.Combine(string.IsNullOrEmpty(home) ? Path.GetTempPath() : home, ".lanlavan-fdt-frame");
+            }
+
+            configDirectory = Path.GetFullPath(configDirectory);
+            FdtUIHost.OutputDirectory = Path.Combine(configDirectory, "Output");
+
+            using (var container = new FdtContainer())
+            {
+                var host = container.Host;
+                host.ApplicationName = "Frame";
+                host.Manufacturer = configDirectory;
+                host.UserInterface = new TextUIHost();
+                foreach (var pair in values)
+                {
+                    host.SetCommandLineValue(pair.Key, pair.Value);
+                }
+
+                container.DeviceFound += (sender, e) => Console.Out.WriteLine("device found: {0} '{1}'", e.ScanResultItem.Address, e.ScanResultItem.DeviceTag);
+                Console.Out.WriteLine("configuration folder: {0}", configDirectory);
+                Run(container, () => container.Start());
+                Console.Out.WriteLine(container.ActiveDtmCatalog != null ? "started" : "not started; " + Usage);
+
+                string line;
+                while ((line = Console.In.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal))
+                    {
+                        continue;
+                    }
+
+                    Console.Out.WriteLine("> {0}", line);
+                    if (line == "exit")
+                    {
+                        break;
+                    }
+
+                    Run(container, () => Execute(container, line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)));
+                }
+
+                Run(container, container.Dispose);
+            }
+
+            Console.Out.WriteLine("bye");
+            return 0;
+        }
+
+        private static void ConfigureLogging(string logFile)
+        {
+            var layout = new PatternLayout("%date %-5level %logger - %message%newline");
+            layout.ActivateOptions();
+            var console = new ConsoleAppender { Layout = layout, Threshold = Level.Warn, Target = ConsoleAppender.ConsoleError };
+            console.ActivateOptions();
+            var appenders = new List<IAppender> { console };
+            if (!string.IsNullOrEmpty(logFile))
+            {
+                var file = new FileAppender { File = logFile, AppendToFile = true, Layout = layout, Threshold = Level.All };
+                file.ActivateOptions();
+                appenders.Add(file);
+            }
+
+            log4net.Config.BasicConfigurator.Configure(LogManager.GetRepository(typeof(Program).Assembly), appenders.ToArray());
+        }
+
+        /// <summary>
+        /// Runs an action and prints its error, with the inner errors; the frame goes on.
+        /// </summary>
+        private static void Run(FdtContainer container, Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception exception)
+            {
+                var messages = new List<string>();
+                for (var e = exception; e != null; e = e.InnerException)
+                {
+                    messages.Add(e.GetType().Name + ": " + e.Message);
+                }
+
+                Console.Out.WriteLine("error: {0}", string.Join(" <- ", messages));
+            }
+        }
+
+        private static void Execute(FdtContainer container, string[] words)
+        {
+            var name = words.Length > 2 ? string.Join(" ", words.Skip(2)) : null;
+            switch (words[0] + (words.Length > 1 ? " " + words[1] : string.Empty))
+            {
+                case "catalog":
+                    PrintCatalog(container);
+                    break;
+                case "catalog update":
+                    UpdateCatalog(container);
+                    break;
+                case "project new":
+                    container.CreateProject(Required(name, "NAME"));
+                    Console.Out.WriteLine("project '{0}' created", name);
+                    break;
+                case "project open":
+                    container.OpenProject(Required(name, "NAME"), DataAccessModeEnum.ReadWrite);
+                    Console.Out.WriteLine("project '{0}' open", name);
+                    break;
+                case "project save":
+                    OpenProject(container).Save();
+                    Console.Out.WriteLine("project saved");
+                    break;
+                case "project close":
+                    container.CloseProject();
+                    Console.Out.WriteLine("project closed");
+                    break;
+                case "project delete":
+                    container.DeleteProject(Required(name, "NAME"));
+                    Console.Out.WriteLine("project '{0}' deleted", name);
+                    break;
+                case "project list":
+                    foreach (var project in container.Host.FdtProjectManager.AvailableProjects)
+                    {
+                        Console.Out.WriteLine(project);
+                    }
+
+                    break;
+                case "tree":
+                    PrintTree(container);
+                    break;
+                case "connect":
+                    Console.Out.WriteLine("connect: not available (no communication unit manager on the host)");
+                    break;
+                default:
+                    if (words[0] == "do" && words.Length == 3)
+                    {
+                        Do(container, words[1], words[2]);
+                        break;
+                    }
+
+                    Console.Out.WriteLine(Usage);
+                    break;
+            }
+        }
+
+        private static string Required(string value, string what)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                throw new ArgumentException(what + " missing");
+            }
+
+            return value;
+        }
+
+        private static IFdtProject OpenProject(FdtContainer container)
+        {
+            if (container.ActiveProject == null)
+            {
+                throw new InvalidOperationException("no project open");
+            }
+
+            return container.ActiveProject;
+        }
+
+        private static IDtmCatalog Catalog(FdtContainer container)
+        {
+            if (container.ActiveDtmCatalog == null)
+            {
+                throw new InvalidOperationException("the container is not started");
+            }
+
+            return container.ActiveDtmCatalog;
+        }
+
+        private static void UpdateCatalog(FdtContainer container)
+        {
+            var catalog = (DtmCatalog)Catalog(container);
+            catalog.SyncUpdate();
+            catalog.SyncUpdateDtmCatalogCounters();
+            var counters = catalog.DtmCatalogCounters;
+            Console.Out.WriteLine(
+                "catalog updated: {0} device types; installed {1}, upgraded {2}, removed {3}, errors {4}, unsupported {5}",
+                catalog.DtmDeviceTypes.Count, counters.Installed, counters.Upgraded, counters.Removed, counters.Error, counters.Unsupported);
+        }
+
+        private static void PrintCatalog(FdtContainer container)
+        {
+            foreach (var deviceType in Catalog(container).DtmDeviceTypes)
+            {
+                Console.Out.WriteLine(
+                    "{0} | {1} | {2} | FDT {3} | {4}",
+                    deviceType.Name, deviceType.Vendor == null ? string.Empty : deviceType.Vendor.Name, deviceType.Version, deviceType.FdtVersion, deviceType.DtmType);
+            }
+        }
+
+        /// <summary>
+        /// The nodes of the open project in tree order with their depth; the short id of a node is its place in this list (n1, n2, …).
+        /// </summary>
+        private static List<KeyValuePair<TreeNode, int>> Nodes(FdtContainer container)
+        {
+            var nodes = new List<KeyValuePair<TreeNode, int>>();
+            var topology = (TreeTopology)OpenProject(container).NetworkTopology;
+            foreach (var root in topology.RootNodes)
+            {
+                AddNodes(root as TreeNode, 0, nodes);
+            }
+
+            return nodes;
+        }
+
+        private static void AddNodes(TreeNode node, int depth, List<KeyValuePair<TreeNode, int>> nodes)
+        {
+            if (node == null)
+            {
+                return;
+            }
+
+            nodes.Add(new KeyValuePair<TreeNode, int>(node, depth));
+            foreach (var child in node.Children)
+            {
+                AddNodes(child as TreeNode, depth + 1, nodes);
+            }
+        }
+
+        private static IEnumerable<ICommandItem> AllCommands(IEnumerable<ICommandItem> commands)
+        {
+            foreach (var command in commands)
+            {
+                yield return command;
+                foreach (var child in AllCommands(command.ChildCommands))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The short id of a command: its id up to the first underscore.
+        /// </summary>
+        private static string ShortId(ICommandItemBase command)
+        {
+            var separator = command.Id.IndexOf('_');
+            return separator < 0 ? command.Id : command.Id.Substring(0, separator);
+        }
+
+        private static void PrintTree(FdtContainer container)
+        {
+            var nodes = Nodes(container);
+            for (var i = 0; i < nodes.Count; i++)
+            {
+                var node = nodes[i].Key;
+                node.UpdateCommandProvider();
+                var dtmNode = node as IFdtNetworkTopologyNodeDtm;
+                Console.Out.WriteLine(
+                    "{0}n{1} {2}{3} [{4}]",
+                    new string(' ', 2 * nodes[i].Value),
+                    i + 1,
+                    node.Name,
+                    dtmNode == null ? string.Empty : " (" + dtmNode.DtmTypeInfo.Name + ")",
+                    string.Join(" ", AllCommands(node.Commands).Where(c => !c.Hidden).Select(c => ShortId(c) + (c.Enabled ? string.Empty : "(off)"))));
+            }
+        }
+
+        private static void Do(FdtContainer container, string nodeId, string commandId)
+        {
+            var nodes = Nodes(container);
+            int number;
+            if (!nodeId.StartsWith("n", StringComparison.OrdinalIgnoreCase) || !int.TryParse(nodeId.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out number) || number < 1 || number > nodes.Count)
+            {
+                throw new ArgumentException("no node " + nodeId + " (see tree)");
+            }
+
+            var node = nodes[number - 1].Key;
+            node.UpdateCommandProvider();
+            var command = AllCommands(node.Commands).FirstOrDefault(c => string.Equals(c.Id, commandId, StringComparison.OrdinalIgnoreCase) || string.Equals(ShortId(c), commandId, StringComparison.OrdinalIgnoreCase));
+            if (command == null)
+            {
+                throw new ArgumentException("node " + nodeId + " has no command " + commandId);
+            }
+
+            if (!command.Enabled)
+            {
+                Console.Out.WriteLine("{0} is disabled", ShortId(command));
+                return;
+            }
+
+            var result = command.Execute();
+            var task = result == null ? null : result.Result as ITaskItem;
+            if (task != null)
+            {
+                var notStartedUntil = DateTime.UtcNow.AddSeconds(10);
+                while (task.Status == AsyncOperationStatus.Running || (task.Status == AsyncOperationStatus.NotStarted && DateTime.UtcNow < notStartedUntil))
+                {
+                    Thread.Sleep(50);
+                }
+
+                Console.Out.WriteLine("{0}: task {1}{2}", ShortId(command), task.Status, task.ErrorInformation == null ? string.Empty : " (" + task.ErrorInformation.Message + ")");
+                return;
+            }
+
+            Console.Out.WriteLine(
+                "{0}: {1}{2}",
+                ShortId(command),
+                result == null ? "done" : (result.Success ? "ok" : "failed"),
+                result == null || result.Exception == null ? string.Empty : " (" + result.Exception.Message + ")");
+        }
+    }
+}
