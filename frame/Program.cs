@@ -332,6 +332,9 @@ namespace LANLAVAN.BRAMENO.Frame
             }
 
             var result = command.Execute();
+
+            // A task (scan, print) locks the application until it has asked its questions and ended.
+            ((FdtUIHost)container.Host.FdtUserInterface).WaitWhileLocked(TimeSpan.FromHours(1));
             var task = result == null ? null : result.Result as ITaskItem;
             if (task != null)
             {

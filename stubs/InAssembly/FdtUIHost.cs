@@ -23,6 +23,8 @@ namespace LANLAVAN.BRAMENO.Fdt.UI.Wpf
     {
         private readonly IFdtContainerHost host;
 
+        private readonly HashSet<Guid> locks = new HashSet<Guid>();
+
         /// <summary>
         /// Initializes a new instance of the <see cref="FdtUIHost"/> class.
         /// </summary>
@@ -121,7 +123,8 @@ namespace LANLAVAN.BRAMENO.Fdt.UI.Wpf
             Console.Out.WriteLine("Scan result: {0} device(s)", scanTask.ScanResultItems.Count);
             foreach (var item in scanTask.ScanResultItems)
             {
-                var state = ((ScanResultItem)item).State as ScanResultItemState;
+                var resultItem = item as ScanResultItem;
+                var state = resultItem == null ? null : resultItem.State as ScanResultItemState;
                 Console.Out.WriteLine("  {0} '{1}' on {2}: {3}", item.Address, item.DeviceTag, item.CommChannel == null ? string.Empty : item.CommChannel.Name, state == null ? string.Empty : state.Text);
                 if (state == null || item.Silent || state.AvailableActions.Count == 0)
                 {
@@ -153,12 +156,48 @@ namespace LANLAVAN.BRAMENO.Fdt.UI.Wpf
                 Console.Out.WriteLine("[busy] {0}", text);
             }
 
+            lock (this.locks)
+            {
+                this.locks.Add(lockId);
+            }
+
             return lockId;
         }
 
         /// <inheritdoc/>
         public void UnlockApplication(Guid lockId)
         {
+            lock (this.locks)
+            {
+                this.locks.Remove(lockId);
+                System.Threading.Monitor.PulseAll(this.locks);
+            }
+        }
+
+        /// <summary>
+        /// Waits until the application is no longer locked (by a running task), at most for a time;
+        /// the frame reads its next command only then.
+        /// </summary>
+        /// <param name="timeout">The longest wait.</param>
+        /// <returns>True when unlocked.</returns>
+        public bool WaitWhileLocked(TimeSpan timeout)
+        {
+            var end = DateTime.UtcNow + timeout;
+            lock (this.locks)
+            {
+                while (this.locks.Count > 0)
+                {
+                    var left = end - DateTime.UtcNow;
+                    if (left <= TimeSpan.Zero)
+                    {
+                        return false;
+                    }
+
+                    System.Threading.Monitor.Wait(this.locks, left);
+                }
+            }
+
+            return true;
         }
 
         /// <inheritdoc/>
