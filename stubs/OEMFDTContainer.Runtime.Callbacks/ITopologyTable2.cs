@@ -12,5 +12,8 @@ namespace OEMFDTContainer.Runtime.Callbacks
 
         /// <summary>Adds a topology record.</summary>
         ITopologyRecord2 Add(string nodeId);
+
+        /// <summary>Removes the record of a node.</summary>
+        void Remove(string nodeId);
     }
 }

@@ -20,5 +20,30 @@ namespace OEMFDTContainer.Runtime
 
         /// <summary>Raised on progress of the update.</summary>
         public event Action<object, ProgressEventArgs> Progress;
+
+        internal void OnDtmError(object sender, string dtmId, string message)
+        {
+            this.DtmError?.Invoke(sender, dtmId, message);
+        }
+
+        internal void OnFoundDtm(object sender, FoundDtmEventArgs args)
+        {
+            this.FoundDtm?.Invoke(sender, args);
+        }
+
+        internal void OnFoundDtmLoaded(object sender, FoundDtmLoadedEventArgs args)
+        {
+            this.FoundDtmLoaded?.Invoke(sender, args);
+        }
+
+        internal void OnUpdated(object sender, string resultMessage)
+        {
+            this.Updated?.Invoke(sender, resultMessage);
+        }
+
+        internal void OnProgress(object sender, ProgressEventArgs args)
+        {
+            this.Progress?.Invoke(sender, args);
+        }
     }
 }

@@ -63,5 +63,45 @@ namespace OEMFDTContainer.Runtime
 
         /// <summary>Raised on a print request: sender, DTM id, function id.</summary>
         public event Action<object, string, string> DTMPrint;
+
+        internal void OnDTMStateChanged(object sender, string dtmId, DTMStateEnum state, CommunicationError error)
+        {
+            this.DTMStateChanged?.Invoke(sender, dtmId, state, error);
+        }
+
+        internal void OnDTMProgress(object sender, string dtmId, int percent, string message, bool show)
+        {
+            this.DTMProgress?.Invoke(sender, dtmId, percent, message, show);
+        }
+
+        internal void OnDTMUploadFinished(object sender, string dtmId, bool success)
+        {
+            this.DTMUploadFinished?.Invoke(sender, dtmId, success);
+        }
+
+        internal void OnDTMDownloadFinished(object sender, string dtmId, bool success)
+        {
+            this.DTMDownloadFinished?.Invoke(sender, dtmId, success);
+        }
+
+        internal void OnDTMParameterChanged(object sender, string dtmId)
+        {
+            this.DTMParameterChanged?.Invoke(sender, dtmId);
+        }
+
+        internal void OnDTMChanged(object sender, string dtmId)
+        {
+            this.DTMChanged?.Invoke(sender, dtmId);
+        }
+
+        internal void OnDTMError(object sender, string dtmId, string message)
+        {
+            this.DTMError?.Invoke(sender, dtmId, message);
+        }
+
+        internal void OnDTMInstanceDataListChanged(object sender, string dtmId)
+        {
+            this.DTMInstanceDataListChanged?.Invoke(sender, dtmId);
+        }
     }
 }

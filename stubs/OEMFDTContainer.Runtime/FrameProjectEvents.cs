@@ -14,5 +14,15 @@ namespace OEMFDTContainer.Runtime
 
         /// <summary>Raised when the lock of the project changes: sender, locked, user.</summary>
         public event Action<object, bool, UserInformation> LockChanged;
+
+        internal void OnDataChanged(object sender)
+        {
+            this.DataChanged?.Invoke(sender);
+        }
+
+        internal void OnProgress(object sender, ProgressEventArgs args)
+        {
+            this.Progress?.Invoke(sender, args);
+        }
     }
 }

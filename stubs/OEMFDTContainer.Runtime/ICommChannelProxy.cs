@@ -13,5 +13,8 @@ namespace OEMFDTContainer.Runtime
 
         /// <summary>Gets the supported protocols.</summary>
         IList<BusCategory> SupportedProtocols { get; }
+
+        /// <summary>Scans the channel's bus for a protocol; the callbacks get the progress and the result.</summary>
+        void Scan(global::Fdt.Communication.ScanRequest scanRequest, DTMScanResultHandler progressCallback, DTMScanResultHandler finishedCallback);
     }
 }

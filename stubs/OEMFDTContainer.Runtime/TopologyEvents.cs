@@ -6,5 +6,10 @@ namespace OEMFDTContainer.Runtime
     {
         /// <summary>Raised on progress.</summary>
         public event ProgressEventHandler Progress;
+
+        internal void OnProgress(object sender, ProgressEventArgs args)
+        {
+            this.Progress?.Invoke(sender, args);
+        }
     }
 }

@@ -3,6 +3,7 @@ namespace OEMFDTContainer.Runtime
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Drawing;
     using global::Fdt;
     using global::Fdt.Dtm;
@@ -80,6 +81,12 @@ namespace OEMFDTContainer.Runtime
             provider.DeviceIcon = entry.DeviceIcon;
             provider.HelpInfos = entry.HelpInfos;
             provider.SupportedFDTVersion = new FDTVersion(entry.FdtVersion ?? new System.Version(1, 2));
+            provider.RequiredProtocols = (entry.RequiredProtocols ?? new ProtocolEntry[0]).Select(protocol => new BusCategory { ProtocolId = protocol.ProtocolId, ProtocolName = protocol.Name }).ToList();
+            provider.SupportedProtocols = (entry.SupportedProtocols ?? new ProtocolEntry[0]).Select(protocol => new BusCategory { ProtocolId = protocol.ProtocolId, ProtocolName = protocol.Name }).ToList();
+            provider.Classifications = new DeviceClassification[0];
+            provider.Fdt12XDeviceTypeVariants = new List<Fdt12XDeviceTypeVariant>();
+            provider.SupportedDataSetFormats = new List<DatasetFormat>();
+            provider.HelpInfos = provider.HelpInfos ?? new List<HelpInfo>();
             return provider;
         }
     }

@@ -1,0 +1,22 @@
+// Part of the stand-in for the FDT container runtime: the proxy of a communication channel of an open
+// FDT 1.2 DTM, which also offers the channel's FDT 1.2 communication interface (IFDT12xCommChannelProxy).
+namespace OEMFDTContainer.Runtime
+{
+    using Jigfdt.Fdt100;
+
+    /// <summary>
+    /// A communication channel of an FDT 1.2 DTM of the runtime stand-in.
+    /// </summary>
+    internal class RuntimeFdt12xCommChannelProxy : RuntimeCommChannelProxy, IFDT12xCommChannelProxy
+    {
+        public RuntimeFdt12xCommChannelProxy(RuntimeDtmProxy dtm, PlantBus bus)
+            : base(dtm, bus)
+        {
+        }
+
+        public IFdtCommunication FDTChannel
+        {
+            get { return null; }
+        }
+    }
+}
