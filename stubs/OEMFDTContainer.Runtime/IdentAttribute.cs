@@ -22,5 +22,11 @@ namespace OEMFDTContainer.Runtime
         {
             return attribute != null && string.Equals(this.Value, attribute.Value, StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>Returns the value, which is what callers format and compare.</summary>
+        public override string ToString()
+        {
+            return this.Value;
+        }
     }
 }

@@ -403,6 +403,7 @@ namespace OEMFDTContainer.Runtime
             }
 
             this.IsBusy = true;
+            this.Events.OnDTMProgress(this, this.DTMID, 0, this.Item.DtmType.Name, true);
             this.SetState(DTMStateEnum.DTMState_OnlineActive, null);
             PlantDevice device = this.FindDevice();
             bool success = device != null;
@@ -418,6 +419,7 @@ namespace OEMFDTContainer.Runtime
             ThreadPool.QueueUserWorkItem(state =>
             {
                 this.IsBusy = false;
+                this.Events.OnDTMProgress(this, this.DTMID, 100, this.Item.DtmType.Name, false);
                 finished(success);
             });
         }
