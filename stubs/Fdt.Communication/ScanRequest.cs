@@ -15,6 +15,14 @@ namespace Fdt.Communication
         /// <param name="scanMode">The scan mode.</param>
         public ScanRequest(Guid protocolId, ScanMode scanMode)
         {
+            this.ProtocolId = protocolId;
+            this.ScanMode = scanMode;
         }
+
+        /// <summary>Gets the protocol to scan for.</summary>
+        public Guid ProtocolId { get; private set; }
+
+        /// <summary>Gets the scan mode.</summary>
+        public ScanMode ScanMode { get; private set; }
     }
 }

@@ -10,7 +10,8 @@ namespace OEMFDTContainer.Runtime
 
     /// <summary>
     /// A DTM type: <c>&lt;DtmType Id="guid" Name="" Vendor="" Version="" Date="" Fdt="1.2|2.0"
-    /// Category="Communication|Gateway|Device" ProgId=""&gt;</c> with <c>&lt;Supports Protocol="guid" Name=""/&gt;</c>
+    /// Category="Communication|Gateway|Device" ProgId="" DeviceTypeInformation=""&gt;</c> (the device type
+    /// information text of its FDT 1.2 device type, e.g. "Name&amp;#10;DD-Vers.:17-37-3-1") with <c>&lt;Supports Protocol="guid" Name=""/&gt;</c>
     /// (protocols of its channels), <c>&lt;Requires Protocol="guid" Name=""/&gt;</c> (protocols it needs from its
     /// parent) and <c>&lt;Identification Protocol="guid" ManufacturerId="" DeviceTypeId="" SoftwareRevision=""
     /// HardwareRevision=""&gt;</c> holding <c>&lt;Value Name="protocol specific name" Value=""/&gt;</c> elements.

@@ -274,7 +274,7 @@ namespace OEMFDTContainer.Runtime
                     Date = dtmType.Date,
                     DTMType = dtmType.Category,
                     FdtVersion = dtmType.FdtVersion,
-                    FDTXml = dtmType.Element.ToString(),
+                    FDTXml = DeviceTypeXml(dtmType),
                     FDTXmlType = "DTMDeviceTypes",
                     IdVersion = "1",
                     Classifications = new DeviceClassificationEntry[0],
@@ -308,6 +308,19 @@ namespace OEMFDTContainer.Runtime
             }
 
             return entries;
+        }
+
+        /// <summary>Returns the FDT XML of a device type: an fdt:DtmDeviceType element with name, vendor, version and device type information.</summary>
+        private static string DeviceTypeXml(PlantDtmType dtmType)
+        {
+            XNamespace fdt = "x-schema:FDTDataTypesSchema.xml";
+            XElement deviceType = new XElement(
+                fdt + "DtmDeviceType",
+                new XAttribute("name", dtmType.Name),
+                new XAttribute("vendor", dtmType.Vendor),
+                new XAttribute("version", dtmType.Version),
+                new XAttribute("deviceTypeInformation", (string)dtmType.Element.Attribute("DeviceTypeInformation") ?? dtmType.Name));
+            return new XElement("FDT", new XAttribute(XNamespace.Xmlns + "fdt", fdt.NamespaceName), new XElement(fdt + "DtmDeviceTypes", deviceType)).ToString();
         }
 
         private static TValue Lookup<TKey, TValue>(IDictionary<TKey, TValue> table, TKey key, Func<TValue> create)

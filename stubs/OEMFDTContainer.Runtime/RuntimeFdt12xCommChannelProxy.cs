@@ -12,11 +12,10 @@ namespace OEMFDTContainer.Runtime
         public RuntimeFdt12xCommChannelProxy(RuntimeDtmProxy dtm, PlantBus bus)
             : base(dtm, bus)
         {
+            this.FDTChannel = new SimulatedFdtCommunication(bus);
         }
 
-        public IFdtCommunication FDTChannel
-        {
-            get { return null; }
-        }
+        /// <summary>Gets the channel's FDT 1.2 communication, answered by the devices on the bus.</summary>
+        public IFdtCommunication FDTChannel { get; private set; }
     }
 }
