@@ -32,19 +32,17 @@ namespace OEMFDTContainer.Runtime
         public RuntimeDtmCatalog(RuntimeFrame runtimeFrame)
         {
             this.runtimeFrame = runtimeFrame;
-            string stored = null;
             try
             {
-                stored = this.Record.Load();
+                string stored = this.Record.Load();
+                if (!string.IsNullOrEmpty(stored))
+                {
+                    this.SetDtmTypes(PlantFile.ParseDtmTypes(stored));
+                }
             }
             catch (Exception exception)
             {
                 this.runtimeFrame.Log(LogEventTypeEnum.Warning, "The stored DTM catalog could not be read: " + exception.Message);
-            }
-
-            if (!string.IsNullOrEmpty(stored))
-            {
-                this.SetDtmTypes(PlantFile.ParseDtmTypes(stored));
             }
         }
 
