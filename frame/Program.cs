@@ -24,7 +24,7 @@ namespace LANLAVAN.BRAMENO.Frame
     public static class Program
     {
         private const string Usage =
-            "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | tree | do NODE COMMAND | connect | exit";
+            "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | limit comm|gateway|device N | tree | do NODE COMMAND | connect | exit";
 
         /// <summary>
         /// Runs the frame; options are --name=value pairs, handed to the host as command-line values
@@ -60,6 +60,7 @@ namespace LANLAVAN.BRAMENO.Frame
                 host.ApplicationName = "Frame";
                 host.Manufacturer = configDirectory;
                 host.UserInterface = new TextUIHost();
+                host.ProgressHandler = new TextProgressHandler();
                 foreach (var pair in values)
                 {
                     host.SetCommandLineValue(pair.Key, pair.Value);
@@ -174,6 +175,15 @@ namespace LANLAVAN.BRAMENO.Frame
                 case "tree":
                     PrintTree(container);
                     break;
+                case "limit comm":
+                    container.Host.FdtTopologyConfiguration.CommDtmLimit = long.Parse(Required(name, "N"), CultureInfo.InvariantCulture);
+                    break;
+                case "limit gateway":
+                    container.Host.FdtTopologyConfiguration.GatewayDtmLimit = long.Parse(Required(name, "N"), CultureInfo.InvariantCulture);
+                    break;
+                case "limit device":
+                    container.Host.FdtTopologyConfiguration.DeviceDtmLimit = long.Parse(Required(name, "N"), CultureInfo.InvariantCulture);
+                    break;
                 case "connect":
                     Console.Out.WriteLine("connect: not available (no communication unit manager on the host)");
                     break;
@@ -222,8 +232,26 @@ namespace LANLAVAN.BRAMENO.Frame
         private static void UpdateCatalog(FdtContainer container)
         {
             var catalog = (DtmCatalog)Catalog(container);
-            catalog.SyncUpdate();
-            catalog.SyncUpdateDtmCatalogCounters();
+
+            // The catalog counts on its own after the update (zeroed, then counted): wait for the count
+            // instead of running a second one beside it.
+            var changes = 0;
+            EventHandler changed = (sender, e) => Interlocked.Increment(ref changes);
+            catalog.DtmCatalogCountersChanged += changed;
+            try
+            {
+                catalog.SyncUpdate();
+                var until = DateTime.UtcNow.AddSeconds(30);
+                while (Volatile.Read(ref changes) < 2 && DateTime.UtcNow < until)
+                {
+                    Thread.Sleep(20);
+                }
+            }
+            finally
+            {
+                catalog.DtmCatalogCountersChanged -= changed;
+            }
+
             var counters = catalog.DtmCatalogCounters;
             Console.Out.WriteLine(
                 "catalog updated: {0} device types; installed {1}, upgraded {2}, removed {3}, errors {4}, unsupported {5}",
@@ -297,13 +325,11 @@ namespace LANLAVAN.BRAMENO.Frame
             {
                 var node = nodes[i].Key;
                 node.UpdateCommandProvider();
-                var dtmNode = node as IFdtNetworkTopologyNodeDtm;
                 Console.Out.WriteLine(
-                    "{0}n{1} {2}{3} [{4}]",
+                    "{0}n{1} {2} [{3}]",
                     new string(' ', 2 * nodes[i].Value),
                     i + 1,
                     node.Name,
-                    dtmNode == null ? string.Empty : " (" + dtmNode.DtmTypeInfo.Name + ")",
                     string.Join(" ", AllCommands(node.Commands).Where(c => !c.Hidden).Select(c => ShortId(c) + (c.Enabled ? string.Empty : "(off)"))));
             }
         }

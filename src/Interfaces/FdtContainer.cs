@@ -146,6 +146,9 @@ namespace LANLAVAN.BRAMENO.Fdt
             }
 
             this.RuntimeFrame.DeleteProject(projectName);
+
+            // The storage adapter loads the project's data to delete it; it must not stay loaded.
+            this.host.FdtProjectManager.CloseProjectData(projectName, false);
         }
 
         /// <summary>

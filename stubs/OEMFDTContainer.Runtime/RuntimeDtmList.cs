@@ -51,7 +51,14 @@ namespace OEMFDTContainer.Runtime
                 throw new RuntimeFrameException("The DTM type " + typeInfoProvider.Name + " is not installed.");
             }
 
-            return this.Add(dtmType, string.Empty, string.Empty, null);
+            // A new DTM's default tag: its type name and the first number no DTM of the project has in its tag.
+            int number = 1;
+            while (this.items.Any(item => item.TAG == dtmType.Name + " " + number))
+            {
+                number++;
+            }
+
+            return this.Add(dtmType, dtmType.Name + " " + number, string.Empty, null);
         }
 
         public IDTMListItem ImportDTM(global::Fdt.Frame.ImportExport.DtmNode dtmNode)

@@ -7,6 +7,7 @@ namespace OEMFDTContainer.Runtime
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
+    using System.Xml.Linq;
     using OEMFDTContainer.Runtime.Callbacks;
     using OEMFDTContainer.Runtime.DTMCatalogData;
     using OEMFDTContainer.Runtime.Exceptions;
@@ -38,6 +39,9 @@ namespace OEMFDTContainer.Runtime
         /// <summary>Gets the plant file as last read.</summary>
         internal PlantFile Plant { get; private set; }
 
+        /// <summary>Gets the runtime configuration the context handed in at start.</summary>
+        internal XDocument Configuration { get; private set; }
+
         /// <summary>Starts the runtime with the frame's context: reads the plant file and the stored catalog.</summary>
         public void Start(IContext context)
         {
@@ -52,6 +56,7 @@ namespace OEMFDTContainer.Runtime
             }
 
             this.Context = context;
+            this.Configuration = XDocument.Parse(context.RuntimeFrameConfiguration);
             this.Events.OnProgress(this, new ProgressEventArgs { Show = true, Message = "Starting", Progress = 0 });
             this.LoadPlant();
             this.catalog = new RuntimeDtmCatalog(this);

@@ -207,7 +207,7 @@ namespace LANLAVAN.BRAMENO.Topology
         }
 
         /// <summary>
-        /// Disposes the nodes below this one.
+        /// Disposes the nodes below this one, then takes the node out of its topology.
         /// </summary>
         /// <param name="disposing">True when called from <see cref="Dispose()"/>.</param>
         protected virtual void Dispose(bool disposing)
@@ -217,6 +217,11 @@ namespace LANLAVAN.BRAMENO.Topology
                 foreach (TreeNode child in this.GetChildrenCopy())
                 {
                     child.Dispose();
+                }
+
+                if (this.Topology != null)
+                {
+                    this.Topology.RemoveNode(this);
                 }
             }
         }
