@@ -35,7 +35,8 @@ namespace OEMFDTContainer.Runtime
         /// <summary>Gets the path of the default plant file.</summary>
         public static string DefaultPath
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(PlantFile).Assembly.Location), DefaultFileName); }
+            // CodeBase, not Location: a test runner's shadow copy of Stubs.dll has no plant file beside it.
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(PlantFile).Assembly.CodeBase).LocalPath), DefaultFileName); }
         }
 
         /// <summary>Reads a plant file; null or empty reads the default one.</summary>
