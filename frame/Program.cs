@@ -252,6 +252,7 @@ namespace LANLAVAN.BRAMENO.Frame
                 catalog.DtmCatalogCountersChanged -= changed;
             }
 
+            catalog.Save();
             var counters = catalog.DtmCatalogCounters;
             Console.Out.WriteLine(
                 "catalog updated: {0} device types; installed {1}, upgraded {2}, removed {3}, errors {4}, unsupported {5}",

@@ -111,8 +111,12 @@ namespace OEMFDTContainer.Runtime
         /// <summary>Writes type, tag and address into the DTM record.</summary>
         public void SaveAttributes()
         {
+            // Like a DTM that stores its data only when it changed: an unchanged DTM leaves the project clean.
             XElement element = new XElement("Dtm", new XAttribute("Type", this.DtmType.Id), new XAttribute("Tag", this.TAG ?? string.Empty), new XAttribute("Address", this.BusAddress ?? string.Empty));
-            this.Record.SaveCustomAttributes(element.ToString());
+            if (this.Record.LoadCustomAttributes() != element.ToString())
+            {
+                this.Record.SaveCustomAttributes(element.ToString());
+            }
         }
 
         /// <summary>Writes the DTM's data (tag, address, parameter values) into the record's instance data.</summary>
@@ -125,9 +129,16 @@ namespace OEMFDTContainer.Runtime
                 return;
             }
 
-            IDTMInstanceDataRecord dataRecord = instanceData[DataKey] ?? instanceData.AddRecord(DataKey);
+            IDTMInstanceDataRecord dataRecord = instanceData[DataKey];
+            byte[] data = Encoding.UTF8.GetBytes(this.DataXml().ToString());
+            if (dataRecord != null && dataRecord.ReadData() != null && dataRecord.ReadData().SequenceEqual(data))
+            {
+                return;
+            }
+
+            dataRecord = dataRecord ?? instanceData.AddRecord(DataKey);
             dataRecord.Descriptor = this.DtmType.Name;
-            dataRecord.WriteData(Encoding.UTF8.GetBytes(this.DataXml().ToString()));
+            dataRecord.WriteData(data);
         }
 
         /// <summary>Reads the DTM's data from the record's instance data, if it was saved.</summary>
