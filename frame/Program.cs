@@ -24,7 +24,7 @@ namespace LANLAVAN.BRAMENO.Frame
     public static class Program
     {
         private const string Usage =
-            "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | limit comm|gateway|device N | tree | do NODE COMMAND | connect | exit";
+            "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | limit comm|gateway|device N | tree | do NODE COMMAND | set NODE tag|address VALUE | connect | exit";
 
         /// <summary>
         /// Runs the frame; options are --name=value pairs, handed to the host as command-line values
@@ -194,6 +194,12 @@ namespace LANLAVAN.BRAMENO.Frame
                         break;
                     }
 
+                    if (words[0] == "set" && words.Length == 4 && (words[2] == "tag" || words[2] == "address"))
+                    {
+                        Set(container, words[1], words[2], words[3]);
+                        break;
+                    }
+
                     Console.Out.WriteLine(Usage);
                     break;
             }
@@ -335,7 +341,7 @@ namespace LANLAVAN.BRAMENO.Frame
             }
         }
 
-        private static void Do(FdtContainer container, string nodeId, string commandId)
+        private static TreeNode Node(FdtContainer container, string nodeId)
         {
             var nodes = Nodes(container);
             int number;
@@ -344,7 +350,35 @@ namespace LANLAVAN.BRAMENO.Frame
                 throw new ArgumentException("no node " + nodeId + " (see tree)");
             }
 
-            var node = nodes[number - 1].Key;
+            return nodes[number - 1].Key;
+        }
+
+        /// <summary>
+        /// Sets the tag or the bus address of a DTM node through the node.
+        /// </summary>
+        private static void Set(FdtContainer container, string nodeId, string what, string value)
+        {
+            var node = Node(container, nodeId) as IFdtNetworkTopologyNodeDtm;
+            if (node == null)
+            {
+                throw new ArgumentException("node " + nodeId + " is no DTM node");
+            }
+
+            if (what == "tag")
+            {
+                node.Tag = value;
+            }
+            else
+            {
+                node.BusAddress = value;
+            }
+
+            Console.Out.WriteLine("{0}: tag '{1}', address '{2}'", nodeId, node.Tag, node.BusAddress);
+        }
+
+        private static void Do(FdtContainer container, string nodeId, string commandId)
+        {
+            var node = Node(container, nodeId);
             node.UpdateCommandProvider();
             var command = AllCommands(node.Commands).FirstOrDefault(c => string.Equals(c.Id, commandId, StringComparison.OrdinalIgnoreCase) || string.Equals(ShortId(c), commandId, StringComparison.OrdinalIgnoreCase));
             if (command == null)

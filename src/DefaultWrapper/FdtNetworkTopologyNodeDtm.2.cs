@@ -643,17 +643,9 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public bool IsOnline
         {
-            // Offline and the dialog states also count here, so this reads as "ready for
-            // interaction", not only as connected to the device. Busy and NotUploaded are
-            // excluded.
             get
             {
-                return
-                    DtmState == DtmState.Online ||
-                    DtmState == DtmState.Offline ||
-                    DtmState == DtmState.FullDialog ||
-                    DtmState == DtmState.MaintenanceDialog ||
-                    DtmState == DtmState.ReadOnlyDialog;
+                return IsDtmOpen && DtmProxy.IsOnline;
             }
         }
 

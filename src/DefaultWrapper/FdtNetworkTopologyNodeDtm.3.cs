@@ -143,11 +143,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 DirectoryInfo deviceDataPath = applicationNamePath.GetDirectories("DeviceData").FirstOrDefault();
                 if (deviceDataPath == null)
                     deviceDataPath = applicationNamePath.CreateSubdirectory("DeviceData");
-                // The date-stamped folder is only combined into the returned path and is not
-                // created here; only the parent folders are. Callers that write to it must create
-                // it themselves.
                 string subDirectory = DateTimeHelper.ConvertToSortableDateString(DateTime.Now);
-                DirectoryInfo path = new DirectoryInfo(Path.Combine(deviceDataPath.FullName, subDirectory));
+                DirectoryInfo path = Directory.CreateDirectory(Path.Combine(deviceDataPath.FullName, subDirectory));
                 return path;
             }
         }
@@ -176,7 +173,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 {
                     // A cancelled dialog returns null rather than throwing. The finally block
                     // still re-enables save and restore.
-                    if (fileDialogResult.ResultMessage != ResultMessage.Ok)
+                    if (fileDialogResult.ResultMessage != ResultMessage.Open)
                         return null;
 
                     return AddAndRestoreFile(fileDialogResult.FileInfo);

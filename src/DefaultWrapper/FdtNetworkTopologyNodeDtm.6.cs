@@ -485,10 +485,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                     {
                         try
                         {
-                            this.Upload();
-
-                            //// Wait for finished
-                            if (!this.Host.UserInterface.WaitForEventAndDoEvents(this.uploadBeforeSaveFinished, TimeSpan.FromMinutes(10)))
+                            //// Wait for finished (an upload that could not start sends no finished event)
+                            if (this.Upload() && !this.Host.UserInterface.WaitForEventAndDoEvents(this.uploadBeforeSaveFinished, TimeSpan.FromMinutes(10)))
                             {
                                 //// STEP FDT1.2.5: wait until DtmUploadFinished-event is sent by the DTM (Timeout to cancel save anyway)
                                 if (Logger.IsDebugEnabled)
