@@ -338,6 +338,18 @@ namespace LANLAVAN.BRAMENO.Frame
                     i + 1,
                     node.Name,
                     string.Join(" ", AllCommands(node.Commands).Where(c => !c.Hidden).Select(c => ShortId(c) + (c.Enabled ? string.Empty : "(off)"))));
+                var dtmNode = node as FdtNetworkTopologyNodeDtm;
+                var identification = dtmNode == null ? null : dtmNode.CurrentPhysicalDeviceIdentification as PhysicalDeviceIdentification;
+                if (identification != null)
+                {
+                    var match = dtmNode.MatchingAssignedDeviceType;
+                    Console.Out.WriteLine(
+                        "{0}  identified {1:yyyy-MM-dd HH:mm:ss}{2}: {3}",
+                        new string(' ', 2 * nodes[i].Value),
+                        identification.AcquiredDate,
+                        match != null && match.IsCompatible ? string.Empty : " (does not match the DTM type)",
+                        string.Join(", ", new[] { "IdManufacturer", "IdTypeID", "IdSerialNumber", "IdDeviceTag" }.Select(identification.GetIdentificationItem).Where(item => item != null).Select(item => item.Id + "=" + (item.DisplayValue ?? string.Empty).Trim())));
+                }
             }
         }
 

@@ -648,6 +648,10 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 {
                     // Hard coded to GatewayConnectDirect at the moment.
                     this.GoOnline(ConnectMode.GatewayConnectDirect);
+                    if (this.IsOnline)
+                    {
+                        this.UpdateOnlineDeviceInformation();
+                    }
                 }
                 catch (BaseException ex)
                 {
