@@ -654,6 +654,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
                 // The result is kept in a field for RunWorkerCompleted to hand on. It is an empty
                 // string when the print was cancelled.
                 this.output = this.Print();
+                e.Cancel = this.ProgressItem.IsCanceled;
             }
             finally
             {
@@ -710,6 +711,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
 
                 this.Status = AsyncOperationStatus.Canceled;
                 this.ErrorInformation = null;
+                return;
             }
 
             // An exception from DoWork marks the task Failed, keeps the exception, and hands no

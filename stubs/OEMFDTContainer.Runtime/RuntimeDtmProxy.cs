@@ -11,6 +11,7 @@ namespace OEMFDTContainer.Runtime
     using System.Linq;
     using System.Net;
     using System.Threading;
+    using System.Xml.Linq;
     using global::Fdt.Dtm;
     using global::Fdt.Dtm.Functions;
     using global::Fdt.Dtm.Reporting;
@@ -24,6 +25,9 @@ namespace OEMFDTContainer.Runtime
     {
         /// <summary>The id of the report of the DTM's data.</summary>
         public const int DataReportId = 1;
+
+        /// <summary>The id of the report of the DTM's device type.</summary>
+        public const int DeviceTypeReportId = 2;
 
         private readonly List<ICommChannelProxy> commChannels;
 
@@ -113,7 +117,17 @@ namespace OEMFDTContainer.Runtime
 
         public ReportInfo AvailableReports
         {
-            get { return new ReportInfo { AvailableReports = new List<ReportItem> { new ExecutableReport { ReportId = DataReportId, Label = "Device data", Description = "Tag, address and parameters of " + this.Item.DtmType.Name } } }; }
+            get
+            {
+                return new ReportInfo
+                {
+                    AvailableReports = new List<ReportItem>
+                    {
+                        new ExecutableReport { ReportId = DataReportId, Label = "Device data", Description = "Tag, address and parameters of " + this.Item.DtmType.Name },
+                        new ExecutableReport { ReportId = DeviceTypeReportId, Label = "Device type", Description = "Vendor, version and identification of " + this.Item.DtmType.Name },
+                    },
+                };
+            }
         }
 
         public string DefaultFunctionId
@@ -227,15 +241,12 @@ namespace OEMFDTContainer.Runtime
             this.IsGUIOpened = true;
         }
 
+        /// <summary>Writes a report's XML into the folder and returns the file's path.</summary>
         public string GetReport(int reportId, Uri directoryPath)
         {
-            if (reportId != DataReportId)
-            {
-                throw new RuntimeFrameException("The DTM has no report " + reportId + ".");
-            }
-
-            string path = Path.Combine(directoryPath.LocalPath, "Report_" + this.DTMID + ".html");
-            File.WriteAllText(path, this.ReportHtml());
+            XElement report = this.ReportXml(reportId);
+            string path = this.ReportPath(reportId, directoryPath);
+            report.Save(path);
             return path;
         }
 
@@ -371,17 +382,32 @@ namespace OEMFDTContainer.Runtime
             return bus == null ? null : bus.FindDevice(this.Item.BusAddress);
         }
 
-        /// <summary>Returns the DTM's data as an HTML (XHTML) page.</summary>
-        public string ReportHtml()
+        /// <summary>
+        /// Returns a report as report XML: its DocumentVariables (tag, device type, address) and the
+        /// parameter values (data report) or the device type's vendor, version and identifications.
+        /// </summary>
+        public XElement ReportXml(int reportId)
         {
-            Func<string, string> encode = WebUtility.HtmlEncode;
-            string rows = string.Concat(this.Item.Parameters.OrderBy(pair => pair.Key).Select(pair => "<tr><td>" + encode(pair.Key) + "</td><td>" + encode(pair.Value) + "</td></tr>"));
-            return "<html><head><title>" + encode(this.Item.TAG) + "</title></head><body>"
-                + "<h1>" + encode(this.Item.DtmType.Name) + "</h1>"
-                + "<p>Vendor: " + encode(this.Item.DtmType.Vendor) + "</p>"
-                + "<p>Tag: " + encode(this.Item.TAG) + "</p>"
-                + "<p>Address: " + encode(this.Item.BusAddress) + "</p>"
-                + "<table><tr><th>Parameter</th><th>Value</th></tr>" + rows + "</table></body></html>";
+            XElement variables = new XElement(
+                "DocumentVariables",
+                new XAttribute("Tag", this.Item.TAG ?? string.Empty),
+                new XAttribute("DeviceType", this.Item.DtmType.Name),
+                new XAttribute("Address", this.Item.BusAddress ?? string.Empty));
+            switch (reportId)
+            {
+                case DataReportId:
+                    return new XElement("DtmReport", variables, this.Item.Parameters.OrderBy(pair => pair.Key).Select(pair => new XElement("Parameter", new XAttribute("Name", pair.Key), new XAttribute("Value", pair.Value ?? string.Empty))));
+                case DeviceTypeReportId:
+                    return new XElement("DtmReport", variables, new XElement("Vendor", this.Item.DtmType.Vendor), new XElement("Version", this.Item.DtmType.Version), this.Item.DtmType.Identifications);
+                default:
+                    throw new RuntimeFrameException("The DTM has no report " + reportId + ".");
+            }
+        }
+
+        /// <summary>Returns the path of a report's file in a folder.</summary>
+        protected string ReportPath(int reportId, Uri directoryPath)
+        {
+            return Path.Combine(directoryPath.LocalPath, "Report" + reportId + "_" + this.DTMID + ".xml");
         }
 
         private void SetState(DTMStateEnum state, CommunicationError error)

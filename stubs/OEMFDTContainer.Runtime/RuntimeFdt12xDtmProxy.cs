@@ -4,8 +4,11 @@ namespace OEMFDTContainer.Runtime
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Linq;
+    using System.Xml;
     using System.Xml.Linq;
+    using System.Xml.Xsl;
     using OEMFDTContainer.Runtime.Xml;
 
     /// <summary>
@@ -81,9 +84,28 @@ namespace OEMFDTContainer.Runtime
             this.Events.OnDTMParameterChanged(this, this.DTMID);
         }
 
+        /// <summary>Writes a report's XML transformed by the style sheet (XSL text) into the folder; untransformed without one.</summary>
         public string GetReport(int reportId, Uri directoryPath, string styleSheet)
         {
-            return this.GetReport(reportId, directoryPath);
+            if (string.IsNullOrEmpty(styleSheet))
+            {
+                return this.GetReport(reportId, directoryPath);
+            }
+
+            XElement report = this.ReportXml(reportId);
+            XslCompiledTransform transform = new XslCompiledTransform();
+            using (XmlReader reader = XmlReader.Create(new StringReader(styleSheet)))
+            {
+                transform.Load(reader);
+            }
+
+            string path = this.ReportPath(reportId, directoryPath);
+            using (XmlWriter writer = XmlWriter.Create(path, transform.OutputSettings))
+            {
+                transform.Transform(report.CreateReader(), writer);
+            }
+
+            return path;
         }
     }
 }
