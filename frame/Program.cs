@@ -2,12 +2,14 @@ namespace LANLAVAN.BRAMENO.Frame
 {
     using System;
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
     using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Threading;
     using LANLAVAN.BRAMENO.EventArguments;
     using LANLAVAN.BRAMENO.Fdt;
+    using LANLAVAN.BRAMENO.Fdt.AutoConnect;
     using LANLAVAN.BRAMENO.Fdt.DefaultWrapper;
     using LANLAVAN.BRAMENO.Fdt.UI.Wpf;
     using LANLAVAN.BRAMENO.Topology;
@@ -70,6 +72,10 @@ namespace LANLAVAN.BRAMENO.Frame
                 Console.Out.WriteLine("configuration folder: {0}", configDirectory);
                 Run(container, () => container.Start());
                 Console.Out.WriteLine(container.ActiveDtmCatalog != null ? "started" : "not started; " + Usage);
+                if (container.ActiveDtmCatalog != null)
+                {
+                    host.CommunicationUnitManagerUsb = new PlantCommunicationUnitManager(container.RuntimeFrame);
+                }
 
                 string line;
                 while ((line = Console.In.ReadLine()) != null)
@@ -185,7 +191,7 @@ namespace LANLAVAN.BRAMENO.Frame
                     container.Host.FdtTopologyConfiguration.DeviceDtmLimit = long.Parse(Required(name, "N"), CultureInfo.InvariantCulture);
                     break;
                 case "connect":
-                    Console.Out.WriteLine("connect: not available (no communication unit manager on the host)");
+                    Connect(container);
                     break;
                 default:
                     if (words[0] == "do" && words.Length == 3)
@@ -196,6 +202,31 @@ namespace LANLAVAN.BRAMENO.Frame
 
                     Console.Out.WriteLine(Usage);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Runs the connection wizard with the communication units of the host's unit managers and waits for it.
+        /// </summary>
+        private static void Connect(FdtContainer container)
+        {
+            var units = new[] { container.Host.CommunicationUnitManagerUsb, container.Host.CommunicationUnitManagerEthernet }
+                .Where(manager => manager != null)
+                .SelectMany(manager => manager.CommunicationUnits)
+                .ToList();
+            using (var wizard = new ConnectionWizard(container, new ReadOnlyCollection<ICommunicationUnit>(units)))
+            {
+                wizard.Start();
+                while (wizard.Status == AsyncOperationStatus.Running)
+                {
+                    Thread.Sleep(50);
+                }
+
+                Console.Out.WriteLine(
+                    "connect: {0}{1}, project {2}",
+                    wizard.Status,
+                    wizard.ErrorInformation == null ? string.Empty : " (" + wizard.ErrorInformation.Message + ")",
+                    wizard.ConnectionDocument.FdtProject == null ? "none" : wizard.ConnectionDocument.FdtProject.ProjectName);
             }
         }
 

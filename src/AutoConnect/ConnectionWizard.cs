@@ -238,6 +238,8 @@ namespace LANLAVAN.BRAMENO.Fdt.AutoConnect
                     }
                 }
             }
+
+            e.Cancel = true;
         }
 
         /// <summary>

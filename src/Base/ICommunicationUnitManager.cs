@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+
 namespace LANLAVAN.BRAMENO
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace LANLAVAN.BRAMENO
     /// </summary>
     public interface ICommunicationUnitManager
     {
+        /// <summary>
+        /// Gets the communication units available now.
+        /// </summary>
+        ReadOnlyCollection<ICommunicationUnit> CommunicationUnits { get; }
     }
 }

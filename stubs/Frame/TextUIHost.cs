@@ -76,7 +76,7 @@ namespace LANLAVAN.BRAMENO.Frame
                 Console.Out.WriteLine(title);
                 for (var i = 0; i < communicationUnits.Count; i++)
                 {
-                    Console.Out.WriteLine("   {0}) {1}", i + 1, communicationUnits[i].CommDtmName);
+                    Console.Out.WriteLine("   {0}) {1}", i + 1, communicationUnits[i]);
                 }
 
                 Console.Out.WriteLine("  Number (0 cancels):");

@@ -36,6 +36,22 @@ namespace OEMFDTContainer.Runtime
             get { return this.catalog; }
         }
 
+        /// <summary>
+        /// Gets the interface hardware on the machine: the plant's buses behind channels of communication DTM
+        /// types, as pairs of bus name and DTM type name; valid while started.
+        /// </summary>
+        public IList<KeyValuePair<string, string>> CommunicationBuses
+        {
+            get
+            {
+                return this.Plant.Buses
+                    .Select(bus => new { Bus = bus, DtmType = this.Plant.DtmTypes.FirstOrDefault(dtmType => dtmType.Id == bus.DtmTypeId) })
+                    .Where(pair => pair.DtmType != null && pair.DtmType.Category == global::Fdt.Dtm.DtmCategory.Comm)
+                    .Select(pair => new KeyValuePair<string, string>(pair.Bus.Name, pair.DtmType.Name))
+                    .ToList();
+            }
+        }
+
         /// <summary>Gets the plant file as last read.</summary>
         internal PlantFile Plant { get; private set; }
 

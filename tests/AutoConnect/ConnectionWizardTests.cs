@@ -1,15 +1,26 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading;
 using LANLAVAN.BRAMENO.EventArguments;
 using LANLAVAN.BRAMENO.Fdt.AutoConnect;
+using LANLAVAN.BRAMENO.Frame;
 using LANLAVAN.BRAMENO.UI;
 using Moq;
 using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.AutoConnect
 {
+    /// <summary>J14: the connection wizard over the communication units of the plant file.</summary>
+    [Collection("Frame")]
     public class ConnectionWizardTests
     {
+        private const string PlantWithOneUnit =
+            "<Plant><DtmType Id='7c1a0001-5e1f-4a51-9c11-000000000001' Name='HART Modem' Vendor='V' Version='1.2.0' Category='Communication'>"
+            + "<Supports Protocol='036D1498-387B-11D4-86E1-00E0987270B9' Name='HART'/></DtmType>"
+            + "<Bus DtmType='7c1a0001-5e1f-4a51-9c11-000000000001' Channel='HART' Protocol='036D1498-387B-11D4-86E1-00E0987270B9' Name='HART loop'/></Plant>";
+
         [Fact]
         public void RegistryFindsHandlersByNameIgnoringCaseAndHoldsTheDefault()
         {
@@ -25,23 +36,23 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.AutoConnect
         }
 
         [Fact]
-        public void WizardCreatesProjectAddsTheUnitsCommDtmAndConfiguresItByName()
+        public void WizardCreatesTheProjectWithTheUnitsCommDtmAndRunsItsHandler()
         {
-            var handler = new RecordingHandler("hart comm");
+            var handler = new RecordingHandler("HART Modem");
             ConnectionDocument.ConnectionWizardRegistry.RegisterDtmHandler(handler);
             try
             {
-                using (var host = new FakeFdtHost { UnitToSelect = new Unit("HART Comm") })
-                using (var wizard = Run(host, out Container container))
+                using (var frame = new FrameFixture(PlantWithOneUnit))
+                using (var wizard = Start(frame))
                 {
+                    Assert.True(SpinWait.SpinUntil(() => wizard.Status != AsyncOperationStatus.Running, TimeSpan.FromSeconds(30)));
+
                     Assert.Equal(AsyncOperationStatus.Completed, wizard.Status);
-                    Assert.Null(wizard.ErrorInformation);
-                    Assert.Equal(ConnectionWizardState.CheckedForCommunicationDtmConfiguration, wizard.ConnectionDocument.State);
-                    var project = Assert.Single(container.Projects);
-                    Assert.Same(project.Project, wizard.ConnectionDocument.FdtProject);
-                    Assert.Equal(36, project.Project.ProjectName.Length);
-                    Assert.Equal("HART Comm", Assert.Single(project.CommDtms).AssignedDtmDeviceType.Name);
-                    Assert.Same(wizard.ConnectionDocument.CommunicationDtm, Assert.Single(handler.Configured));
+                    Assert.Same(frame.Container.ActiveProject, wizard.ConnectionDocument.FdtProject);
+                    var commDtm = Assert.Single(frame.Container.ActiveProject.NetworkTopology.CommDtms);
+                    Assert.Equal("HART Modem", commDtm.AssignedDtmDeviceType.Name);
+                    Assert.Same(commDtm, Assert.Single(handler.Configured));
+                    Assert.Equal(100, wizard.ProgressItem.Percentage);
                 }
             }
             finally
@@ -51,73 +62,56 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.AutoConnect
         }
 
         [Fact]
-        public void WizardEndsCanceledWhenTheUserCancelsTheDtmChoice()
+        public void CancelWhileTheUnitIsChosenEndsTheWizardCanceled()
         {
-            using (var host = new FakeFdtHost { Answer = ResultMessage.Cancel })
-            using (var wizard = Run(host, out Container container))
+            using (var frame = new FrameFixture(PlantWithOneUnit))
+            using (var canceling = new ManualResetEventSlim())
             {
-                Assert.Equal(AsyncOperationStatus.Canceled, wizard.Status);
-                Assert.Equal(ConnectionWizardState.Canceled, wizard.ConnectionDocument.State);
-                Assert.Empty(Assert.Single(container.Projects).CommDtms);
+                // The unit choice answers once Cancel has asked the worker to stop and waits for it.
+                frame.UserInterface.Setup(u => u.WaitWhileTrueAndDoEvents(It.IsAny<Func<bool>>(), It.IsAny<TimeSpan>()))
+                    .Returns((Func<bool> condition, TimeSpan timeout) =>
+                    {
+                        canceling.Set();
+                        return SpinWait.SpinUntil(() => !condition(), timeout);
+                    });
+                using (var wizard = Start(frame, () => canceling.Wait(TimeSpan.FromSeconds(30))))
+                {
+                    Assert.True(wizard.Cancel());
+
+                    Assert.Equal(AsyncOperationStatus.Canceled, wizard.Status);
+                    Assert.Null(wizard.ErrorInformation);
+                }
             }
         }
 
         [Fact]
-        public void WizardFailsWhenTheUnitsCommDtmIsNotInstalled()
+        public void WizardFailsWhenTheUnitsCommDtmIsNotInTheCatalog()
         {
-            using (var host = new FakeFdtHost { UnitToSelect = new Unit("Missing Comm") })
-            using (var wizard = Run(host, out _))
+            using (var frame = new FrameFixture(PlantWithOneUnit, updateCatalog: false))
+            using (var wizard = Start(frame))
             {
-                FakeFdtHost.WaitUntil(() => wizard.ErrorInformation != null);
+                Assert.True(SpinWait.SpinUntil(() => wizard.ErrorInformation != null, TimeSpan.FromSeconds(30)));
                 Assert.Equal(AsyncOperationStatus.Failed, wizard.Status);
-                Assert.IsType<FdtException>(wizard.ErrorInformation);
-                Assert.Equal(string.Format(Properties.Resources.CommunicatonDtm_NotFoundInDtmCatalogPleaseInstallIt, "Missing Comm"), wizard.ErrorInformation.Message);
+                Assert.Equal(string.Format(Properties.Resources.CommunicatonDtm_NotFoundInDtmCatalogPleaseInstallIt, "HART Modem"), wizard.ErrorInformation.Message);
             }
         }
 
-        private static ConnectionWizard Run(FakeFdtHost host, out Container container)
+        /// <summary>
+        /// Sets the unit manager on the host as the frame does and starts the wizard with its units; the
+        /// unit choice answers OK with the first unit, after the wait given.
+        /// </summary>
+        private static ConnectionWizard Start(FrameFixture frame, Action beforeAnswer = null)
         {
-            var units = host.UnitToSelect == null ? new List<ICommunicationUnit>() : new List<ICommunicationUnit> { host.UnitToSelect };
-            container = new Container(host.Host);
-            var wizard = new ConnectionWizard(container.FdtContainer, new ReadOnlyCollection<ICommunicationUnit>(units));
-            wizard.Start();
-            FakeFdtHost.WaitUntil(() => wizard.Status != AsyncOperationStatus.Running);
-            return wizard;
-        }
-
-        private sealed class Container
-        {
-            public Container(IFdtContainerHost host)
-            {
-                var deviceTypes = new ReadOnlyCollection<IDtmDeviceTypeInfo>(new[] { FakeFdtHost.DeviceType("HART Comm", "1.0") });
-                var catalog = new Mock<IDtmCatalog>();
-                catalog.SetupGet(c => c.DtmDeviceTypes).Returns(deviceTypes);
-                catalog.SetupGet(c => c.DtmDeviceTypesRoot).Returns(deviceTypes);
-                var container = new Mock<IFdtContainer>();
-                container.SetupGet(c => c.Host).Returns(host);
-                container.SetupGet(c => c.ActiveDtmCatalog).Returns(catalog.Object);
-                container.Setup(c => c.CreateProject(It.IsAny<string>())).Returns((string name) =>
+            frame.Host.CommunicationUnitManagerUsb = new PlantCommunicationUnitManager(frame.Container.RuntimeFrame);
+            frame.UserInterface.Setup(u => u.SelectSingleCommunicationUnit(It.IsAny<string>(), It.IsAny<ReadOnlyCollection<ICommunicationUnit>>(), It.IsAny<MessageButton>(), It.IsAny<DefaultMessageButton>()))
+                .Returns((string title, ReadOnlyCollection<ICommunicationUnit> units, MessageButton buttons, DefaultMessageButton defaultButton) =>
                 {
-                    var project = new FakeProject(host, name);
-                    this.Projects.Add(project);
-                    return project.Project;
+                    beforeAnswer?.Invoke();
+                    return new SelectSingleCommunicationUnitResult(ResultMessage.OK, units.First());
                 });
-                this.FdtContainer = container.Object;
-            }
-
-            public IFdtContainer FdtContainer { get; }
-
-            public List<FakeProject> Projects { get; } = new List<FakeProject>();
-        }
-
-        private sealed class Unit : ICommunicationUnit
-        {
-            public Unit(string commDtmName)
-            {
-                this.CommDtmName = commDtmName;
-            }
-
-            public string CommDtmName { get; }
+            var wizard = new ConnectionWizard(frame.Container, frame.Host.CommunicationUnitManagerUsb.CommunicationUnits);
+            wizard.Start();
+            return wizard;
         }
 
         private sealed class RecordingHandler : ConnectionWizardDtmHandlerBase
