@@ -8,7 +8,7 @@ namespace OEMFDTContainer.Runtime
     using System.Xml.Linq;
 
     /// <summary>
-    /// A device: <c>&lt;Device Address="" Tag="" SerialNumber=""&gt;</c> holding <c>&lt;Ident Name="" Value=""/&gt;</c>
+    /// A device: <c>&lt;Device Address="" Tag="" SerialNumber="" Answers="true"&gt;</c> holding <c>&lt;Ident Name="" Value=""/&gt;</c>
     /// (identification values, named as the protocol's frames name them) and <c>&lt;Parameter Name="" Value=""/&gt;</c>.
     /// Download changes the parameters in memory only.
     /// </summary>
@@ -19,6 +19,7 @@ namespace OEMFDTContainer.Runtime
             this.Address = (string)element.Attribute("Address") ?? "0";
             this.Tag = (string)element.Attribute("Tag") ?? string.Empty;
             this.SerialNumber = (string)element.Attribute("SerialNumber") ?? string.Empty;
+            this.Answers = (bool?)element.Attribute("Answers") ?? true;
             this.Ident = element.Elements("Ident").ToDictionary(item => (string)item.Attribute("Name"), item => (string)item.Attribute("Value"), StringComparer.OrdinalIgnoreCase);
             this.Parameters = element.Elements("Parameter").ToDictionary(item => (string)item.Attribute("Name"), item => (string)item.Attribute("Value"));
         }
@@ -28,6 +29,9 @@ namespace OEMFDTContainer.Runtime
         public string Tag { get; set; }
 
         public string SerialNumber { get; private set; }
+
+        /// <summary>Gets whether the device answers online requests (Answers="false": a scan lists it, but it does not answer).</summary>
+        public bool Answers { get; private set; }
 
         public IDictionary<string, string> Ident { get; private set; }
 

@@ -35,7 +35,8 @@ namespace OEMFDTContainer.Runtime
         /// <summary>Gets the path of the default plant file.</summary>
         public static string DefaultPath
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(PlantFile).Assembly.Location), DefaultFileName); }
+            // The code base, not the location: test runners load a shadow copy without the plant file next to it.
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(PlantFile).Assembly.CodeBase).LocalPath), DefaultFileName); }
         }
 
         /// <summary>Reads a plant file; null or empty reads the default one.</summary>

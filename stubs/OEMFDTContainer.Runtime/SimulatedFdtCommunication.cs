@@ -55,7 +55,7 @@ namespace OEMFDTContainer.Runtime
             XElement shortAddress = connect.Descendants().FirstOrDefault(element => element.Name.LocalName == "ShortAddress");
             string address = this.IsHart ? (shortAddress == null ? null : (string)shortAddress.Attribute("shortAddress")) : (string)connect.Attribute("busAddress");
             PlantDevice device = this.bus.FindDevice(address);
-            if (device == null)
+            if (device == null || !device.Answers)
             {
                 // Nobody answers on the bus; the requester runs into its time-out.
                 return true;
