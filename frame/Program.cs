@@ -23,6 +23,9 @@ namespace LANLAVAN.BRAMENO.Frame
     /// </summary>
     public static class Program
     {
+        /// <summary>The command of a channel node that scans the channel.</summary>
+        private const string ChannelScan = "Scan";
+
         private const string Usage =
             "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | tree | do NODE COMMAND | connect | exit";
 
@@ -304,7 +307,7 @@ namespace LANLAVAN.BRAMENO.Frame
                     i + 1,
                     node.Name,
                     dtmNode == null ? string.Empty : " (" + dtmNode.DtmTypeInfo.Name + ")",
-                    string.Join(" ", AllCommands(node.Commands).Where(c => !c.Hidden).Select(c => ShortId(c) + (c.Enabled ? string.Empty : "(off)"))));
+                    string.Join(" ", AllCommands(node.Commands).Where(c => !c.Hidden).Select(c => ShortId(c) + (c.Enabled ? string.Empty : "(off)")).Concat(node is FdtNetworkTopologyNodeCommChannel ? new[] { ChannelScan } : new string[0])));
             }
         }
 
@@ -319,19 +322,26 @@ namespace LANLAVAN.BRAMENO.Frame
 
             var node = nodes[number - 1].Key;
             node.UpdateCommandProvider();
+            var channel = node as FdtNetworkTopologyNodeCommChannel;
             var command = AllCommands(node.Commands).FirstOrDefault(c => string.Equals(c.Id, commandId, StringComparison.OrdinalIgnoreCase) || string.Equals(ShortId(c), commandId, StringComparison.OrdinalIgnoreCase));
-            if (command == null)
+            if (command == null && (channel == null || !string.Equals(commandId, ChannelScan, StringComparison.OrdinalIgnoreCase)))
             {
                 throw new ArgumentException("node " + nodeId + " has no command " + commandId);
             }
 
-            if (!command.Enabled)
+            if (command != null && !command.Enabled)
             {
                 Console.Out.WriteLine("{0} is disabled", ShortId(command));
                 return;
             }
 
-            var result = command.Execute();
+            // A channel is scanned through its scan task, as the frame's channel menu does.
+            var result = command != null ? command.Execute() : new LANLAVAN.BRAMENO.Commands.CommandResult(true, channel.CreateScanTask(false));
+            var scanTask = command == null ? (ITaskItem)result.Result : null;
+            if (scanTask != null)
+            {
+                scanTask.Start();
+            }
 
             // A task (scan, print) locks the application until it has asked its questions and ended.
             ((FdtUIHost)container.Host.FdtUserInterface).WaitWhileLocked(TimeSpan.FromHours(1));
@@ -344,7 +354,7 @@ namespace LANLAVAN.BRAMENO.Frame
                     Thread.Sleep(50);
                 }
 
-                Console.Out.WriteLine("{0}: task {1}{2}", ShortId(command), task.Status, task.ErrorInformation == null ? string.Empty : " (" + task.ErrorInformation.Message + ")");
+                Console.Out.WriteLine("{0}: task {1}{2}", command == null ? ChannelScan : ShortId(command), task.Status, task.ErrorInformation == null ? string.Empty : " (" + task.ErrorInformation.Message + ")");
                 return;
             }
 

@@ -1441,8 +1441,23 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
         /// </returns>
         public override ReadOnlyCollection<IDeviceIdentificationItem> GetPhysicalDeviceIdentifications(DeviceScanInfo deviceScanInfo)
         {
-            // This overload always returns an empty list.
+            if (deviceScanInfo == null)
+            {
+                throw new ArgumentNullException("deviceScanInfo");
+            }
+
+            // The values an FDT 2.0 scan delivers; the bus protocol stays "Profibus", which DetermineQualityLevel treats like "protocol_DP".
             Collection<IDeviceIdentificationItem> deviceIdentificationItems = new Collection<IDeviceIdentificationItem>();
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdDeviceTag, this.ProtocolSpecificNameIdDeviceTag, deviceScanInfo.Tag, "-"));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdSerialNumber, this.ProtocolSpecificNameIdSerialNumber, deviceScanInfo.SerialNumber));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdHardwareRevision, this.ProtocolSpecificNameIdHardwareRevision, deviceScanInfo.HardwareRevision));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdSoftwareRevision, this.ProtocolSpecificNameIdSoftwareRevision, deviceScanInfo.SoftwareRevision));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdTypeId, this.ProtocolSpecificNameIdTypeId, deviceScanInfo.DeviceTypeId));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdManufacturer, this.ProtocolSpecificNameIdManufacturer, deviceScanInfo.ManufacturerId));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdBusProtocol, this.ProtocolSpecificNameIdBusProtocol, new DeviceScanValue(this.ProtocolSpecificNameIdBusProtocol.ToString(), "Profibus")));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdBusProtocolId, this.ProtocolSpecificNameIdBusProtocolId, new DeviceScanValue(this.ProtocolSpecificNameIdBusProtocolId.ToString(), deviceScanInfo.ProtocolId.ToString())));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdBusProtocolName, this.ProtocolSpecificNameIdBusProtocolName, new DeviceScanValue(this.ProtocolSpecificNameIdBusProtocolName.ToString(), "Profibus")));
+            deviceIdentificationItems.Add(new DeviceIdentificationItem(NameIdAddress, this.ProtocolSpecificNameIdAddress, new DeviceScanValue(this.ProtocolSpecificNameIdAddress.ToString(), deviceScanInfo.Address != null ? deviceScanInfo.Address.Address : string.Empty)));
 
             return new ReadOnlyCollection<IDeviceIdentificationItem>(deviceIdentificationItems);
         }

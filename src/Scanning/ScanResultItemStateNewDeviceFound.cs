@@ -25,9 +25,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
             ScanResultItemActionAddToProjectAndScan actionAddAndScan = new ScanResultItemActionAddToProjectAndScan(host, scanResultItem);
             ScanResultItemActionDoNothing actionDoNothing = new ScanResultItemActionDoNothing(host, scanResultItem);
 
-            // Add-and-scan is offered only for communication DTM types, and it is listed before
+            // Add-and-scan is offered only for communication and gateway DTM types, and it is listed before
             // the other actions.
-            if (scanResultItem.SelectedMatchingDeviceType != null && scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.DtmType == DtmCategory.Communication)
+            if (scanResultItem.SelectedMatchingDeviceType != null && (scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.DtmType == DtmCategory.Communication || scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.DtmType == DtmCategory.Gateway))
             {
                 this.AddAction(actionAddAndScan);
             }
@@ -39,7 +39,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
             // AlmostMatching. In every other case, doing nothing is preselected.
             if (scanResultItem.SelectedMatchingDeviceType != null && scanResultItem.SelectedMatchingDeviceType.Quality <= MatchingDeviceQuality.AlmostMatching)
             {
-                if (scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.DtmType == DtmCategory.Communication)
+                if (scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.DtmType == DtmCategory.Communication || scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.DtmType == DtmCategory.Gateway)
                 {
                     this.SelectedAction = actionAddAndScan;
                 }

@@ -23,7 +23,8 @@ namespace OEMFDTContainer.Runtime
                 case 13:
                     return Hex(PackedAscii(device.Tag, 8)) + Hex(PackedAscii("PLANT DEVICE", 16)) + "010118";
                 case 20:
-                    return Hex(Ascii(device.Tag, 32));
+                    // The long tag: Latin-1, the unused characters are zero bytes.
+                    return Hex(Ascii(device.Tag, 32, '\0'));
                 default:
                     string text = device.GetIdent("Command" + command.ToString(CultureInfo.InvariantCulture));
                     return string.IsNullOrEmpty(text) ? null : (string.IsNullOrEmpty(requestData) ? "00" : requestData.Substring(0, 2)) + Hex(Encoding.ASCII.GetBytes(text));
@@ -49,9 +50,9 @@ namespace OEMFDTContainer.Runtime
             return Hex(answer) + device.GetIdent("DeviceId").PadLeft(6, '0');
         }
 
-        private static byte[] Ascii(string text, int length)
+        private static byte[] Ascii(string text, int length, char padding = ' ')
         {
-            return Encoding.ASCII.GetBytes((text ?? string.Empty).PadRight(length).Substring(0, length));
+            return Encoding.ASCII.GetBytes((text ?? string.Empty).PadRight(length, padding).Substring(0, length));
         }
 
         /// <summary>Packs characters into six bits each (HART packed ASCII), four characters into three bytes.</summary>

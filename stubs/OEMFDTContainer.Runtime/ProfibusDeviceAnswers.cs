@@ -54,7 +54,8 @@ namespace OEMFDTContainer.Runtime
                 case PhysicalBlockIndex + 10:
                     return Number(device.GetIdent("ManufacturerId"), 2);
                 case PhysicalBlockIndex + 11:
-                    return Ascii(device.GetIdent("IdentNumber"), 16);
+                    // DEVICE_ID: the manufacturer's name of the device type, else the ident number.
+                    return Ascii(string.IsNullOrEmpty(device.GetIdent("DeviceId")) ? device.GetIdent("IdentNumber") : device.GetIdent("DeviceId"), 16);
                 case PhysicalBlockIndex + 12:
                     return Ascii(device.SerialNumber, 16);
                 case TransducerBlockIndex:

@@ -365,7 +365,9 @@ namespace OEMFDTContainer.Runtime
                 SubDeviceType = (string)element.Attribute("SubDeviceType") ?? string.Empty,
                 CustomIdentAttributes = new DTMCatalogData.CustomIdentAttributes
                 {
-                    CustomIdentValues = element.Elements("Value").Select(value => new CustomIdentValue((string)value.Attribute("Name"), (string)value.Attribute("Value"), (string)value.Attribute("Name"))).ToArray(),
+                    // An FDT 2 device identification also names its protocol (the frame's protocol handlers add it only for FDT 1.2 types).
+                    CustomIdentValues = element.Elements("Value").Select(value => new CustomIdentValue((string)value.Attribute("Name"), (string)value.Attribute("Value"), (string)value.Attribute("Name")))
+                        .Concat(entry.FdtVersion.Major == 2 ? new[] { new CustomIdentValue("IdBusProtocolId", ((string)element.Attribute("Protocol") ?? string.Empty).ToUpperInvariant(), "IdBusProtocolId") } : new CustomIdentValue[0]).ToArray(),
                 },
                 FdtXml = element.ToString(),
                 FDTXmlType = "DeviceIdentification",
