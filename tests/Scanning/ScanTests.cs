@@ -48,6 +48,22 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         }
 
         [Fact]
+        public void J9AnFdt2ScanFindsAGatewayThatIsAddedAndScanned()
+        {
+            using (var frame = new FrameFixture())
+            {
+                var comm = frame.Container.CreateProject("P").NetworkTopology.HostPC.AddCommDtm(frame.DeviceType("PROFIBUS DP-V1 Master"));
+                var channel = comm.CommChannels.Single();
+
+                Scan(frame, channel, "2", "2", string.Empty, string.Empty, string.Empty, string.Empty); // nothing, nothing, add and scan the gateway at 10: its channel, add its devices
+
+                var gateway = channel.ChildDtms.Single();
+                Assert.Equal("10:Remote IO HART Gateway", gateway.BusAddress + ":" + gateway.DtmTypeInfo.Name);
+                Assert.Equal(new[] { "Pressure Transmitter PH200", "Temperature Transmitter TH300" }, gateway.CommChannels.Single().ChildDtms.Select(d => d.DtmTypeInfo.Name).OrderBy(s => s));
+            }
+        }
+
+        [Fact]
         public void AScanListsTheOtherDevicesWhenOneDoesNotAnswer()
         {
             using (var frame = new FrameFixture(string.Format(Plant, Device("0", "123456") + Device("3", "123458", "false"))))
