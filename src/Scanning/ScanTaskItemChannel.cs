@@ -749,7 +749,15 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
 
           if (protocolHandler != null)
           {
-            protocolHandler.UpdateScanIdentificationInfo(this.CommChannel, scanIdentificationInfo, this);
+            try
+            {
+              protocolHandler.UpdateScanIdentificationInfo(this.CommChannel, scanIdentificationInfo, this);
+            }
+            catch (System.Exception ex)
+            {
+              // A device that cannot be read is listed with what the scan found; the other devices are read on.
+              this.ReportError(Resources.FailedToReadDataFromDevice, ex);
+            }
           }
           else
           {

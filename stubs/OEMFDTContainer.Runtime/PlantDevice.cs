@@ -8,7 +8,7 @@ namespace OEMFDTContainer.Runtime
     using System.Xml.Linq;
 
     /// <summary>
-    /// A device: <c>&lt;Device Address="" Tag="" SerialNumber="" Answers="true"&gt;</c> holding <c>&lt;Ident Name="" Value=""/&gt;</c>
+    /// A device: <c>&lt;Device Address="" Tag="" SerialNumber="" Answers="true" Busy="false"&gt;</c> holding <c>&lt;Ident Name="" Value=""/&gt;</c>
     /// (identification values, named as the protocol's frames name them) and <c>&lt;Parameter Name="" Value=""/&gt;</c>.
     /// Download changes the parameters in memory only.
     /// </summary>
@@ -20,6 +20,7 @@ namespace OEMFDTContainer.Runtime
             this.Tag = (string)element.Attribute("Tag") ?? string.Empty;
             this.SerialNumber = (string)element.Attribute("SerialNumber") ?? string.Empty;
             this.Answers = (bool?)element.Attribute("Answers") ?? true;
+            this.Busy = (bool?)element.Attribute("Busy") ?? false;
             this.Ident = element.Elements("Ident").ToDictionary(item => (string)item.Attribute("Name"), item => (string)item.Attribute("Value"), StringComparer.OrdinalIgnoreCase);
             this.Parameters = element.Elements("Parameter").ToDictionary(item => (string)item.Attribute("Name"), item => (string)item.Attribute("Value"));
         }
@@ -32,6 +33,9 @@ namespace OEMFDTContainer.Runtime
 
         /// <summary>Gets whether the device answers online requests (Answers="false": a scan lists it, but it does not answer).</summary>
         public bool Answers { get; private set; }
+
+        /// <summary>Gets whether the device is busy (Busy="true": it accepts a connection, but answers every request with a communication error).</summary>
+        public bool Busy { get; private set; }
 
         public IDictionary<string, string> Ident { get; private set; }
 

@@ -85,8 +85,11 @@ namespace OEMFDTContainer.Runtime
             XElement answer;
             XElement data = body.Elements().FirstOrDefault(element => element.Name.LocalName == "CommunicationData");
             string byteArray = data == null ? null : (string)data.Attribute("byteArray");
-            switch (body.Name.LocalName)
+            switch (connection.Device.Busy ? "Busy" : body.Name.LocalName)
             {
+                case "Busy":
+                    answer = this.Error("The device is busy", connection.Device.Tag);
+                    break;
                 case "DataExchangeRequest":
                     int command = int.Parse((string)body.Attribute("commandNumber"), CultureInfo.InvariantCulture);
                     string hart = HartDeviceAnswers.Answer(connection.Device, command, byteArray);

@@ -78,6 +78,18 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         }
 
         [Fact]
+        public void AScanListsTheOtherDevicesWhenReadingOneFails()
+        {
+            using (var frame = new FrameFixture(string.Format(Plant, Device("0", "123456") + "<Device Address='5' Tag='X' Busy='true' />")))
+            {
+                var scan = Scan(frame, HartChannel(frame), "2", "2");
+
+                Assert.Equal(AsyncOperationStatus.Succeeded, scan.Status);
+                Assert.Equal(new[] { "0", "5" }, scan.ScanResultItems.Select(i => i.Address));
+            }
+        }
+
+        [Fact]
         public void J10TheHartReaderReadsTheDevicesIdentification()
         {
             using (var frame = new FrameFixture())
