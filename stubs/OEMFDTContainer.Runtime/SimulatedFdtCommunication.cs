@@ -55,7 +55,7 @@ namespace OEMFDTContainer.Runtime
             XElement shortAddress = connect.Descendants().FirstOrDefault(element => element.Name.LocalName == "ShortAddress");
             string address = this.IsHart ? (shortAddress == null ? null : (string)shortAddress.Attribute("shortAddress")) : (string)connect.Attribute("busAddress");
             PlantDevice device = this.bus.FindDevice(address);
-            if (device == null)
+            if (device == null || !device.Answers)
             {
                 // Nobody answers on the bus; the requester runs into its time-out.
                 return true;
@@ -85,8 +85,11 @@ namespace OEMFDTContainer.Runtime
             XElement answer;
             XElement data = body.Elements().FirstOrDefault(element => element.Name.LocalName == "CommunicationData");
             string byteArray = data == null ? null : (string)data.Attribute("byteArray");
-            switch (body.Name.LocalName)
+            switch (connection.Device.Busy ? "Busy" : body.Name.LocalName)
             {
+                case "Busy":
+                    answer = this.Error("The device is busy", connection.Device.Tag);
+                    break;
                 case "DataExchangeRequest":
                     int command = int.Parse((string)body.Attribute("commandNumber"), CultureInfo.InvariantCulture);
                     string hart = HartDeviceAnswers.Answer(connection.Device, command, byteArray);
