@@ -317,7 +317,8 @@ namespace OEMFDTContainer.Runtime
                 new XAttribute("name", dtmType.Name),
                 new XAttribute("vendor", dtmType.Vendor),
                 new XAttribute("version", dtmType.Version),
-                new XAttribute("deviceTypeInformation", (string)dtmType.Element.Attribute("DeviceTypeInformation") ?? dtmType.Name));
+                new XAttribute("deviceTypeInformation", (string)dtmType.Element.Attribute("DeviceTypeInformation") ?? dtmType.Name),
+                new XElement(fdt + "VersionInformation", new XAttribute("name", dtmType.Name), new XAttribute("vendor", dtmType.Vendor), new XAttribute("version", dtmType.Version)));
             return new XElement("FDT", new XAttribute(XNamespace.Xmlns + "fdt", fdt.NamespaceName), new XElement(fdt + "DtmDeviceTypes", deviceType)).ToString();
         }
 
