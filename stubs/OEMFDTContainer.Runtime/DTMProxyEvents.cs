@@ -89,16 +89,6 @@ namespace OEMFDTContainer.Runtime
             this.DTMParameterChanged?.Invoke(sender, dtmId);
         }
 
-        internal void OnDTMChanged(object sender, string dtmId)
-        {
-            this.DTMChanged?.Invoke(sender, dtmId);
-        }
-
-        internal void OnDTMError(object sender, string dtmId, string message)
-        {
-            this.DTMError?.Invoke(sender, dtmId, message);
-        }
-
         internal void OnDTMInstanceDataListChanged(object sender, string dtmId)
         {
             this.DTMInstanceDataListChanged?.Invoke(sender, dtmId);

@@ -164,19 +164,6 @@ namespace LANLAVAN.BRAMENO.Fsm
         }
 
         /// <summary>
-        /// Raises <see cref="ProgressStepUpdate"/>.
-        /// </summary>
-        /// <param name="message">The text of the step.</param>
-        protected void OnProgressStepUpdate(string message)
-        {
-            var handler = this.ProgressStepUpdate;
-            if (handler != null)
-            {
-                handler(this, new ProgressStepUpdateEventArgs(message));
-            }
-        }
-
-        /// <summary>
         /// Releases what the derived class holds.
         /// </summary>
         /// <param name="disposing"><c>true</c> from <see cref="Dispose()"/>, <c>false</c> from the finalizer.</param>

@@ -13,6 +13,14 @@ namespace LANLAVAN.BRAMENO.Helpers
     {
         private readonly ITranslatableString source;
 
+        private readonly string resourceName;
+
+        private readonly string resourceBaseName;
+
+        private readonly string assemblyFullName;
+
+        private readonly object[] args;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="TranslatableString"/> class with a text that is not looked up.
         /// </summary>
@@ -41,39 +49,23 @@ namespace LANLAVAN.BRAMENO.Helpers
         /// <param name="args">The format arguments.</param>
         public TranslatableString(string resourceName, string resourceBaseName, string assemblyFullName, params object[] args)
         {
-            this.ResourceName = resourceName;
-            this.ResourceBaseName = resourceBaseName;
-            this.AssemblyFullName = assemblyFullName;
-            this.Args = args;
+            this.resourceName = resourceName;
+            this.resourceBaseName = resourceBaseName;
+            this.assemblyFullName = assemblyFullName;
+            this.args = args;
         }
 
-        /// <summary>
-        /// Gets the format arguments.
-        /// </summary>
-        public object[] Args { get; private set; }
 
-        /// <summary>
-        /// Gets the full name of the assembly that holds the resources.
-        /// </summary>
-        public string AssemblyFullName { get; private set; }
 
-        /// <summary>
-        /// Gets the base name of the resources.
-        /// </summary>
-        public string ResourceBaseName { get; private set; }
 
         /// <summary>
         /// Gets the text <see cref="ToString"/> gives for a text that is not in the resources: its name.
         /// </summary>
         public string MissingString
         {
-            get { return this.ResourceName; }
+            get { return this.resourceName; }
         }
 
-        /// <summary>
-        /// Gets the name of the text in the resources.
-        /// </summary>
-        public string ResourceName { get; private set; }
 
         /// <summary>
         /// Looks the text up in the current UI language and formats it with the arguments; a text
@@ -87,24 +79,24 @@ namespace LANLAVAN.BRAMENO.Helpers
                 return this.source.ToString();
             }
 
-            string text = this.ResourceName;
+            string text = this.resourceName;
 
-            if (!string.IsNullOrEmpty(this.ResourceBaseName) && !string.IsNullOrEmpty(this.AssemblyFullName) && this.ResourceName != null)
+            if (!string.IsNullOrEmpty(this.resourceBaseName) && !string.IsNullOrEmpty(this.assemblyFullName) && this.resourceName != null)
             {
                 try
                 {
-                    var resourceManager = new ResourceManager(this.ResourceBaseName, Assembly.Load(this.AssemblyFullName));
-                    text = resourceManager.GetString(this.ResourceName, CultureInfo.CurrentUICulture) ?? this.ResourceName;
+                    var resourceManager = new ResourceManager(this.resourceBaseName, Assembly.Load(this.assemblyFullName));
+                    text = resourceManager.GetString(this.resourceName, CultureInfo.CurrentUICulture) ?? this.resourceName;
                 }
                 catch (MissingManifestResourceException)
                 {
-                    text = this.ResourceName;
+                    text = this.resourceName;
                 }
             }
 
-            if (text != null && this.Args != null && this.Args.Length > 0)
+            if (text != null && this.args != null && this.args.Length > 0)
             {
-                return string.Format(CultureInfo.CurrentUICulture, text, this.Args);
+                return string.Format(CultureInfo.CurrentUICulture, text, this.args);
             }
 
             return text;

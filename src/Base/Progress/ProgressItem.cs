@@ -24,9 +24,6 @@ namespace LANLAVAN.BRAMENO.Progress
         /// <param name="countTotal">The count that means complete.</param>
         public ProgressItem(IProgressHandler progressHandler, IProgressProvider progressProvider, ITranslatableString title, int countTotal)
         {
-            this.ProgressHandler = progressHandler;
-            this.ProgressProvider = progressProvider;
-            this.Title = title;
             this.SetText(title);
             this.countTotal = countTotal;
             this.IsProgressActive = true;
@@ -35,20 +32,6 @@ namespace LANLAVAN.BRAMENO.Progress
             {
                 progressHandler.Add(this);
             }
-        }
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="ProgressItem"/> class that belongs to no handler.
-        /// </summary>
-        /// <param name="title">The title of the operation.</param>
-        /// <param name="text">The text of the first step.</param>
-        /// <param name="countTotal">The count that means complete.</param>
-        public ProgressItem(ITranslatableString title, ITranslatableString text, int countTotal)
-        {
-            this.Title = title;
-            this.SetText(text);
-            this.countTotal = countTotal;
-            this.IsProgressActive = true;
         }
 
         /// <summary>
@@ -122,15 +105,7 @@ namespace LANLAVAN.BRAMENO.Progress
             }
         }
 
-        /// <summary>
-        /// Gets the handler that shows the item.
-        /// </summary>
-        public IProgressHandler ProgressHandler { get; private set; }
 
-        /// <summary>
-        /// Gets the owner of the progress.
-        /// </summary>
-        public IProgressProvider ProgressProvider { get; private set; }
 
         /// <summary>
         /// Gets or sets the text of the current step.
@@ -142,10 +117,6 @@ namespace LANLAVAN.BRAMENO.Progress
         /// </summary>
         public ITranslatableString TranslatableText { get; private set; }
 
-        /// <summary>
-        /// Gets the initial text.
-        /// </summary>
-        public ITranslatableString Title { get; private set; }
 
         /// <summary>
         /// Ends the progress; the handler is not called, so disposing after its removal is harmless.

@@ -26,7 +26,7 @@ namespace LANLAVAN.BRAMENO.Tasks
             this.Id = Guid.NewGuid();
             this.status = AsyncOperationStatus.NotStarted;
             this.TaskHandler = taskHandler;
-            this.ProgressItem = new ProgressItem(title, initialText, countTotal);
+            this.ProgressItem = new ProgressItem(null, null, initialText, countTotal);
             if (taskHandler != null)
             {
                 taskHandler.Add(this);
