@@ -221,8 +221,9 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			}
 
 			// Both sides are compared through their IIdentAttributeItem wrappers, which try the
-			// match in both directions.
-			return this.IdentAttributeItem.Match(itemToCheck.IdentAttributeItem);
+			// match in both directions. An item without one (a DTM type lacking that value) never
+			// matches, as in DeviceIdentificationItem.
+			return (itemToCheck.IdentAttributeItem != null) && this.IdentAttributeItem.Match(itemToCheck.IdentAttributeItem);
 		}
 
 		/// <summary>

@@ -14,7 +14,7 @@ namespace OEMFDTContainer.Runtime
     /// information text of its FDT 1.2 device type, e.g. "Name&amp;#10;DD-Vers.:17-37-3-1") with <c>&lt;Supports Protocol="guid" Name=""/&gt;</c>
     /// (protocols of its channels), <c>&lt;Requires Protocol="guid" Name=""/&gt;</c> (protocols it needs from its
     /// parent) and <c>&lt;Identification Protocol="guid" ManufacturerId="" DeviceTypeId="" SoftwareRevision=""
-    /// HardwareRevision=""&gt;</c> holding <c>&lt;Value Name="protocol specific name" Value=""/&gt;</c> elements.
+    /// HardwareRevision=""&gt;</c> holding <c>&lt;Value Name="" Value=""/&gt;</c> elements (custom identification values, named as the protocol handlers read them, e.g. IdDeviceRevisionLevel).
     /// </summary>
     internal class PlantDtmType
     {

@@ -63,6 +63,15 @@ namespace OEMFDTContainer.Runtime
             get { return this.Bus.ProtocolId == new Guid("036D1498-387B-11D4-86E1-00E0987270B9"); }
         }
 
+        /// <summary>Tells whether a device of the bus is of a DTM type: an identification of the type for the bus's protocol holds the device's manufacturer and type id.</summary>
+        internal bool IsOfType(PlantDevice device, PlantDtmType dtmType)
+        {
+            IDictionary<string, string> values = this.Identification(device);
+            return dtmType.Identifications.Any(identification => (Guid?)identification.Attribute("Protocol") == this.Bus.ProtocolId
+                && string.Equals((string)identification.Attribute("ManufacturerId"), values["IdManufacturer"], StringComparison.OrdinalIgnoreCase)
+                && string.Equals((string)identification.Attribute("DeviceTypeId"), values["IdTypeID"], StringComparison.OrdinalIgnoreCase));
+        }
+
         /// <summary>Returns a device's identification values by the names of an FDT scan identification.</summary>
         private IDictionary<string, string> Identification(PlantDevice device)
         {

@@ -168,7 +168,10 @@ namespace OEMFDTContainer.Runtime
             return string.IsNullOrEmpty(this.Item.BusAddress) ? null : new RuntimeCustomBusAddress(this.Item.BusAddress);
         }
 
-        /// <summary>Gives each child without an address the lowest address not used on its channel.</summary>
+        /// <summary>
+        /// Gives each child without an address the address at which a scan of its channel finds a device of
+        /// its type that no sibling holds, else the lowest address not used on the channel.
+        /// </summary>
         public void SetChildBusAddresses(string[] childIds)
         {
             RuntimeTopology topology = this.Item.Project.RuntimeTopology;
@@ -188,13 +191,16 @@ namespace OEMFDTContainer.Runtime
                     .Where(sibling => sibling != null)
                     .Select(sibling => sibling.BusAddress)
                     .ToList();
+                RuntimeCommChannelProxy channel = this.commChannels.OfType<RuntimeCommChannelProxy>().FirstOrDefault(candidate => candidate.ChannelID == channelId);
+                PlantDevice device = channel == null ? null : channel.Bus.Devices
+                    .FirstOrDefault(candidate => !used.Any(usedAddress => PlantDevice.SameAddress(usedAddress, candidate.Address)) && channel.IsOfType(candidate, child.DtmType));
                 int address = 0;
                 while (used.Any(usedAddress => PlantDevice.SameAddress(usedAddress, address.ToString(System.Globalization.CultureInfo.InvariantCulture))))
                 {
                     address++;
                 }
 
-                child.BusAddress = address.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                child.BusAddress = device != null ? device.Address : address.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 child.SaveAttributes();
             }
         }

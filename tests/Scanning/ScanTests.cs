@@ -23,7 +23,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
             "<Plant>" +
             "<DtmType Id='7c1a0001-5e1f-4a51-9c11-000000000001' Name='HART Modem' Vendor='V' Version='1.0' Fdt='1.2' Category='Communication'><Supports Protocol='" + Hart + "' Name='HART' /></DtmType>" +
             "<DtmType Id='7c1a0005-5e1f-4a51-9c11-000000000005' Name='PH200' Vendor='V' Version='1.0' Fdt='1.2' Category='Device'><Requires Protocol='" + Hart + "' Name='HART' />" +
-            "<Identification Protocol='" + Hart + "' ManufacturerId='17' DeviceTypeId='37' SoftwareRevision='1' HardwareRevision='1.0' BusProtocol='HART'><Value Name='DeviceRevision' Value='3' /></Identification></DtmType>" +
+            "<Identification Protocol='" + Hart + "' ManufacturerId='17' DeviceTypeId='37' SoftwareRevision='1' HardwareRevision='1.0' BusProtocol='HART'><Value Name='IdDeviceRevisionLevel' Value='3' /></Identification></DtmType>" +
             "<Bus DtmType='7c1a0001-5e1f-4a51-9c11-000000000001' Channel='HART' Protocol='" + Hart + "'>{0}</Bus></Plant>";
 
         private static string Device(string address, string deviceId, string answers = "true") =>
@@ -48,18 +48,25 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         }
 
         [Fact]
-        public void J9AnFdt2ScanFindsAGatewayThatIsAddedAndScanned()
+        public void J9AnFdt2ScanFindsAGatewayThatIsAddedAndScannedAndASecondScanFindsEachDeviceIdentical()
         {
             using (var frame = new FrameFixture())
             {
                 var comm = frame.Container.CreateProject("P").NetworkTopology.HostPC.AddCommDtm(frame.DeviceType("PROFIBUS DP-V1 Master"));
                 var channel = comm.CommChannels.Single();
 
-                Scan(frame, channel, "2", "2", string.Empty, string.Empty, string.Empty, string.Empty); // nothing, nothing, add and scan the gateway at 10: its channel, add its devices
+                Scan(frame, channel, "1", "1", string.Empty, string.Empty, string.Empty, string.Empty); // add LT-201, FT-202, add and scan the gateway at 10: its channel, add its devices
 
-                var gateway = channel.ChildDtms.Single();
-                Assert.Equal("10:Remote IO HART Gateway", gateway.BusAddress + ":" + gateway.DtmTypeInfo.Name);
-                Assert.Equal(new[] { "Pressure Transmitter PH200", "Temperature Transmitter TH300" }, gateway.CommChannels.Single().ChildDtms.Select(d => d.DtmTypeInfo.Name).OrderBy(s => s));
+                Assert.Equal(new[] { "Flow Meter FP500 PA", "Level Transmitter LP400 PA", "Remote IO HART Gateway" }, channel.ChildDtms.Select(d => d.DtmTypeInfo.Name).OrderBy(s => s));
+                var gateway = channel.ChildDtms.Single(d => d.BusAddress == "10");
+                var devices = gateway.CommChannels.Single().ChildDtms;
+                Assert.Equal(new[] { "Pressure Transmitter PH200", "Temperature Transmitter TH300" }, devices.Select(d => d.DtmTypeInfo.Name).OrderBy(s => s));
+                Assert.All(devices, d => Assert.True(((FdtNetworkTopologyNodeDtm)d).MatchingAssignedDeviceType.IsCompatible)); // the scan's identification against the DTM type's
+
+                var scan = Scan(frame, channel, string.Empty, string.Empty, string.Empty);
+
+                var identical = TestHost.Text("ScanResultItemStateDeviceTypeAndSerialNumberIdenticalText");
+                Assert.Equal(new[] { "10:" + identical, "5:" + identical, "6:" + identical }, scan.ScanResultItems.Select(i => i.Address + ":" + ((ScanResultItemState)((ScanResultItem)i).State).Text).OrderBy(s => s));
             }
         }
 
@@ -109,10 +116,12 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
             {
                 var comm = frame.Container.CreateProject("P").NetworkTopology.HostPC.AddCommDtm(frame.DeviceType("PROFIBUS USB Interface"));
 
-                var scan = Scan(frame, comm.CommChannels.Single(), "2", "2", "2");
+                var scan = Scan(frame, comm.CommChannels.Single(), "2", "2", "2"); // nothing, nothing, add the gateway at 12
 
                 var info = scan.ScanResultItems.Cast<ScanResultItem12X>().Single(i => i.Address == "7").ScanIdentificationInfo;
                 Assert.Equal(new[] { "0x1534", "protocol_IM", "LP4-0816", "LT-301" }, new[] { info.IdType.Value, info.IdBusProtocol.Value, info.GetCustomIdentValue("IdImSerialNumber").Value.Trim(), info.GetCustomIdentValue("IdImTag").Value.Trim() });
+                var gateway = (FdtNetworkTopologyNodeDtm)comm.CommChannels.Single().ChildDtms.Single();
+                Assert.True(gateway.MatchingAssignedDeviceType.IsCompatible); // its DTM type has no device revision level, the DP device an empty one
             }
         }
 
