@@ -759,7 +759,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Common
                         XmlNode experimentalVariables = doc.SelectSingleNode("//default:DtmDevice/default:ExportedVariables", manager);
 
                         XmlNode firstChild = doc.SelectSingleNode("//default:DtmDevice", manager);
-                        if (firstChild != null && firstChild.Attributes != null)
+                        if (firstChild != null && firstChild.Attributes != null && firstChild.Attributes["fdt:tag"] != null)
                         {
                             // This overwrites an existing fdt:tag attribute on DtmDevice. No new
                             // attribute is added.
