@@ -152,10 +152,10 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext
 					"LANLAVAN.BRAMENO.Fdt.Properties.Resources",
 					Assembly.GetExecutingAssembly().FullName);
 
-				// The translated text is passed while captionIsApplicationId stays true, so the
-				// receiving side still sees the original flag.
+				// The translated text is passed as a literal caption, so the receiving side does
+				// not resolve it as an application id again.
 				return Host.FdtUserInterface.OpenWindow(dtmId, translatableString.ToString(),
-					functionId, isDefaultOfflineWindow, isDefaultOnlineWindow, captionIsApplicationId,
+					functionId, isDefaultOfflineWindow, isDefaultOnlineWindow, false,
 					sizable, callback);
 			}
 			return Host.FdtUserInterface.OpenWindow(dtmId, caption, functionId, isDefaultOfflineWindow, isDefaultOnlineWindow,
