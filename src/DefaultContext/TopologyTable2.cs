@@ -1,6 +1,7 @@
 namespace LANLAVAN.BRAMENO.Fdt.DefaultContext
 {
     using System;
+    using System.Data;
     using System.Globalization;
     using OEMFDTContainer.Runtime.Callbacks;
 
@@ -97,7 +98,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext
                 }
 
                 var row = this.topologyDataTable.Rows[index] as FdtProjectDataSet.TopologyRow;
-                if (row == null)
+                if (row == null || row.RowState == DataRowState.Deleted)
                 {
                     return null;
                 }
@@ -148,7 +149,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext
 
                 // The cached record is cleared first. A row added since the last AcceptChanges is
                 // removed at once; otherwise it stays in Rows marked Deleted, still counted by
-                // Count and returned by the index indexer, while Select skips it.
+                // Count, while the index indexer returns null for it and Select skips it.
                 fdtTopologyRow.FdtRecord = null;
                 fdtTopologyRow.Delete();
             }

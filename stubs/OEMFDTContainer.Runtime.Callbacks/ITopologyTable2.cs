@@ -10,6 +10,9 @@ namespace OEMFDTContainer.Runtime.Callbacks
         /// <summary>Gets the record at an index.</summary>
         ITopologyRecord2 this[int index] { get; }
 
+        /// <summary>Gets the number of rows, deleted ones included.</summary>
+        int Count();
+
         /// <summary>Adds a topology record.</summary>
         ITopologyRecord2 Add(string nodeId);
 

@@ -143,10 +143,10 @@ namespace OEMFDTContainer.Runtime
         public void Load()
         {
             this.nodes.Clear();
-            for (int index = 0; this.Table[index] != null; index++)
+            for (int index = 0; index < this.Table.Count(); index++)
             {
                 ITopologyRecord2 record = this.Table[index];
-                if (this.project.RuntimeDtms.Find(record.NodeID) == null)
+                if (record == null || this.project.RuntimeDtms.Find(record.NodeID) == null)
                 {
                     continue;
                 }
