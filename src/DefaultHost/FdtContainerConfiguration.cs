@@ -572,6 +572,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
             {
                 // Any FdtException from reading or from the first Create attempt triggers one more
                 // attempt to recreate the defaults. Other exception types pass through.
+                Close(false);
                 Create(true, false);
 
                 // Refresh() is mandatory. Otherwise the outdated state would take over.
