@@ -243,7 +243,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
                     return;
                 }
 
-                var files = this.IconsPathDirectoryInfo.GetFiles();
+                var files = this.IconsPathDirectoryInfo.GetFiles("*", SearchOption.AllDirectories);
 
                 if (Logger.IsDebugEnabled)
                 {
@@ -391,7 +391,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
 
                 if (this.IconsPathDirectoryInfo.Exists)
                 {
-                    var iconFiles = this.IconsPathDirectoryInfo.GetFiles();
+                    var iconFiles = this.IconsPathDirectoryInfo.GetFiles("*", SearchOption.AllDirectories);
 
                     if (Logger.IsDebugEnabled)
                     {
