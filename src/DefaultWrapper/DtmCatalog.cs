@@ -575,48 +575,45 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 throw new ArgumentNullException("args");
             }
 
-            if (Logger.IsDebugEnabled || Logger.IsErrorEnabled)
+            switch (args.MajorFdtVersion)
             {
-                switch (args.MajorFdtVersion)
-                {
-                    case 1:
-                        FrameRuntime.FoundFdt12xDtmEventArgs fdt12xArgs = args as FrameRuntime.FoundFdt12xDtmEventArgs;
-                        if (fdt12xArgs != null)
-                        {
-                            // The timer restarts for each found driver. The timeout therefore
-                            // limits the time until the next driver is found or the update ends,
-                            // not the whole update.
-                            StopDtmDeviceTypeTimer();
-                            StartDtmDeviceTypeTimer();
-                            // FDT 1.x drivers are keyed by ProgID with version "1". A false result
-                            // tells the runtime to leave this driver out of the catalog.
-                            args.UseForDTMCatalogue = UpdateCurrentDtmDeviceType(fdt12xArgs.ProgID, args.MajorFdtVersion.ToString(CultureInfo.InvariantCulture));
-                            Logger.Debug(string.Format(CultureInfo.CurrentUICulture, Properties.Resources.DtmCatalogUpdateFoundDtm_, fdt12xArgs.ProgID));
-                        }
-                        else
-                        {
-                            Logger.Error(Properties.Resources.WrongArgumentTypeForFdt12x);
-                        }
+                case 1:
+                    FrameRuntime.FoundFdt12xDtmEventArgs fdt12xArgs = args as FrameRuntime.FoundFdt12xDtmEventArgs;
+                    if (fdt12xArgs != null)
+                    {
+                        // The timer restarts for each found driver. The timeout therefore
+                        // limits the time until the next driver is found or the update ends,
+                        // not the whole update.
+                        StopDtmDeviceTypeTimer();
+                        StartDtmDeviceTypeTimer();
+                        // FDT 1.x drivers are keyed by ProgID with version "1". A false result
+                        // tells the runtime to leave this driver out of the catalog.
+                        args.UseForDTMCatalogue = UpdateCurrentDtmDeviceType(fdt12xArgs.ProgID, args.MajorFdtVersion.ToString(CultureInfo.InvariantCulture));
+                        Logger.Debug(string.Format(CultureInfo.CurrentUICulture, Properties.Resources.DtmCatalogUpdateFoundDtm_, fdt12xArgs.ProgID));
+                    }
+                    else
+                    {
+                        Logger.Error(Properties.Resources.WrongArgumentTypeForFdt12x);
+                    }
 
-                        break;
-                    case 2:
-                        FrameRuntime.FoundFdt2DtmEventArgs fdt2Args = args as FrameRuntime.FoundFdt2DtmEventArgs;
-                        if (fdt2Args != null)
-                        {
-                            StopDtmDeviceTypeTimer();
-                            StartDtmDeviceTypeTimer();
-                            // FDT 2 drivers are keyed by their manifest root path with version
-                            // "2".
-                            args.UseForDTMCatalogue = UpdateCurrentDtmDeviceType(fdt2Args.DtmManifest.DtmRootPath, args.MajorFdtVersion.ToString(CultureInfo.InvariantCulture));
-                            Logger.Debug(string.Format(CultureInfo.CurrentUICulture, Properties.Resources.DtmCatalogUpdateFoundDtm_, fdt2Args.DtmManifest.DtmRootPath));
-                        }
-                        else
-                        {
-                            Logger.Error(Properties.Resources.WrongArgumentTypeForFdt2x);
-                        }
+                    break;
+                case 2:
+                    FrameRuntime.FoundFdt2DtmEventArgs fdt2Args = args as FrameRuntime.FoundFdt2DtmEventArgs;
+                    if (fdt2Args != null)
+                    {
+                        StopDtmDeviceTypeTimer();
+                        StartDtmDeviceTypeTimer();
+                        // FDT 2 drivers are keyed by their manifest root path with version
+                        // "2".
+                        args.UseForDTMCatalogue = UpdateCurrentDtmDeviceType(fdt2Args.DtmManifest.DtmRootPath, args.MajorFdtVersion.ToString(CultureInfo.InvariantCulture));
+                        Logger.Debug(string.Format(CultureInfo.CurrentUICulture, Properties.Resources.DtmCatalogUpdateFoundDtm_, fdt2Args.DtmManifest.DtmRootPath));
+                    }
+                    else
+                    {
+                        Logger.Error(Properties.Resources.WrongArgumentTypeForFdt2x);
+                    }
 
-                        break;
-                }
+                    break;
             }
         }
 
