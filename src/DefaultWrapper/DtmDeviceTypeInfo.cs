@@ -138,7 +138,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 foreach (IDtmDeviceIdentification deviceIdentificationItem in this.DeviceIdentifications)
                 {
                     IEnumerable<IDeviceIdentificationItem> deviceIdentifications = 
-                        this.GetDtmDeviceIdentificationsByProtocol(deviceIdentificationItem.BusProtocolId)
+                        (this.GetDtmDeviceIdentificationsByProtocol(deviceIdentificationItem.BusProtocolId) ?? Enumerable.Empty<IDeviceIdentificationItem>())
                         .Where(identAttribute => identAttribute.Id == "IdIsOfflineAvailable");
 
                     IDeviceIdentificationItem deviceIdenntificationItem = deviceIdentifications.FirstOrDefault();
