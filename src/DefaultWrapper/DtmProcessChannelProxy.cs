@@ -111,7 +111,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         private void Dispose(bool disposing)
         {
             // The flag ensures repeated Dispose calls dispose the runtime proxy only once.
-            if (!this.disposed)
+            if (!this.disposed && disposing)
             {
                 this.fdtProcessChannelProxy.Dispose();
             }
