@@ -901,11 +901,17 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         {
             get
             {
-                // Assumes this node hangs under a DTM via a comm channel: ParentDtm is null
-                // otherwise and this line throws NullReferenceException. The first required
+                // Without a parent DTM (no comm channel above this node) there is no protocol to
+                // share, so null is returned. The first required
                 // protocol (in RequiredProtocols order) that the parent's device type also
                 // supports wins, e.g. required {A, B} against supported {B, A} yields A.
-                var dtmDeviceTypeSupportedProtocols = ParentDtm.AssignedDtmDeviceType.SupportedProtocols;
+                var parentDtm = ParentDtm;
+                if (parentDtm == null)
+                {
+                    return null;
+                }
+
+                var dtmDeviceTypeSupportedProtocols = parentDtm.AssignedDtmDeviceType.SupportedProtocols;
 
                 foreach (var requiredProtocol in AssignedDtmDeviceType.RequiredProtocols)
                 {
