@@ -540,8 +540,15 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                     {
                         case ResultMessage.Save:
                             var isSaved = this.Host.FdtProjectManager.WriteDtmDataSetToFile(this, fileDialogResult.FileInfo);
-                            var message = string.Format(CultureInfo.CurrentUICulture, Resources.DtmDatasetHasBeenSaved, fileDialogResult.FileInfo.FullName);
-                            this.FdtContainer.Host.UserInterface.DisplayMessage(message, Resources.SaveDtm, MessageButton.OK, MessageType.Information, DefaultMessageButton.Button4);
+                            if (isSaved)
+                            {
+                                var message = string.Format(CultureInfo.CurrentUICulture, Resources.DtmDatasetHasBeenSaved, fileDialogResult.FileInfo.FullName);
+                                this.FdtContainer.Host.UserInterface.DisplayMessage(message, Resources.SaveDtm, MessageButton.OK, MessageType.Information, DefaultMessageButton.Button4);
+                            }
+                            else
+                            {
+                                this.FdtContainer.Host.UserInterface.DisplayMessage(Resources.CouldNotSaveDtm, Resources.SaveDtm, MessageButton.OK, MessageType.Error);
+                            }
 
                             //// Restore buttons needs to be updated because same method as for state change is used and state doe not change.
                             this.RefreshRestoreCommands();
