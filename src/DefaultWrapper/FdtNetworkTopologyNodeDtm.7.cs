@@ -71,7 +71,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 								TranslatableString commandItemText, commandItemTooltip;
 								// With no label, the resource keys are built from the application
 								// id plus "Text" or "Description".
-								if (string.IsNullOrEmpty(executableFunction.Label))
+								if (string.IsNullOrEmpty(executableFunction.Label) && executableFunction.ApplicationId != null)
 								{
 									label = executableFunction.ApplicationId.Value.ToString();
 									commandItemText = new TranslatableString(label + "Text", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", Assembly.GetExecutingAssembly().FullName);
@@ -103,7 +103,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 								index++;
 								string functionName;
 								TranslatableString commandItemText, commandItemTooltip;
-								if (string.IsNullOrEmpty(group.Label))
+								if (string.IsNullOrEmpty(group.Label) && group.ApplicationId != null)
 								{
 									functionName = group.ApplicationId.Value.ToString();
 									commandItemText = new TranslatableString(functionName + "Text", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", Assembly.GetExecutingAssembly().FullName);
@@ -342,7 +342,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 					var topology = this.HostPC;
 					// The GUI of the first communication DTM under the host PC is closed before
 					// the new device goes online.
-					if(topology.CommDtms.Count() != 0)
+					if(topology != null && topology.CommDtms.Count() != 0)
 					{
 						var comm =  topology.CommDtms.First();
 						if (comm != null)
