@@ -28,6 +28,9 @@ namespace LANLAVAN.BRAMENO.Frame
         /// <summary>The command of a channel node that scans the channel.</summary>
         private const string ChannelScan = "Scan";
 
+        /// <summary>The answer when the user cancels closing the open project.</summary>
+        private const string ProjectKeptOpen = "the open project stays open";
+
         private const string Usage =
             "commands: catalog update | catalog | project new|open|save|close|delete|list [NAME] | limit comm|gateway|device N | tree | do NODE COMMAND | set NODE tag|address VALUE | connect | exit";
 
@@ -155,24 +158,20 @@ namespace LANLAVAN.BRAMENO.Frame
                     UpdateCatalog(container);
                     break;
                 case "project new":
-                    container.CreateProject(Required(name, "NAME"));
-                    Console.Out.WriteLine("project '{0}' created", name);
+                    Console.Out.WriteLine(container.CreateProject(Required(name, "NAME")) == null ? ProjectKeptOpen : "project '{0}' created", name);
                     break;
                 case "project open":
-                    container.OpenProject(Required(name, "NAME"), DataAccessModeEnum.ReadWrite);
-                    Console.Out.WriteLine("project '{0}' open", name);
+                    Console.Out.WriteLine(container.OpenProject(Required(name, "NAME"), DataAccessModeEnum.ReadWrite) == null ? ProjectKeptOpen : "project '{0}' open", name);
                     break;
                 case "project save":
                     OpenProject(container).Save();
                     Console.Out.WriteLine("project saved");
                     break;
                 case "project close":
-                    container.CloseProject();
-                    Console.Out.WriteLine("project closed");
+                    Console.Out.WriteLine(container.CloseProject() ? "project closed" : ProjectKeptOpen);
                     break;
                 case "project delete":
-                    container.DeleteProject(Required(name, "NAME"));
-                    Console.Out.WriteLine("project '{0}' deleted", name);
+                    Console.Out.WriteLine(container.DeleteProject(Required(name, "NAME")) ? "project '{0}' deleted" : ProjectKeptOpen, name);
                     break;
                 case "project list":
                     foreach (var project in container.Host.FdtProjectManager.AvailableProjects)

@@ -163,6 +163,17 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         }
 
         /// <summary>
+        /// Gets a value indicating whether the project has been closed.
+        /// </summary>
+        public bool IsClosed
+        {
+            get
+            {
+                return this.runtimeFrameProjectClosed;
+            }
+        }
+
+        /// <summary>
         /// Gets the <see cref="IFdtContainer"/> of the C4 Handler.
         /// </summary>
         public IFdtContainer FdtContainer
@@ -389,6 +400,24 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                     return;
                 }
 
+                // The user is asked before anything is shut down, so that Cancel leaves the
+                // project open. The save value is used only in silent mode.
+                var saveData = silent && save;
+
+                if (!silent && this.Dirty)
+                {
+                    var message = string.Format(CultureInfo.CurrentUICulture, Properties.Resources.DoYouWantToSaveTheProject_, this.ProjectName);
+
+                    var response = this.Host.UserInterface.DisplayMessage(message, Properties.Resources.ProjectCloseTitle, MessageButton.YesNoCancel, MessageType.Question);
+
+                    if (response == ResultMessage.Cancel)
+                    {
+                        return;
+                    }
+
+                    saveData = response == ResultMessage.Yes;
+                }
+
                 // Runs once before the retry loop, not once per attempt.
                 this.NetworkTopology.PrepareForShutdown(force);
 
@@ -423,25 +452,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                     // runtime project has already been disposed.
                     if (this.Dirty)
                     {
-                        if (silent)
-                        {
-                            this.Host.FdtProjectManager.CloseProjectData(this.ProjectName, save);
-                        }
-                        else
-                        {
-                            var message = string.Format(CultureInfo.CurrentUICulture, Properties.Resources.DoYouWantToSaveTheProject_, this.ProjectName);
-
-                            var response = this.Host.UserInterface.DisplayMessage(message, Properties.Resources.ProjectCloseTitle, MessageButton.YesNoCancel, MessageType.Question);
-
-                            if (response == ResultMessage.Cancel)
-                            {
-                                // This return still runs the finally block, so the handlers are
-                                // detached and ProjectClosed is raised.
-                                return;
-                            }
-
-                            this.Host.FdtProjectManager.CloseProjectData(this.ProjectName, response == ResultMessage.Yes);
-                        }
+                        this.Host.FdtProjectManager.CloseProjectData(this.ProjectName, saveData);
                     }
                     else
                     {

@@ -99,10 +99,14 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// Closes the open project and creates a new one.
         /// </summary>
         /// <param name="projectName">The name of the project.</param>
-        /// <returns>The new project, now the open one.</returns>
+        /// <returns>The new project, now the open one; null when the user keeps the open one.</returns>
         public IFdtProject CreateProject(string projectName)
         {
-            this.CloseProject();
+            if (!this.CloseProject())
+            {
+                return null;
+            }
+
             this.ActiveProject = this.host.WrapperFactory.CreateFdtProject(this, this.RuntimeFrame.CreateProject(projectName));
             return this.ActiveProject;
         }
@@ -112,10 +116,14 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// </summary>
         /// <param name="projectName">The name of the project.</param>
         /// <param name="dataAccessMode">The access mode.</param>
-        /// <returns>The project, now the open one.</returns>
+        /// <returns>The project, now the open one; null when the user keeps the open one.</returns>
         public IFdtProject OpenProject(string projectName, DataAccessModeEnum dataAccessMode)
         {
-            this.CloseProject();
+            if (!this.CloseProject())
+            {
+                return null;
+            }
+
             this.ActiveProject = this.host.WrapperFactory.CreateFdtProject(this, this.RuntimeFrame.OpenProject(projectName, dataAccessMode));
             return this.ActiveProject;
         }
@@ -123,32 +131,42 @@ namespace LANLAVAN.BRAMENO.Fdt
         /// <summary>
         /// Closes the open project, asking whether to save unsaved changes; nothing when no project is open.
         /// </summary>
-        public void CloseProject()
+        /// <returns>False when the user cancelled and the project stays open.</returns>
+        public bool CloseProject()
         {
             var project = this.ActiveProject;
             if (project != null)
             {
-                this.ActiveProject = null;
                 project.Close();
+                if (!project.IsClosed)
+                {
+                    return false;
+                }
+
+                this.ActiveProject = null;
                 project.Dispose();
             }
+
+            return true;
         }
 
         /// <summary>
         /// Deletes a stored project; the open project is closed first when it is the one.
         /// </summary>
         /// <param name="projectName">The name of the project.</param>
-        public void DeleteProject(string projectName)
+        /// <returns>False when the user keeps the project open and it is not deleted.</returns>
+        public bool DeleteProject(string projectName)
         {
-            if (this.ActiveProject != null && string.Equals(this.ActiveProject.ProjectName, projectName, StringComparison.OrdinalIgnoreCase))
+            if (this.ActiveProject != null && string.Equals(this.ActiveProject.ProjectName, projectName, StringComparison.OrdinalIgnoreCase) && !this.CloseProject())
             {
-                this.CloseProject();
+                return false;
             }
 
             this.RuntimeFrame.DeleteProject(projectName);
 
             // The storage adapter loads the project's data to delete it; it must not stay loaded.
             this.host.FdtProjectManager.CloseProjectData(projectName, false);
+            return true;
         }
 
         /// <summary>

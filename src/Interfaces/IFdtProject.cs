@@ -32,6 +32,11 @@ namespace LANLAVAN.BRAMENO.Fdt
         string ProjectName { get; }
 
         /// <summary>
+        /// Gets a value indicating whether the project has been closed.
+        /// </summary>
+        bool IsClosed { get; }
+
+        /// <summary>
         /// Closes the project.
         /// </summary>
         /// <param name="silent">True to ask the user nothing.</param>

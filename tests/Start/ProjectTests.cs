@@ -1,5 +1,7 @@
 using System.Linq;
 using LANLAVAN.BRAMENO.Fdt.DefaultWrapper;
+using LANLAVAN.BRAMENO.UI;
+using Moq;
 using OEMFDTContainer.Runtime;
 using Xunit;
 
@@ -27,6 +29,26 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Start
                 frame.Container.DeleteProject("P1");
                 Assert.DoesNotContain("P1", frame.Host.FdtProjectManager.AvailableProjects);
                 frame.Container.CreateProject("P1");
+            }
+        }
+
+        [Fact]
+        public void CancelWhenAskedToSaveKeepsTheProjectOpenAndNoClosesItUnsaved()
+        {
+            using (var frame = new FrameFixture())
+            {
+                var project = frame.Container.CreateProject("P1");
+                project.NetworkTopology.HostPC.AddCommDtm(frame.DeviceType("HART Modem"));
+                var answer = ResultMessage.Cancel;
+                frame.UserInterface.Setup(u => u.DisplayMessage(It.IsAny<string>(), It.IsAny<string>(), MessageButton.YesNoCancel, MessageType.Question)).Returns(() => answer);
+
+                Assert.False(frame.Container.CloseProject());
+                Assert.Same(project, frame.Container.ActiveProject);
+                Assert.False(project.IsClosed);
+
+                answer = ResultMessage.No;
+                Assert.True(frame.Container.CloseProject());
+                Assert.DoesNotContain("P1", frame.Host.FdtProjectManager.AvailableProjects);
             }
         }
     }
