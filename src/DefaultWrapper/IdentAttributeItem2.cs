@@ -177,7 +177,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 				throw new ArgumentNullException("attributeItem");
 			}
 
-			if (this.RuntimeFrameIdentAttribute == null)
+			if (this.RuntimeFrameIdentAttribute == null || attributeItem.RuntimeFrameIdentAttribute == null)
 			{
 				return false;
 			}
