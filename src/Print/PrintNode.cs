@@ -370,9 +370,10 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
 
             try
             {
-                // Every extracted image is written to this one fixed file, so each extraction
-                // overwrites the previous one.
-                string extractedImagePath = Path.Combine(this.PrintProject.PrintPath.FullName, "ExtractedDeviceImage.jpg");
+                // Every extracted image is written to its own file, so nodes do not share an image.
+                string extractedImagePath = Path.Combine(
+                    this.PrintProject.PrintPath.FullName,
+                    string.Format(CultureInfo.InvariantCulture, "ExtractedDeviceImage_{0}.jpg", Guid.NewGuid().ToString("N")));
 
                 // Is this really a codia4 asembly (name of install folder has changed, but assembly did not)
                 if (deviceIconFolderName.Contains("\\Resources"))
