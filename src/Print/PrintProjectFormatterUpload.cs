@@ -199,6 +199,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
 			{
 				// Written on the worker thread. Read Output only after the task has completed.
 				this.output = this.Print();
+				e.Cancel = this.ProgressItem.IsCanceled;
 			}
 			finally
 			{
@@ -225,8 +226,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Print
 				this.Status = AsyncOperationStatus.Canceled;
 				this.ErrorInformation = null;
 			}
-
-			if (e.Error != null)
+			else if (e.Error != null)
 			{
 				if (this.ProgressItem.IsProgressActive)
 				{
