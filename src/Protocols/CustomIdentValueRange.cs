@@ -22,6 +22,11 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
         private readonly string minValue;
 
         /// <summary>
+        /// Indicates whether the range bounds are compared case sensitive.
+        /// </summary>
+        private readonly bool compareCaseSensitive;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="CustomIdentValueRange" /> class.
         /// </summary>
         /// <param name="protocolSpecificName">Name of the protocol specific.</param>
@@ -49,6 +54,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
         public CustomIdentValueRange(string protocolSpecificName, string minValue, string maxValue, string name, bool compareCaseSensitive)
             : base(protocolSpecificName, string.Format(CultureInfo.InvariantCulture, Properties.Resources.CustomIdentValueRangeTemplate, minValue ?? string.Empty, maxValue ?? string.Empty), name, compareCaseSensitive)
         {
+            this.compareCaseSensitive = compareCaseSensitive;
             this.minValue = minValue;
             this.maxValue = maxValue;
         }
@@ -83,14 +89,16 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 throw new ArgumentNullException("attribute");
             }
 
-            // Comparison is ordinal, ignores case and is not numeric. With minimum "10", the value
+            // Comparison is ordinal, ignores case unless case sensitive comparison was requested,
+            // and is not numeric. With minimum "10", the value
             // "9" still passes because '9' sorts after '1'. Equal values compare as 0, so both
             // bounds are inclusive.
+            StringComparison comparison = this.compareCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
             if (this.minValue != null)
             {
                 // A null attribute value sorts below every string, so it fails whenever a minimum
                 // is set.
-                if (string.Compare(this.minValue, attribute.Value, StringComparison.OrdinalIgnoreCase) > 0)
+                if (string.Compare(this.minValue, attribute.Value, comparison) > 0)
                 {
                     return false;
                 }
@@ -100,7 +108,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
             // matches.
             if (this.maxValue != null)
             {
-                if (string.Compare(this.maxValue, attribute.Value, StringComparison.OrdinalIgnoreCase) < 0)
+                if (string.Compare(this.maxValue, attribute.Value, comparison) < 0)
                 {
                     return false;
                 }
