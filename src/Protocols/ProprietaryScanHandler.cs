@@ -40,10 +40,12 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 if (this.scanRequests.ContainsKey(invokeIdNormalized))
                 {
                     var scanInfo = this.scanRequests[invokeIdNormalized];
-                    // The entry is removed on any matching response, progress included, so a
-                    // second response for the same id returns false unless the request is
-                    // registered again.
-                    this.scanRequests.Remove(invokeIdNormalized);
+                    // The entry is removed on the final response only, so a later response
+                    // for the same id returns false unless the request is registered again.
+                    if (finalResult)
+                    {
+                        this.scanRequests.Remove(invokeIdNormalized);
+                    }
 
                     scanInfo.ScanResultState = finalResult ? ResultState.FINISHED : ResultState.PROGRESS;
                     scanInfo.ScanResponse = response;

@@ -28,6 +28,19 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
         }
 
         [Fact]
+        public void AScansFinalAnswerAfterItsProgressReachesTheFinishedHandlerOnce()
+        {
+            var handler = new ProprietaryScanHandler();
+            var finished = new System.Collections.Generic.List<string>();
+            handler.HandleScanResponse("id-1", "dtm", ProtocolIdDefinitions.Cdi, (sender, dtmId, result) => { }, (sender, dtmId, result) => finished.Add(((ProprietaryScanHandlerData)sender).ScanResponse), null);
+
+            Assert.True(handler.HandleOnScanResponse("ID-1", "<ServiceScan />", false, false));
+            Assert.True(handler.HandleOnScanResponse("id-1", "<ServiceScan>all</ServiceScan>", false, true));
+            Assert.False(handler.HandleOnScanResponse("id-1", "<ServiceScan />", false, true));
+            Assert.Equal(new[] { "<ServiceScan>all</ServiceScan>" }, finished);
+        }
+
+        [Fact]
         public void DtmInformationIsDecodedWithAndWithoutTheDeviceDescriptionRevision()
         {
             var full = ProtocolHandlerCommon.DecodeProprietaryMehtDeviceInformation("Device X\nDD-Vers.:17-4-1-2");
