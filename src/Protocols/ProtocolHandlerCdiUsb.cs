@@ -68,9 +68,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                     namespaceManager.AddNamespace("fdt", "x-schema:FDTDataTypesSchema.xml");
                     namespaceManager.AddNamespace("fdtTop", "x-schema:DTMTopologyScanSchema.xml");
 
-                    // Only EHServiceDevice children of a root ServiceScan element in the bound
-                    // scan namespace are read.
-                    XPathNodeIterator results = navigator.Select("ServiceScan/ehservicescan:EHServiceDevice", namespaceManager);
+                    // Only EHServiceDevice children of a root ServiceScan element in no namespace
+                    // or in the bound scan namespace are read.
+                    XPathNodeIterator results = navigator.Select("ServiceScan/ehservicescan:EHServiceDevice | ehservicescan:ServiceScan/ehservicescan:EHServiceDevice", namespaceManager);
                     // The iterator is advanced before the loop so an empty selection skips it.
                     var current = results.MoveNext() ? results.Current : null;
 
