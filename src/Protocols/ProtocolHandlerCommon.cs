@@ -252,15 +252,15 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
 
 				if (decodedValuesMin.Success == true)
 				{
-					// Substring(2) drops the first two characters of the match, which are the "::"
-					// separator, so "::3" gives "3". A match of fewer than two characters cannot
+					// The leading separator ("::" or "=") is dropped from the match, so "::3" and
+					// "=3" give "3". A match of fewer than two characters cannot
 					// occur, because a separator plus at least one character is required.
-					valueMin = valueConverter.ConvertValue(decodedValuesMin.Value.Substring(2));
+					valueMin = valueConverter.ConvertValue(decodedValuesMin.Value.Substring(decodedValuesMin.Value.StartsWith("::", StringComparison.Ordinal) ? 2 : 1));
 				}
 
 				if (decodedValueMax.Success == true)
 				{
-					valueMax = valueConverter.ConvertValue(decodedValueMax.Value.Substring(2));
+					valueMax = valueConverter.ConvertValue(decodedValueMax.Value.Substring(decodedValueMax.Value.StartsWith("::", StringComparison.Ordinal) ? 2 : 1));
 				}
 
 				// A range may be open on one side: the bound whose entry was not found stays null.

@@ -56,6 +56,19 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
         }
 
         [Fact]
+        public void RangeBoundsInTheDeviceInformationAreReadAfterEitherSeparator()
+        {
+            var deviceType = new Moq.Mock<IDtmDeviceTypeInfo>();
+            deviceType.SetupGet(t => t.DeviceTypeInformation).Returns("Device X;**HART_REV_MIN=3;**HART_REV_MAX::5");
+            var identification = new Moq.Mock<IDtmDeviceIdentification>();
+            identification.SetupGet(i => i.DeviceType).Returns(deviceType.Object);
+
+            var range = ProtocolHandlerCommon.DecodeProprietaryMehtDeviceInformationItem(identification.Object, "HART_REV", ProtocolHandlerBase.NameIdDeviceRevisionLevel, "HART", new ValueConverterPassThrough());
+
+            Assert.Equal("3..5", range.Value);
+        }
+
+        [Fact]
         public void FoundationFieldbusAddressIsTheNodeOfTheLinkAddress()
         {
             var handler = new ProtocolHandlerFfH1();
