@@ -77,15 +77,15 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
 
                         XmlNamespaceManager namespaceManager = new XmlNamespaceManager(scanNavigator.NameTable);
                         // The prefixes differ from the FF handlers; the ServiceScan root element
-                        // is matched with no prefix, so it must be in no namespace, while its
+                        // may be in no namespace or in the service scan namespace, while its
                         // device children must use the service scan namespace.
                         namespaceManager.AddNamespace("fdtTop", "x-schema:DTMTopologyScanSchema.xml");
                         namespaceManager.AddNamespace("fdt", "x-schema:FDTDataTypesSchema.xml");
                         namespaceManager.AddNamespace("ehservicescan", "x-schema:DTMEHServiceScanSchema.xml");
 
-                        // An unprefixed step in XPath never matches the default namespace, so a
-                        // ServiceScan root declared with a default namespace yields no devices.
-                        XPathNodeIterator serviceBusDeviceIterator = scanNavigator.Select("ServiceScan/ehservicescan:EHServiceDevice", namespaceManager);
+                        // An unprefixed step in XPath never matches the default namespace, so the
+                        // ServiceScan root is also matched with the service scan prefix.
+                        XPathNodeIterator serviceBusDeviceIterator = scanNavigator.Select("ServiceScan/ehservicescan:EHServiceDevice | ehservicescan:ServiceScan/ehservicescan:EHServiceDevice", namespaceManager);
                         XPathNavigator serviceBusDevice = serviceBusDeviceIterator.MoveNext() ? serviceBusDeviceIterator.Current : null;
                         while (serviceBusDevice != null)
                         {
