@@ -665,16 +665,12 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 }
             }
 
-            // PA requires type id, manufacturer and device type name to match. The following
-            // partial-match test can still reject with 6.
+            // PA requires type id and manufacturer to match. The following partial-match test on
+            // the device type name can still reject with 6.
             if (busProtocol == "protocol_PA")
             {
                 if (!ProtocolHandlerCommon.IsIdTypeIdMatching(dtmDeviceType, physicalIdentificationItems) ||
-                    !ProtocolHandlerCommon.IsIdManufacturerMatching(dtmDeviceType, physicalIdentificationItems) ||
-                    !ProtocolHandlerCommon.IsCustomIdentificationMatching(
-                        NameIdDeviceTypeName,
-                        dtmDeviceType,
-                        physicalIdentificationItems))
+                    !ProtocolHandlerCommon.IsIdManufacturerMatching(dtmDeviceType, physicalIdentificationItems))
                 {
                     if (details != null)
                     {

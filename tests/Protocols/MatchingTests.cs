@@ -53,6 +53,24 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
             Assert.Equal(6, handler.DetermineQualityLevel(DpType("0x1542", "1"), items));
         }
 
+        [Fact]
+        public void ProfibusPaDeviceTypeNameNeedsOnlyToBeContainedInTheDtmTypes()
+        {
+            var host = FakeHost.Create(new System.Collections.Generic.List<string>());
+            var handler = new ProtocolHandlerProfibusDpv1();
+            var device = new ProprietaryScanIdentificationInfo(host, "Profibus", Dpv1, null);
+            device.IdManufacturer.Value = "26";
+            device.IdType.Value = "0x1541";
+            device.IdBusProtocol.Value = "protocol_PA";
+            device.GetCustomIdentValue(ProtocolHandlerBase.NameIdBusProtocolId, true).Value = Dpv1;
+            device.GetCustomIdentValue(ProtocolHandlerBase.NameIdDeviceTypeName, true).Value = "LP400";
+            device.GetCustomIdentValue(ProtocolHandlerBase.NameIdDeviceRevisionLevel, true).Value = "1";
+            var items = handler.GetPhysicalDeviceIdentifications(device);
+
+            Assert.Equal(1, handler.DetermineQualityLevel(PaType("LP400 PA"), items));
+            Assert.Equal(6, handler.DetermineQualityLevel(PaType("FP500 PA"), items));
+        }
+
         private static IDtmDeviceTypeInfo DpType(string identNumber, string revision)
         {
             return FakeHost.DeviceType(
@@ -61,6 +79,18 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Protocols
                 (ProtocolHandlerBase.NameIdBusProtocolId, Dpv1),
                 (ProtocolHandlerBase.NameIdTypeId, identNumber),
                 (ProtocolHandlerBase.NameIdDeviceRevisionLevel, revision));
+        }
+
+        private static IDtmDeviceTypeInfo PaType(string deviceTypeName)
+        {
+            return FakeHost.DeviceType(
+                "pa",
+                Dpv1,
+                (ProtocolHandlerBase.NameIdBusProtocolId, Dpv1),
+                (ProtocolHandlerBase.NameIdTypeId, "0x1541"),
+                (ProtocolHandlerBase.NameIdManufacturer, "26"),
+                (ProtocolHandlerBase.NameIdDeviceTypeName, deviceTypeName),
+                (ProtocolHandlerBase.NameIdDeviceRevisionLevel, "1"));
         }
 
         private static IDtmDeviceTypeInfo HartType(string name, string type, string revision)
