@@ -281,11 +281,11 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineBase
         /// <param name="disposing">Disposing or finalizing</param>
         private void Dispose(bool disposing)
         {
-            if (!disposed)
+            if (!disposed && disposing)
             {
                 // Goes offline while the handlers are still subscribed, because GoOffline waits on
                 // events that only those handlers set. Only after that are the handlers removed
-                // and the FSM disposed. This also runs when called from the finalizer.
+                // and the FSM disposed. This does not run when called from the finalizer.
                 GoOffline();
 
                 Fsm.StateChangedEvent -= FsmStateChangedEvent;
