@@ -340,6 +340,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
               // Any difference in name, version or vendor name counts as a different device type.
               // The scanned side is always the first matching type picked above.
               var areDeviceTypesDifferent =
+                  scanResultItem.SelectedMatchingDeviceType == null ||
                   existingChildDtm.AssignedDtmDeviceType.Name !=
                       scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.Name ||
                   existingChildDtm.AssignedDtmDeviceType.Version !=
@@ -547,6 +548,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
             else
             {
               var areDeviceTypesDifferent =
+                  scanResultItem.SelectedMatchingDeviceType == null ||
                   existingChildDtm.AssignedDtmDeviceType.Name !=
                       scanResultItem.SelectedMatchingDeviceType.DtmDeviceTypeInfo.Name ||
                   existingChildDtm.AssignedDtmDeviceType.Version !=
@@ -1020,8 +1022,11 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
           count.ToString(CultureInfo.InvariantCulture),
           this.commChannel.Name);
 
-      this.ProgressItem.SetText(translatableString);
-      this.ProgressItem.Percentage = 20;
+      if (this.ProgressItem != null)
+      {
+        this.ProgressItem.SetText(translatableString);
+        this.ProgressItem.Percentage = 20;
+      }
 
       this.ScanResponseArrived.Set();
     }
