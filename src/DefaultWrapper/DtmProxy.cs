@@ -1272,9 +1272,9 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         private void Dispose(bool disposing)
         {
             // The guard makes a second call do nothing, whether the caller is Dispose(), the
-            // finalizer or both. The body does the same work for either value of disposing, so the
-            // finalizer path also calls into runtimeDtmProxy.
-            if (!this.disposed)
+            // finalizer or both. The runtime proxy is released only by Dispose(), not from the
+            // finalizer.
+            if (!this.disposed && disposing)
             {
                 // dispose of other objects
                 if (this.runtimeDtmProxy != null)
