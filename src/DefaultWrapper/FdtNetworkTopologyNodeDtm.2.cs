@@ -28,21 +28,21 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
     /// </summary>
     public partial class FdtNetworkTopologyNodeDtm : FdtNetworkTopologyNode, IFdtNetworkTopologyNodeDtm
     {
-        private EventHandler<DtmNavigationEventArgs> gk;
-        private EventHandler<DtmParameterChangedEventArgs> gl;
-        private EventHandler<DtmPrintEventArgs> gm;
-        private EventHandler<DtmProgressEventArgs> gn;
-        private EventHandler<DtmStateEventArgs> go;
-        private EventHandler<DtmUploadFinishedEventArgs> gp;
-        private EventHandler gq;
+        private EventHandler<DtmNavigationEventArgs> dtmNavigation;
+        private EventHandler<DtmParameterChangedEventArgs> dtmParameterChanged;
+        private EventHandler<DtmPrintEventArgs> dtmPrint;
+        private EventHandler<DtmProgressEventArgs> dtmProgress;
+        private EventHandler<DtmStateEventArgs> dtmStateChanged;
+        private EventHandler<DtmUploadFinishedEventArgs> dtmUploadFinished;
+        private EventHandler progressItemChanged;
 
         /// <summary>
         ///     Navigation event.
         /// </summary>
         public event EventHandler<DtmNavigationEventArgs> DtmNavigation
         {
-            add { gk += value; }
-            remove { gk -= value; }
+            add { dtmNavigation += value; }
+            remove { dtmNavigation -= value; }
         }
 
         /// <summary>
@@ -50,8 +50,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public event EventHandler<DtmParameterChangedEventArgs> DtmParameterChanged
         {
-            add { gl += value; }
-            remove { gl -= value; }
+            add { dtmParameterChanged += value; }
+            remove { dtmParameterChanged -= value; }
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public event EventHandler<DtmPrintEventArgs> DtmPrint
         {
-            add { gm += value; }
-            remove { gm -= value; }
+            add { dtmPrint += value; }
+            remove { dtmPrint -= value; }
         }
         
         /// <summary>
@@ -68,8 +68,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public event EventHandler<DtmProgressEventArgs> DtmProgress
         {
-            add { gn += value; }
-            remove { gn -= value; }
+            add { dtmProgress += value; }
+            remove { dtmProgress -= value; }
         }
         
         /// <summary>
@@ -78,8 +78,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public event EventHandler<DtmStateEventArgs> DtmStateChanged
         {
-            add { go += value; }
-            remove { go -= value; }
+            add { dtmStateChanged += value; }
+            remove { dtmStateChanged -= value; }
         }
 
         /// <summary>
@@ -87,8 +87,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public event EventHandler<DtmUploadFinishedEventArgs> DtmUploadFinished
         {
-            add { gp += value; }
-            remove { gp -= value; }
+            add { dtmUploadFinished += value; }
+            remove { dtmUploadFinished -= value; }
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// </summary>
         public event EventHandler ProgressItemChanged
         {
-            add { gq += value; }
-            remove { gq -= value; }
+            add { progressItemChanged += value; }
+            remove { progressItemChanged -= value; }
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         {
             // Taking a local copy before the null check means a handler removed on another thread
             // between the check and the call cannot cause a call on null.
-            EventHandler<DtmNavigationEventArgs> eventCopy = this.gk;
+            EventHandler<DtmNavigationEventArgs> eventCopy = this.dtmNavigation;
             if (eventCopy != null)
             {
                 // The event is raised again with this node as the source, so subscribers see the
@@ -55,7 +55,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <param name="e">Instance containing the event data.</param>
         private void OnDtmParameterChanged(DtmParameterChangedEventArgs e)
         {
-            EventHandler<DtmParameterChangedEventArgs> eventCopy = this.gl;
+            EventHandler<DtmParameterChangedEventArgs> eventCopy = this.dtmParameterChanged;
             if (eventCopy != null)
             {
                 eventCopy(this, new DtmParameterChangedEventArgs(this, e.DtmProxy));
@@ -68,7 +68,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
         /// <param name="e">Instance containing the event data.</param>
         private void OnDtmPrint(DtmPrintEventArgs e)
         {
-            EventHandler<DtmPrintEventArgs> eventCopy = this.gm;
+            EventHandler<DtmPrintEventArgs> eventCopy = this.dtmPrint;
             if (eventCopy != null)
             {
                 eventCopy(this, new DtmPrintEventArgs(this, e.DtmProxy, e.FunctionId));
@@ -89,7 +89,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 Logger.Debug(debugMessage);
             }
 
-            EventHandler<DtmProgressEventArgs> eventCopy = this.gn;
+            EventHandler<DtmProgressEventArgs> eventCopy = this.dtmProgress;
             if (eventCopy != null)
             {
                 eventCopy(this, new DtmProgressEventArgs(this, dtmProgressEventArgs.DtmProxy, dtmProgressEventArgs.Progress, dtmProgressEventArgs.Message, dtmProgressEventArgs.Show));
@@ -125,7 +125,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                 this.UpdateDtmCommands();
             }
 
-            EventHandler<DtmStateEventArgs> eventCopy = this.go;
+            EventHandler<DtmStateEventArgs> eventCopy = this.dtmStateChanged;
             if (eventCopy != null)
             {
                 eventCopy(this, new DtmStateEventArgs(this, e.DtmProxy, e.NewDtmState));
@@ -164,7 +164,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             // the save does not change who gets this notification. Save subscribes its own handler
             // only for the span of its wait, so that handler must still be attached when this copy
             // is taken.
-            var dtmUploadFinishedCopy = this.gp;
+            var dtmUploadFinishedCopy = this.dtmUploadFinished;
 
             // Save DTM data
             SaveDtm();
@@ -188,7 +188,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             }
 
             // Forward the event
-            var eventCopy = this.gq;
+            var eventCopy = this.progressItemChanged;
             if (eventCopy != null)
             {
                 eventCopy(this, new EventArgs());
