@@ -12,7 +12,7 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.AutoConnect
 {
-    /// <summary>J14: the connection wizard over the communication units of the plant file.</summary>
+    /// <summary>The connection wizard over the communication units of the plant file.</summary>
     [Collection("Frame")]
     public class ConnectionWizardTests
     {

@@ -11,12 +11,12 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Dtm
 {
-    /// <summary>J5–J8: a device DTM's own commands from its node, on the runtime stand-in's plant.</summary>
+    /// <summary>A device DTM's own commands from its node, on the runtime stand-in's plant.</summary>
     [Collection("Frame")]
     public class DtmNodeTests
     {
         [Fact]
-        public void J5_OpenedDtmListsItsFunctionsAsCommandsAndOneOpensAWindow()
+        public void OpenedDtmListsItsFunctionsAsCommandsAndOneOpensAWindow()
         {
             using (var frame = new FrameFixture())
             {
@@ -40,7 +40,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Dtm
         }
 
         [Fact]
-        public void J6_UploadReadsTheDeviceDownloadWritesItAndNoDeviceFails()
+        public void UploadReadsTheDeviceDownloadWritesItAndNoDeviceFails()
         {
             using (var frame = new FrameFixture())
             {
@@ -65,7 +65,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Dtm
         }
 
         [Fact]
-        public void J7_RestoreBringsBackTheSavedDataSet()
+        public void RestoreBringsBackTheSavedDataSet()
         {
             using (var frame = new FrameFixture())
             {
@@ -85,7 +85,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Dtm
         }
 
         [Fact]
-        public void J8_GoingOnlineTwiceGivesAHistoryOfTwoNewestFirstAndAnotherTypeDoesNotMatch()
+        public void GoingOnlineTwiceGivesAHistoryOfTwoNewestFirstAndAnotherTypeDoesNotMatch()
         {
             using (var frame = new FrameFixture())
             {

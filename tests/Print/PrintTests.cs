@@ -12,7 +12,7 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Print
 {
-    /// <summary>J13: printing a DTM node and uploading its document.</summary>
+    /// <summary>Printing a DTM node and uploading its document.</summary>
     [Collection("Frame")]
     public class PrintTests
     {

@@ -33,7 +33,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
             "<Ident Name='DeviceId' Value='" + deviceId + "' /></Device>";
 
         [Fact]
-        public void J9ScanListsANewAndAnIdenticalDeviceAndAddsTheNewOneUnderTheChannel()
+        public void ScanListsANewAndAnIdenticalDeviceAndAddsTheNewOneUnderTheChannel()
         {
             using (var frame = new FrameFixture(string.Format(Plant, Device("0", "123456") + Device("2", "123457"))))
             {
@@ -48,7 +48,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         }
 
         [Fact]
-        public void J9AnFdt2ScanFindsAGatewayThatIsAddedAndScannedAndASecondScanFindsEachDeviceIdentical()
+        public void AnFdt2ScanFindsAGatewayThatIsAddedAndScannedAndASecondScanFindsEachDeviceIdentical()
         {
             using (var frame = new FrameFixture())
             {
@@ -97,7 +97,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         }
 
         [Fact]
-        public void J10TheHartReaderReadsTheDevicesIdentification()
+        public void TheHartReaderReadsTheDevicesIdentification()
         {
             using (var frame = new FrameFixture())
             {
@@ -110,7 +110,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Scanning
         }
 
         [Fact]
-        public void J11TheProfibusReaderReadsTheDevicesIdentNumberAndIAndM()
+        public void TheProfibusReaderReadsTheDevicesIdentNumberAndIAndM()
         {
             using (var frame = new FrameFixture())
             {

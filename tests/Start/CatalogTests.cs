@@ -3,7 +3,7 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Start
 {
-    /// <summary>J2: updating and browsing the DTM catalog.</summary>
+    /// <summary>Updating and browsing the DTM catalog.</summary>
     [Collection("Frame")]
     public class CatalogTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Start
 {
-    /// <summary>J3: projects are stored, opened again and deleted.</summary>
+    /// <summary>Projects are stored, opened again and deleted.</summary>
     [Collection("Frame")]
     public class ProjectTests
     {

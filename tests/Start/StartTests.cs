@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Start
 {
-    /// <summary>J1: starting and stopping the frame.</summary>
+    /// <summary>Starting and stopping the frame.</summary>
     [Collection("Frame")]
     public class StartTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace LANLAVAN.BRAMENO.Fdt.Tests.Start
 {
-    /// <summary>J4: building the network topology.</summary>
+    /// <summary>Building the network topology.</summary>
     [Collection("Frame")]
     public class TopologyTests
     {
