@@ -294,9 +294,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
         /// <param name="physicalIdentificationItems">The physical device identification items.</param>
         /// <param name="details">A StringBuilder to which the identifications will be added. Optional parameter. The identification
         /// is only performed when this parameter is passed.</param>
-        /// <returns>100, if the identification matches exactly, the identification matches the link; 
-        /// 20, if the identification is support only (e.g. only because of mask or wildcards);
-        /// 0 if the protocol identification attributes do not match (e.g. a Profibus device for a HART DTM Device Type) or the identification does not match;</returns>
+        /// <returns>The lower, the better: 1, if the identification matches exactly; 2, if only the device
+        /// revision differs; higher levels for generic and placeholder DTM types; 6 and above if the identification
+        /// does not match or the protocol identification attributes do not match (e.g. a Profibus device for a HART DTM Device Type).</returns>
         public abstract int DetermineQualityLevel(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems, StringBuilder details);
 
         /// <summary>
@@ -363,9 +363,9 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
         /// </summary>
         /// <param name="dtmDeviceType">The DTM Device Type for which the quality level will be determined.</param>
         /// <param name="physicalIdentificationItems">The physical device identification items.</param>
-        /// <returns>100, if the identification matches exactly, the identification matches the link; 
-        /// 20, if the identification is support only (e.g. only because of mask or wildcards);
-        /// 0 if the protocol identification attributes do not match (e.g. a Profibus device for a HART DTM Device Type) or the identification does not match;</returns>
+        /// <returns>The lower, the better: 1, if the identification matches exactly; 2, if only the device
+        /// revision differs; higher levels for generic and placeholder DTM types; 6 and above if the identification
+        /// does not match or the protocol identification attributes do not match (e.g. a Profibus device for a HART DTM Device Type).</returns>
         public virtual int DetermineQualityLevel(IDtmDeviceTypeInfo dtmDeviceType, ReadOnlyCollection<IDeviceIdentificationItem> physicalIdentificationItems)
         {
             // Passing null for details asks the implementation for the level only, without

@@ -32,7 +32,8 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning.ScanOnlineBase
             }
 
             // The timer and the state change depend on the channel accepting the disconnect. The
-            // timer carries no wait handle, so this caller is not released on response or timeout.
+            // timer carries no wait handle: the caller is released when the FSM leaves
+            // StateGoingOffline on the response or the timeout.
             if (this.Fsm.Channel.FdtChannel.DisconnectRequest(fsmEvent.InvokeId, fsmEvent.FieldbusFrame))
             {
                 PropertyCollection properties = new PropertyCollection();
