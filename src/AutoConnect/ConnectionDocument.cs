@@ -264,8 +264,7 @@ namespace LANLAVAN.BRAMENO.Fdt.AutoConnect
                     return;
                 }
 
-                // The host must implement IBaseHost, or this cast throws InvalidCastException.
-                var result = ((IBaseHost)this.FdtContainer.Host).UserInterface.SelectSingleCommunicationUnit(
+                var result = this.FdtContainer.Host.UserInterface.SelectSingleCommunicationUnit(
                     Resources.SelectCommunicationUnitTitle,
                     this.communicationUnits,
                     MessageButton.OkCancel,

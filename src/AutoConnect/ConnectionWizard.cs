@@ -46,7 +46,7 @@ namespace LANLAVAN.BRAMENO.Fdt.AutoConnect
         /// </param>
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "OK here.")]
         public ConnectionWizard(IFdtContainer fdtContainer, ReadOnlyCollection<ICommunicationUnit> communicationUnits)
-            : base(fdtContainer == null ? null : ((IBaseHost)fdtContainer.Host).TaskHandler, new TranslatableString("ConnectionWizardProgressTitle", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", Assembly.GetExecutingAssembly().FullName), new TranslatableString("StartingConnectionWizard", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", Assembly.GetExecutingAssembly().FullName), 100)
+            : base(fdtContainer == null ? null : fdtContainer.Host.TaskHandler, new TranslatableString("ConnectionWizardProgressTitle", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", Assembly.GetExecutingAssembly().FullName), new TranslatableString("StartingConnectionWizard", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", Assembly.GetExecutingAssembly().FullName), 100)
         {
             // Cancellation support lets Cancel set CancellationPending. DoWork checks it only
             // between steps, so a step already running, such as an open dialog, finishes first.
@@ -86,7 +86,7 @@ namespace LANLAVAN.BRAMENO.Fdt.AutoConnect
             // This pumps events until Status leaves Running, which happens in RunWorkerCompleted,
             // for at most one hour. It returns true even when the hour runs out.
             this.backgroundWorker.CancelAsync();
-            ((IBaseHost)this.FdtContainer.Host).UserInterface.WaitWhileTrueAndDoEvents(this.IsRunning, TimeSpan.FromHours(1));
+            this.FdtContainer.Host.UserInterface.WaitWhileTrueAndDoEvents(this.IsRunning, TimeSpan.FromHours(1));
             return true;
         }
 

@@ -239,9 +239,9 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext
             const int WinErrorMax = 65535;
             const int FailureCode = unchecked((int)0x80000000);
 
-            if ((error & ~WinErrorMax) == (int)0)
+            if ((error & ~WinErrorMax) == 0)
             {
-                return unchecked(error & 0x0000FFFF | (int)(FacilityWin32 << 16) | FailureCode);
+                return unchecked(error & 0x0000FFFF | (FacilityWin32 << 16) | FailureCode);
             }
 
             return error;

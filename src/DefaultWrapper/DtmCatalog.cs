@@ -81,7 +81,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             TranslatableString progressTitle = new TranslatableString("StartingDtmCatalogProgress", ResourceBaseName, Assembly.GetExecutingAssembly().FullName, new string[0]);
             // The receiver is built through Host, so host must already be assigned. StopUpdate is
             // its cancel callback, so cancelling progress stops the whole update.
-            progressEventReceiver = new FdtContainerProgressEventReceiver(((IBaseHost)Host).ProgressHandler, this, progressTitle, 100, new CancelProc(StopUpdate));
+            progressEventReceiver = new FdtContainerProgressEventReceiver(Host.ProgressHandler, this, progressTitle, 100, new CancelProc(StopUpdate));
 
             this.runtimeFrameCatalog.Events.DtmError += EventsDtmError;
             this.runtimeFrameCatalog.Events.FoundDtm += EventsFoundDtm;
@@ -468,7 +468,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             {
                 string message = Properties.Resources.SavingDtmCatalogFailed;
                 string displayMessage = ExceptionHelper.BuildExceptionMessage(message, exception);
-                ((IBaseHost)Host).UserInterface.DisplayMessage(displayMessage, Properties.Resources.DtmCatalogUpdateTitle, MessageButton.Ok, MessageType.Error, DefaultMessageButton.Ok);
+                Host.UserInterface.DisplayMessage(displayMessage, Properties.Resources.DtmCatalogUpdateTitle, MessageButton.Ok, MessageType.Error, DefaultMessageButton.Ok);
                 throw new FdtException(message, exception);
             }
         }
@@ -799,7 +799,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             {
                 ProgressProvider progressProvider = new ProgressProvider(new TranslatableString("CalculatingDtmCountersTitle", ResourceBaseName, assemblyName, new string[0]), this);
                 ReadOnlyCollection<IDtmInfo> dtmInfos = QueryDtmInfos(string.Empty, string.Empty);
-                using (ProgressItem progressItem = new ProgressItem(((IBaseHost)Host).ProgressHandler, progressProvider, new TranslatableString("CalculatingDtmCountersTitle", ResourceBaseName, assemblyName, new string[0]), 100))
+                using (ProgressItem progressItem = new ProgressItem(Host.ProgressHandler, progressProvider, new TranslatableString("CalculatingDtmCountersTitle", ResourceBaseName, assemblyName, new string[0]), 100))
                 {
                     try
                     {

@@ -254,7 +254,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			catch (BaseException bex)
 			{
 				string detail = LANLAVAN.BRAMENO.Exception.ExceptionHelper.BuildExceptionMessage(Resources.CouldNotExecuteFunction, bex);
-				((global::LANLAVAN.BRAMENO.IBaseHost) Host).UserInterface.DisplayMessage(detail, Resources.ExecuteFunction, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.None);
+				Host.UserInterface.DisplayMessage(detail, Resources.ExecuteFunction, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.None);
 				return new global::LANLAVAN.BRAMENO.Commands.CommandResult(null, bex);
 			}
 		}
@@ -279,52 +279,52 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 				new TranslatableString("DtmFunctionsCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				OpenDtm);
 
-			ICommandItem container = ((ICommandProvider)cmd).AddCommand("FrameFunctions_456BCAD1-BC34-4182-A8A4-113BE668428C", 610,
+			ICommandItem container = cmd.AddCommand("FrameFunctions_456BCAD1-BC34-4182-A8A4-113BE668428C", 610,
 				new TranslatableString("FrameFunctionsCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("FrameFunctionsCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				OpenDtm);
 
-			((ICommandProvider)container).AddCommand("ToggleOnline_ToggleOnline_117CA86E-EBBD-46FD-B650-7869D146CE34", 300,
+			container.AddCommand("ToggleOnline_ToggleOnline_117CA86E-EBBD-46FD-B650-7869D146CE34", 300,
 				new TranslatableString("ToggleOnlineCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("ToggleOnlineCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				ToggleOnline);
 
-			((ICommandProvider)container).AddCommand("Upload_4096141B-DEA7-472F-BC52-A06C391C3DF0", 400,
+			container.AddCommand("Upload_4096141B-DEA7-472F-BC52-A06C391C3DF0", 400,
 				new TranslatableString("UploadCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("UploadCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Upload);
 
-			((ICommandProvider)container).AddCommand("Download_51D8A477-6A58-41FD-A3B1-E242A9B12F1E", 410,
+			container.AddCommand("Download_51D8A477-6A58-41FD-A3B1-E242A9B12F1E", 410,
 				new TranslatableString("DownloadCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("DownloadCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Download);
 
-			((ICommandProvider)container).AddCommand("Save_1EB24620-A882-4459-BDFE-9A93639BB432", 500,
+			container.AddCommand("Save_1EB24620-A882-4459-BDFE-9A93639BB432", 500,
 				new TranslatableString("SaveCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("SaveCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Save);
 
-			ICommandItem restore = (ICommandItem)((ICommandProvider)container).AddCommand("Restore_AA6E90EA-F146-4A75-817E-E3C3D0E984BF", 510,
+			ICommandItem restore = container.AddCommand("Restore_AA6E90EA-F146-4A75-817E-E3C3D0E984BF", 510,
 				new TranslatableString("RestoreCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("RestoreCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Restore);
 
-			((ICommandProvider)restore).AddCommand("RestoreBrowse_5ED677D1-3F6F-4620-B797-AA7FCA7F9B24", 1,
+			restore.AddCommand("RestoreBrowse_5ED677D1-3F6F-4620-B797-AA7FCA7F9B24", 1,
 				new TranslatableString("RestoreBrowseCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("RestoreBrowseCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Restore);
 
-			ICommandItem cmdPrint = (ICommandItem)((ICommandProvider)cmd).AddCommand("Print_F824281F-71A4-4CBB-940A-139B1CB1D6EE", 11000,
+			ICommandItem cmdPrint = cmd.AddCommand("Print_F824281F-71A4-4CBB-940A-139B1CB1D6EE", 11000,
 				new TranslatableString("PrintCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("PrintCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Print);
 
-			((ICommandProvider)cmdPrint).AddCommand("PrintSubCommand_5289C8BA-B3A9-4487-B3B5-56B69E8D0BF5", 100,
+			cmdPrint.AddCommand("PrintSubCommand_5289C8BA-B3A9-4487-B3B5-56B69E8D0BF5", 100,
 				new TranslatableString("PrintSubCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("PrintCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				Print);
 
-			((ICommandProvider)cmdPrint).AddCommand("UploadDocument_7F3AC8D0-FEC5-468C-8F34-6CB68C5C297E", 200,
+			cmdPrint.AddCommand("UploadDocument_7F3AC8D0-FEC5-468C-8F34-6CB68C5C297E", 200,
 				new TranslatableString("UploadDocumentCommandName", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				new TranslatableString("UploadDocumentCommandTooltip", "LANLAVAN.BRAMENO.Fdt.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly().FullName),
 				UploadDocument);
@@ -345,7 +345,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmAuditTrailStart;
 			if (handler != null)
-				handler(this, new DtmAuditTrailStartEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
+				handler(this, new DtmAuditTrailStartEventArgs(this, e.DtmProxy));
 		}
 
 		private void OnDtmAuditTrailEnd(DtmAuditTrailEndEventArgs e)
@@ -353,7 +353,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmAuditTrailEnd;
 			if (handler != null)
-				handler(this, new DtmAuditTrailEndEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
+				handler(this, new DtmAuditTrailEndEventArgs(this, e.DtmProxy));
 		}
 
 		private void OnDtmAuditTrail(DtmAuditTrailEventArgs e)
@@ -361,7 +361,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmAuditTrail;
 			if (handler != null)
-				handler(this, new DtmAuditTrailEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.XmlLogEntry));
+				handler(this, new DtmAuditTrailEventArgs(this, e.DtmProxy, e.XmlLogEntry));
 		}
 
 		private void OnDtmChanged(DtmChangedEventArgs e)
@@ -369,7 +369,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmChanged;
 			if (handler != null)
-				handler(this, new DtmChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
+				handler(this, new DtmChangedEventArgs(this, e.DtmProxy));
 		}
 
 		private void OnDtmDeviceTypeInfoChanged(DtmDeviceTypeInfoChangedEventArgs e)
@@ -377,7 +377,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmDeviceTypeInfoChanged;
 			if (handler != null)
-				handler(this, new DtmDeviceTypeInfoChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
+				handler(this, new DtmDeviceTypeInfoChangedEventArgs(this, e.DtmProxy));
 		}
 
 		private void OnDtmDeviceDataListChanged(DtmDeviceDataListChangedEventArgs e)
@@ -385,7 +385,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmDeviceDataListChanged;
 			if (handler != null)
-				handler(this, new DtmDeviceDataListChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
+				handler(this, new DtmDeviceDataListChangedEventArgs(this, e.DtmProxy));
 		}
 
 		private void OnDtmInstanceDataListChanged(DtmInstanceDataListChangedEventArgs e)
@@ -393,7 +393,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmInstanceDataListChanged;
 			if (handler != null)
-				handler(this, new DtmInstanceDataListChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy));
+				handler(this, new DtmInstanceDataListChangedEventArgs(this, e.DtmProxy));
 		}
 
 		private void OnDtmChannelFunctionChanged(DtmChannelFunctionChangedEventArgs e)
@@ -401,7 +401,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmChannelFunctionChanged;
 			if (handler != null)
-				handler(this, new DtmChannelFunctionChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.ChannelPath));
+				handler(this, new DtmChannelFunctionChangedEventArgs(this, e.DtmProxy, e.ChannelPath));
 		}
 
 		private void OnDtmDownloadFinished(DtmDownloadFinishedEventArgs e)
@@ -416,7 +416,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 						e.DtmProxy.DtmId);
 					Logger.Debug(message);
 				}
-				((global::LANLAVAN.BRAMENO.IBaseHost)NetworkTopology.FdtContainer.Host).UserInterface.DisplayMessage(string.Format(CultureInfo.CurrentUICulture, Resources.DownloadOfDtm_HasBeenSuccessful, Name), Resources.Download, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.Information);
+				NetworkTopology.FdtContainer.Host.UserInterface.DisplayMessage(string.Format(CultureInfo.CurrentUICulture, Resources.DownloadOfDtm_HasBeenSuccessful, Name), Resources.Download, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.Information);
 			}
 			else
 			{
@@ -425,12 +425,12 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 					string message = string.Format(CultureInfo.CurrentUICulture, Resources.DownloadOfDtm_HasBeenUnsuccessful, e.DtmProxy.DtmId);
 					Logger.Warn(message);
 				}
-				((global::LANLAVAN.BRAMENO.IBaseHost)NetworkTopology.FdtContainer.Host).UserInterface.DisplayMessage(string.Format(CultureInfo.CurrentUICulture, Resources.DownloadOfDtm_HasBeenUnsuccessful, Name), Resources.Download, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.Exclamation);
+				NetworkTopology.FdtContainer.Host.UserInterface.DisplayMessage(string.Format(CultureInfo.CurrentUICulture, Resources.DownloadOfDtm_HasBeenUnsuccessful, Name), Resources.Download, global::LANLAVAN.BRAMENO.UI.MessageButton.Ok, global::LANLAVAN.BRAMENO.UI.MessageType.Exclamation);
 			}
 			// Forward the event
 			var handler = DtmDownloadFinished;
 			if (handler != null)
-				handler(this, new DtmDownloadFinishedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.Success));
+				handler(this, new DtmDownloadFinishedEventArgs(this, e.DtmProxy, e.Success));
 		}
 
 		private void OnDtmFunctionChanged(DtmFunctionChangedEventArgs args)
@@ -445,7 +445,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
             // Forward the event
 			var handler = DtmFunctionChanged;
 			if (handler != null)
-                handler(this, new DtmFunctionChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, args.DtmProxy));
+                handler(this, new DtmFunctionChangedEventArgs(this, args.DtmProxy));
             
 		}
 
@@ -454,7 +454,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmFunctionFinished;
 			if (handler != null)
-				handler(this, new DtmFunctionFinishedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.FunctionId, e.Success, e.FunctionResult));
+				handler(this, new DtmFunctionFinishedEventArgs(this, e.DtmProxy, e.FunctionId, e.Success, e.FunctionResult));
 		}
 
 		private void OnDtmError(DtmErrorEventArgs e)
@@ -462,7 +462,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmError;
 			if (handler != null)
-				handler(this, new DtmErrorEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.Message));
+				handler(this, new DtmErrorEventArgs(this, e.DtmProxy, e.Message));
 		}
 
 		private void OnDtmLockChanged(DtmLockChangedEventArgs e)
@@ -470,7 +470,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
 			// Forward the event
 			var handler = DtmLockChanged;
 			if (handler != null)
-				handler(this, new DtmLockChangedEventArgs((IFdtNetworkTopologyNodeDtm)this, e.DtmProxy, e.Locked, e.LockedByUser));
+				handler(this, new DtmLockChangedEventArgs(this, e.DtmProxy, e.Locked, e.LockedByUser));
 		}
 
 		#endregion Private (Event) Methods

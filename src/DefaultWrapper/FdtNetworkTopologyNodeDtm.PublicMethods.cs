@@ -261,7 +261,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                     Host.FdtUserInterface.CloseDtmHost(this);
                     Host.FdtUserInterface.UnlockApplication(Guid.Parse(dtmProxy.DtmId));
 
-                    ((IDisposable)dtmProxy).Dispose();
+                    dtmProxy.Dispose();
 
                     // Unhook events
                     dtmProxy.DtmStateChanged -= HandleDtmStateChanged;
@@ -375,7 +375,7 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultWrapper
                     return false; // Could not get device online for some reason.
 
                 // Wait for device configuration progressbar to close, before showing new progress bar.
-                ((IBaseHost)Host).UserInterface.WaitWhileTrueAndDoEvents(() => ProgressItem != null, TimeSpan.FromSeconds(5));
+                Host.UserInterface.WaitWhileTrueAndDoEvents(() => ProgressItem != null, TimeSpan.FromSeconds(5));
 
                 // The application is locked under this DTM's id before the parameters are written.
                 // On success the lock is left in place here. Only the catch below releases it.

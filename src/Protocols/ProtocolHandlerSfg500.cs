@@ -272,7 +272,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Protocols
                 // added before the failure are still returned, alongside the error message shown
                 // to the user.
                 string errorMessage = ExceptionHelper.BuildExceptionMessage(Properties.Resources.InvalidScanResponseFromDtm, ex);
-                ((IBaseHost)proprietaryScanResult.Host).UserInterface.DisplayMessage(errorMessage, Fdt.Properties.Resources.ScanCommandName, MessageButton.OK, MessageType.Error, DefaultMessageButton.DefaultButton1);
+                proprietaryScanResult.Host.UserInterface.DisplayMessage(errorMessage, Fdt.Properties.Resources.ScanCommandName, MessageButton.OK, MessageType.Error, DefaultMessageButton.DefaultButton1);
                 return scanIdentificationInfos;
             }
         }

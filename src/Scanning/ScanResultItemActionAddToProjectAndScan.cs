@@ -88,7 +88,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Scanning
                     ScanResultItem.LinkedScanTask.AddCommChannel(commChannel);
                 }
 
-                ((ITaskItem)(ScanResultItem.LinkedScanTask)).Start();
+                ScanResultItem.LinkedScanTask.Start();
             }
         }
     }
