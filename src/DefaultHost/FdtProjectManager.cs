@@ -420,9 +420,6 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
                     // The project is reopened from the file just saved so that the restored DTM
                     // data is what the reopened DTM node sees.
                     fdtProject = fdtContainer.OpenProject(projectName, DataAccessModeEnum.ReadWrite);
-                    // This deletes the project file through GetProjectFileInfo. The reopened
-                    // project is still held in memory in the repository.
-                    this.DeleteProject(projectName);
 
                     // The node is looked up again by its DTM id because dtmNode belongs to the
                     // project instance that was closed and disposed above.

@@ -81,6 +81,7 @@ namespace LANLAVAN.BRAMENO.Fdt.Tests.Dtm
                 Assert.True(Command(device, "Restore").Execute().Success);
 
                 Assert.Equal("SAVED", frame.Container.ActiveProject.NetworkTopology.DeviceDtms.Single().Tag);
+                Assert.Contains("P1", frame.Host.FdtProjectManager.AvailableProjects);
             }
         }
 
