@@ -170,10 +170,8 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultContext
                 if (disposing)
                 {
                     // Dispose managed resources.
+                    progressItem.Dispose();
                 }
-                // This sits outside the disposing branch, so it runs on both the Dispose path and
-                // the finalizer path, at most once.
-                progressItem.Dispose();
             }
             // If progressItem.Dispose throws, this line is not reached and a later call tries
             // again.

@@ -351,10 +351,9 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
 
                     this.FdtUserInterface = null;
                     this.RuntimeFrameConfiguration = null;
-                }
 
-                // The base host is disposed on both paths, including from the finalizer.
-                this.baseHost.Dispose();
+                    this.baseHost.Dispose();
+                }
             }
 
             this.disposed = true;
