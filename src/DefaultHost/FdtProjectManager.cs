@@ -500,11 +500,11 @@ namespace LANLAVAN.BRAMENO.Fdt.DefaultHost
                                 {
                                     try
                                     {
-                                        // The schema is inferred with typed columns from the XML,
-                                        // which includes the schema written by SaveProjectData.
-                                        // AcceptChanges then marks the loaded rows as unchanged so
-                                        // HasChanges only reports later edits.
-                                        projectData.ReadXml(streamReader, XmlReadMode.InferTypedSchema);
+                                        // The data is read into the typed schema, which is the one
+                                        // SaveProjectData writes inline, so no column type is
+                                        // inferred. AcceptChanges then marks the loaded rows as
+                                        // unchanged so HasChanges only reports later edits.
+                                        projectData.ReadXml(streamReader, XmlReadMode.IgnoreSchema);
                                         projectData.AcceptChanges();
                                     }
                                     catch (Exception ex)
